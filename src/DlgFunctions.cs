@@ -22,7 +22,7 @@ namespace Priveren.InstallUtils
     /// installer dialogs, show that dialog modally and write the resulting InstallShield code to a
     /// result file.
     /// </summary>
-    public class DlgFunctions
+    public partial class DlgFunctions
     {
         /// <summary>
         /// Static, so every download-and-install dialog shown in this process gets the same value
