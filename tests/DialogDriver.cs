@@ -114,11 +114,9 @@ namespace Priveren.InstallUtils.Tests
 				timer.Dispose();
 				answer.Title = box.Text;
 				answer.Shown = true;
-				foreach (Control c in box.Controls)
-				{
-					if (c is Label || c.GetType().Name.Contains("Label"))
-						answer.Text += c.Text;
-				}
+				// Mono's message box draws its text itself and keeps it in msgbox_text.
+				FieldInfo text = box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+				answer.Text = (text == null) ? "" : (string)text.GetValue(box);
 				Button button = box.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == strButton);
 				button.PerformClick();
 			};
