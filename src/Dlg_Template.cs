@@ -151,6 +151,17 @@ namespace Priveren.InstallUtils
 			return true;
 		}
 
+		/// <summary>
+		/// Sets a text box's maximum length from an option string when it holds a positive number;
+		/// anything else leaves the box as it is.
+		/// </summary>
+		protected static void Helper_SetMaxLength(TextBox textBox, string strMaxLength)
+		{
+			int iMaxLength;
+			if (Int32.TryParse(strMaxLength, out iMaxLength) && (iMaxLength > 0))
+				textBox.MaxLength = iMaxLength;
+		}
+
 		private static bool Helper_IsASCII(string strText)
 		{
 			foreach (char ch in strText)
