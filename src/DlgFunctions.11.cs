@@ -647,7 +647,7 @@ namespace Priveren.InstallUtils
                 // Without the FILE1 option, m_strSurveyXml keeps whatever value the dialog starts
                 // with.
                 if (config.TryGetValue(INIT_OPTION_FILE1, out strTemp)) dlg.m_strSurveyXml = strTemp;
-                dlg.m_strSelectedReasonIDs = strUninstReasonIDs;
+                dlg.m_strSelectedReasonIDs = strUninstReasonIDsInternal;
                 dlg.m_strGeneralComment = strCommentInternal;
                 // An empty value is skipped here, so the dialog's starting title and message stay.
                 // For the options read without a length test, an empty string is assigned as is.

@@ -124,6 +124,34 @@ namespace Priveren.InstallUtils.Tests
 			return answer;
 		}
 
+		/// <summary>
+		/// Types the path into the next file dialog and clicks its Open or Save button; call before
+		/// the click that opens it.
+		/// </summary>
+		public static void AnswerFileDialog(string strPath)
+		{
+			Timer timer = new Timer();
+			timer.Interval = 50;
+			timer.Tick += delegate
+			{
+				Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "DialogForm");
+				if (box == null)
+					return;
+				timer.Stop();
+				timer.Dispose();
+				// Mono's file dialog: the file name box is the plain editable combo box.
+				Control[] all = Descendants(box);
+				all.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = strPath;
+				all.OfType<Button>().First(b => b.Text.Contains("Save") || b.Text.Contains("Open")).PerformClick();
+			};
+			timer.Start();
+		}
+
+		private static Control[] Descendants(Control parent)
+		{
+			return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c))).ToArray();
+		}
+
 		public class MessageBoxAnswer
 		{
 			public bool Shown;
