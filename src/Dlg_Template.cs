@@ -56,6 +56,10 @@ namespace Priveren.InstallUtils
 
 		public Dlg_Template()
 		{
+			// Mono's Form finalizer detaches the page from its owner and lays out the owner's
+			// controls after their fonts were finalized, which ends the process; a page that its
+			// caller never disposes is left out of finalization (Dispose still works in full).
+			GC.SuppressFinalize(this);
 			InitializeComponent();
 
 			this.m_strWindowTitle = "";
