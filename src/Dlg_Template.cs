@@ -217,6 +217,18 @@ namespace Priveren.InstallUtils
 			base.OnFormClosing(e);
 		}
 
+		/// <summary>
+		/// Mono keeps the message boxes and file dialogs a page opened attached to it, and their
+		/// finalizer lays out the page after its fonts were finalized, which ends the process; they
+		/// are let go when the page closes.
+		/// </summary>
+		protected override void OnFormClosed(FormClosedEventArgs e)
+		{
+			foreach (Form formOwned in this.OwnedForms)
+				formOwned.Owner = null;
+			base.OnFormClosed(e);
+		}
+
 		#region Windows Form Designer generated code
 		private void InitializeComponent()
 		{
