@@ -188,7 +188,6 @@ namespace Priveren.InstallUtils
 			// 
 			this.textBox_Edit3.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((System.Byte)(0)));
 			this.textBox_Edit3.IPUseCustom = false;
-			this.textBox_Edit3.UseSystemPasswordChar = true;
 			this.textBox_Edit3.Location = new System.Drawing.Point(225, 291);
 			this.textBox_Edit3.Name = "textBox_Edit3";
 			this.textBox_Edit3.Size = new System.Drawing.Size(400, 22);
