@@ -1,0 +1,189 @@
+using System;
+using System.Windows.Forms;
+
+namespace Priveren.InstallUtils
+{
+	/// <summary>
+	/// Wizard page asking for one folder: an explanation, a captioned text box and a Browse button
+	/// that opens a folder chooser and puts the choice in the box.
+	/// </summary>
+	public class Dlg1Folder : Dlg_Template
+	{
+		public string m_strExplanation;
+		public string m_strTextboxCaption;
+		public string m_strTextboxMaxLength;
+		public string m_strBrowseButtonCaption;
+		public string m_strFolder;
+
+		private System.ComponentModel.IContainer components = null;
+		private IPLabel label_Explanation;
+		private IPLabel label_Folder;
+		private IPTextBox textBox_Folder;
+		private System.Windows.Forms.Button button_Browse;
+
+		public Dlg1Folder()
+		{
+			InitializeComponent();
+
+			this.m_strExplanation = "";
+			this.m_strTextboxCaption = "";
+			this.m_strTextboxMaxLength = "";
+			this.m_strBrowseButtonCaption = "";
+			this.m_strFolder = "";
+		}
+
+		/// <summary>
+		/// Call after setting the public fields and before showing the page. Always returns 0.
+		/// </summary>
+		public int InitDialogInstance()
+		{
+			InitTemplateDialogInstance();
+
+			label_Explanation.Text = m_strExplanation;
+			if (m_strTextboxCaption.Length > 0)
+				label_Folder.Text = m_strTextboxCaption;
+			if (m_strBrowseButtonCaption.Length > 0)
+				button_Browse.Text = m_strBrowseButtonCaption;
+			Helper_SetMaxLength(textBox_Folder, m_strTextboxMaxLength);
+			textBox_Folder.Text = m_strFolder;
+
+			return 0;
+		}
+
+		/// <summary>
+		/// The callers hand the maximum length over as a string; a positive whole number limits
+		/// typing in the box, anything else leaves the box's limit as it is.
+		/// </summary>
+		internal static void Helper_SetMaxLength(TextBox textBox, string strMaxLength)
+		{
+			int iMaxLength;
+			if (int.TryParse(strMaxLength, out iMaxLength) && iMaxLength > 0)
+				textBox.MaxLength = iMaxLength;
+		}
+
+		/// <summary>
+		/// Opens the folder chooser at the box's folder; OK puts the chosen folder in the box.
+		/// </summary>
+		internal static void Helper_BrowseFolder(IWin32Window owner, TextBox textBox)
+		{
+			using (FolderBrowserDialog dlgFolder = new FolderBrowserDialog())
+			{
+				dlgFolder.SelectedPath = textBox.Text;
+				if (dlgFolder.ShowDialog(owner) == DialogResult.OK)
+					textBox.Text = dlgFolder.SelectedPath;
+			}
+		}
+
+		private void button_Browse_Click(object sender, EventArgs e)
+		{
+			Helper_BrowseFolder(this, textBox_Folder);
+		}
+
+		/// <summary>
+		/// Runs for every way of closing, so Cancel and Back also return the box's folder.
+		/// </summary>
+		private void Dlg1Folder_FormClosing(object sender, FormClosingEventArgs e)
+		{
+			m_strFolder = textBox_Folder.Text;
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && (components != null))
+			{
+				components.Dispose();
+			}
+			base.Dispose(disposing);
+		}
+
+		#region Windows Form Designer generated code
+		/// <summary>
+		/// Required method for Designer support - do not modify
+		/// the contents of this method with the code editor.
+		/// </summary>
+		private void InitializeComponent()
+		{
+			this.label_Explanation = new IPLabel();
+			this.label_Folder = new IPLabel();
+			this.textBox_Folder = new IPTextBox();
+			this.button_Browse = new System.Windows.Forms.Button();
+			this.SuspendLayout();
+			// 
+			// button_Back
+			// 
+			this.button_Back.FlatAppearance.BorderColor = System.Drawing.Color.FromArgb(((System.Byte)(175)), ((System.Byte)(184)), ((System.Byte)(188)));
+			this.button_Back.FlatAppearance.MouseDownBackColor = System.Drawing.Color.FromArgb(((System.Byte)(226)), ((System.Byte)(231)), ((System.Byte)(232)));
+			this.button_Back.FlatAppearance.MouseOverBackColor = System.Drawing.Color.FromArgb(((System.Byte)(226)), ((System.Byte)(231)), ((System.Byte)(232)));
+			// 
+			// button_Next
+			// 
+			this.button_Next.FlatAppearance.BorderColor = System.Drawing.Color.FromArgb(((System.Byte)(0)), ((System.Byte)(123)), ((System.Byte)(137)));
+			this.button_Next.FlatAppearance.BorderSize = 0;
+			this.button_Next.FlatAppearance.MouseDownBackColor = System.Drawing.Color.FromArgb(((System.Byte)(33)), ((System.Byte)(156)), ((System.Byte)(165)));
+			this.button_Next.FlatAppearance.MouseOverBackColor = System.Drawing.Color.FromArgb(((System.Byte)(33)), ((System.Byte)(156)), ((System.Byte)(165)));
+			// 
+			// label_Explanation
+			// 
+			this.label_Explanation.CSSClass = "font12 colormain";
+			this.label_Explanation.Location = new System.Drawing.Point(225, 113);
+			this.label_Explanation.Name = "label_Explanation";
+			this.label_Explanation.Size = new System.Drawing.Size(513, 110);
+			this.label_Explanation.TabIndex = 28;
+			// 
+			// label_Folder
+			// 
+			this.label_Folder.CSSClass = "font12 colormain";
+			this.label_Folder.Location = new System.Drawing.Point(225, 235);
+			this.label_Folder.Name = "label_Folder";
+			this.label_Folder.Size = new System.Drawing.Size(513, 15);
+			this.label_Folder.TabIndex = 29;
+			this.label_Folder.Text = "Folder:";
+			this.label_Folder.VerticalTextAlign = IPLabel.TextAlign.bottom;
+			// 
+			// textBox_Folder
+			// 
+			this.textBox_Folder.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((System.Byte)(0)));
+			this.textBox_Folder.ForeColor = System.Drawing.Color.FromArgb(((System.Byte)(79)), ((System.Byte)(80)), ((System.Byte)(81)));
+			this.textBox_Folder.IPUseCustom = false;
+			this.textBox_Folder.Location = new System.Drawing.Point(225, 254);
+			this.textBox_Folder.Name = "textBox_Folder";
+			this.textBox_Folder.Size = new System.Drawing.Size(398, 21);
+			this.textBox_Folder.TabIndex = 4;
+			// 
+			// button_Browse
+			// 
+			this.button_Browse.BackColor = System.Drawing.Color.White;
+			this.button_Browse.FlatAppearance.BorderColor = System.Drawing.Color.FromArgb(((System.Byte)(175)), ((System.Byte)(184)), ((System.Byte)(188)));
+			this.button_Browse.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+			this.button_Browse.Font = new System.Drawing.Font("Arial", 13F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((System.Byte)(0)));
+			this.button_Browse.ForeColor = System.Drawing.Color.FromArgb(((System.Byte)(79)), ((System.Byte)(80)), ((System.Byte)(81)));
+			this.button_Browse.Location = new System.Drawing.Point(628, 250);
+			this.button_Browse.Name = "button_Browse";
+			this.button_Browse.Size = new System.Drawing.Size(110, 28);
+			this.button_Browse.TabIndex = 5;
+			this.button_Browse.Text = "Browse...";
+			this.button_Browse.UseVisualStyleBackColor = false;
+			this.button_Browse.Click += new System.EventHandler(this.button_Browse_Click);
+			// 
+			// Dlg1Folder
+			// 
+			this.ClientSize = new System.Drawing.Size(758, 560);
+			this.Controls.Add(this.button_Browse);
+			this.Controls.Add(this.textBox_Folder);
+			this.Controls.Add(this.label_Folder);
+			this.Controls.Add(this.label_Explanation);
+			this.Name = "Dlg1Folder";
+			this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.Dlg1Folder_FormClosing);
+			this.Controls.SetChildIndex(this.button_Back, 0);
+			this.Controls.SetChildIndex(this.button_Next, 0);
+			this.Controls.SetChildIndex(this.linkLabel_Cancel, 0);
+			this.Controls.SetChildIndex(this.label_Explanation, 0);
+			this.Controls.SetChildIndex(this.label_Folder, 0);
+			this.Controls.SetChildIndex(this.textBox_Folder, 0);
+			this.Controls.SetChildIndex(this.button_Browse, 0);
+			this.ResumeLayout(false);
+			this.PerformLayout();
+		}
+		#endregion
+	}
+}
