@@ -46,7 +46,7 @@ namespace Priveren.InstallUtils
 				label_File.Text = m_strTextboxCaption;
 			if (m_strBrowseButtonCaption.Length > 0)
 				button_Browse.Text = m_strBrowseButtonCaption;
-			Dlg1Folder.Helper_SetMaxLength(textBox_File, m_strTextboxMaxLength);
+			Helper_SetMaxLength(textBox_File, m_strTextboxMaxLength);
 			textBox_File.Text = m_strFile;
 
 			return 0;

@@ -50,30 +50,6 @@ namespace Priveren.InstallUtils
 			return 0;
 		}
 
-		/// <summary>
-		/// The callers hand the maximum length over as a string; a positive whole number limits
-		/// typing in the box, anything else leaves the box's limit as it is.
-		/// </summary>
-		internal static void Helper_SetMaxLength(TextBox textBox, string strMaxLength)
-		{
-			int iMaxLength;
-			if (int.TryParse(strMaxLength, out iMaxLength) && iMaxLength > 0)
-				textBox.MaxLength = iMaxLength;
-		}
-
-		/// <summary>
-		/// Opens the folder chooser at the box's folder; OK puts the chosen folder in the box.
-		/// </summary>
-		internal static void Helper_BrowseFolder(IWin32Window owner, TextBox textBox)
-		{
-			using (FolderBrowserDialog dlgFolder = new FolderBrowserDialog())
-			{
-				dlgFolder.SelectedPath = textBox.Text;
-				if (dlgFolder.ShowDialog(owner) == DialogResult.OK)
-					textBox.Text = dlgFolder.SelectedPath;
-			}
-		}
-
 		private void button_Browse_Click(object sender, EventArgs e)
 		{
 			Helper_BrowseFolder(this, textBox_Folder);

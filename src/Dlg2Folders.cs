@@ -56,14 +56,14 @@ namespace Priveren.InstallUtils
 				label_Folder1.Text = m_strTextbox1Caption;
 			if (m_strBrowseButton1Caption.Length > 0)
 				button_Browse1.Text = m_strBrowseButton1Caption;
-			Dlg1Folder.Helper_SetMaxLength(textBox_Folder1, m_strTextbox1MaxLength);
+			Helper_SetMaxLength(textBox_Folder1, m_strTextbox1MaxLength);
 			textBox_Folder1.Text = m_strFolder1;
 
 			if (m_strTextbox2Caption.Length > 0)
 				label_Folder2.Text = m_strTextbox2Caption;
 			if (m_strBrowseButton2Caption.Length > 0)
 				button_Browse2.Text = m_strBrowseButton2Caption;
-			Dlg1Folder.Helper_SetMaxLength(textBox_Folder2, m_strTextbox2MaxLength);
+			Helper_SetMaxLength(textBox_Folder2, m_strTextbox2MaxLength);
 			textBox_Folder2.Text = m_strFolder2;
 
 			return 0;
@@ -71,12 +71,12 @@ namespace Priveren.InstallUtils
 
 		private void button_Browse1_Click(object sender, EventArgs e)
 		{
-			Dlg1Folder.Helper_BrowseFolder(this, textBox_Folder1);
+			Helper_BrowseFolder(this, textBox_Folder1);
 		}
 
 		private void button_Browse2_Click(object sender, EventArgs e)
 		{
-			Dlg1Folder.Helper_BrowseFolder(this, textBox_Folder2);
+			Helper_BrowseFolder(this, textBox_Folder2);
 		}
 
 		/// <summary>

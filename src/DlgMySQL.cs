@@ -90,10 +90,7 @@ namespace Priveren.InstallUtils
 
 		private void button_Browse_Click(object sender, EventArgs e)
 		{
-			FolderBrowserDialog folderBrowserDialog = new FolderBrowserDialog();
-			folderBrowserDialog.SelectedPath = textBox_DBFolder.Text;
-			if (folderBrowserDialog.ShowDialog(this) == DialogResult.OK)
-				textBox_DBFolder.Text = folderBrowserDialog.SelectedPath;
+			Helper_BrowseFolder(this, textBox_DBFolder);
 		}
 
 		private void DlgMySQL_FormClosing(object sender, FormClosingEventArgs e)

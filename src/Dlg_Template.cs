@@ -166,6 +166,19 @@ namespace Priveren.InstallUtils
 				textBox.MaxLength = iMaxLength;
 		}
 
+		/// <summary>
+		/// Opens the folder chooser at the box's folder; OK puts the chosen folder in the box.
+		/// </summary>
+		protected static void Helper_BrowseFolder(IWin32Window owner, TextBox textBox)
+		{
+			using (FolderBrowserDialog dlgFolder = new FolderBrowserDialog())
+			{
+				dlgFolder.SelectedPath = textBox.Text;
+				if (dlgFolder.ShowDialog(owner) == DialogResult.OK)
+					textBox.Text = dlgFolder.SelectedPath;
+			}
+		}
+
 		private static bool Helper_IsASCII(string strText)
 		{
 			foreach (char ch in strText)
