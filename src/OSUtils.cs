@@ -2,11 +2,199 @@ using System;
 using System.Linq;
 using System.Text;
 using System.IO;
+using System.Diagnostics;
+using System.Runtime.InteropServices;
 
 namespace Priveren.InstallUtils
 {
     public partial class OSUtils
     {
+        #region "Helpers"
+
+        // Return codes of the native calls made by the Restart Manager job.
+        private const int ERROR_SUCCESS         = 0;
+        private const int ERROR_INVALID_HANDLE  = 6;
+        private const int ERROR_OUTOFMEMORY     = 14;
+        private const int ERROR_WRITE_FAULT     = 29;
+        private const int ERROR_SEM_TIMEOUT     = 121;
+        private const int ERROR_BAD_ARGUMENTS   = 160;
+        private const int ERROR_MORE_DATA       = 234;
+        private const int ERROR_CANCELLED       = 1223;
+
+        // Protocol and IP version names, as netstat prints them and as OSGetPortsInfo reports them.
+        private const string NET_FW_IP_PROTOCOL_TCP_NAME = "TCP";
+        private const string NET_FW_IP_PROTOCOL_UDP_NAME = "UDP";
+        private const string NET_FW_IP_VERSION_V4_NAME   = "IPv4";
+        private const string NET_FW_IP_VERSION_V6_NAME   = "IPv6";
+
+        // Restart Manager (Windows Vista and later).
+        private const int RmRebootReasonNone    = 0;
+        private const int CCH_RM_MAX_APP_NAME   = 255;
+        private const int CCH_RM_MAX_SVC_NAME   = 63;
+
+        [StructLayout(LayoutKind.Sequential)]
+        private struct RM_UNIQUE_PROCESS
+        {
+            public int dwProcessId;
+            public System.Runtime.InteropServices.ComTypes.FILETIME ProcessStartTime;
+        }
+
+        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+        private struct RM_PROCESS_INFO
+        {
+            public RM_UNIQUE_PROCESS Process;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = CCH_RM_MAX_APP_NAME + 1)]
+            public string strAppName;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = CCH_RM_MAX_SVC_NAME + 1)]
+            public string strServiceShortName;
+            public int ApplicationType;
+            public uint AppStatus;
+            public uint TSSessionId;
+            [MarshalAs(UnmanagedType.Bool)]
+            public bool bRestartable;
+        }
+
+        [DllImport("rstrtmgr.dll", CharSet = CharSet.Unicode)]
+        private static extern int RmStartSession(out uint pSessionHandle, int dwSessionFlags, string strSessionKey);
+
+        [DllImport("rstrtmgr.dll", CharSet = CharSet.Unicode)]
+        private static extern int RmRegisterResources(uint pSessionHandle, uint nFiles, string[] rgsFilenames,
+            uint nApplications, [In] RM_UNIQUE_PROCESS[] rgApplications, uint nServices, string[] rgsServiceNames);
+
+        [DllImport("rstrtmgr.dll", CharSet = CharSet.Unicode)]
+        private static extern int RmGetList(uint dwSessionHandle, out uint pnProcInfoNeeded, ref uint pnProcInfo,
+            [In, Out] RM_PROCESS_INFO[] rgAffectedApps, ref uint lpdwRebootReasons);
+
+        [DllImport("rstrtmgr.dll", CharSet = CharSet.Unicode)]
+        private static extern int RmEndSession(uint pSessionHandle);
+
+        [DllImport("kernel32.dll", SetLastError = true)]
+        [return: MarshalAs(UnmanagedType.Bool)]
+        private static extern bool IsWow64Process(IntPtr hProcess, [MarshalAs(UnmanagedType.Bool)] out bool bWow64Process);
+
+        // Collects the output (stdout and stderr) of a process started by OSGetPortsInfo.
+        private StringBuilder g_sbRunProcessStdOutAndStdErr = null;
+
+        // Name: Helper_FixInstallShieldString
+        // 
+        // Purpose: 
+        // 	Returns the string cut at its first NUL character ("" for null, empty or
+        //  NUL-leading input). Strings from InstallShield may carry NUL padding.
+        // 
+        private string Helper_FixInstallShieldString(string strInstallShieldString)
+        {
+            if (String.IsNullOrEmpty(strInstallShieldString)) return "";
+            int iNul = strInstallShieldString.IndexOf((char)0);
+            return (iNul < 0) ? strInstallShieldString : strInstallShieldString.Substring(0, iNul);
+        }
+
+        // Name: Helper_GetOSVersion
+        // 
+        // Purpose: 
+        // 	Returns the OS version (0.0 when it cannot be read). Never throws.
+        // 
+        private Version Helper_GetOSVersion()
+        {
+            try
+            {
+                return System.Environment.OSVersion.Version;
+            }
+            catch
+            {
+                return new Version(0, 0);
+            }
+        }
+
+        // Name: Helper_Is64bitProcess
+        // 
+        // Return value:
+        //  -1 unknown (any failure), 0 32-bit process, 1 64-bit process
+        // 
+        private int Helper_Is64bitProcess(Process objProcess)
+        {
+            bool    bIsWow64 = false;
+
+            try
+            {
+                // A 32-bit OS runs 32-bit processes only (IsWow64Process gives FALSE there too).
+                if (!Environment.Is64BitOperatingSystem)
+                {
+                    return 0;
+                }
+
+                if (!IsWow64Process(objProcess.Handle, out bIsWow64))
+                {
+                    return -1;
+                }
+            }
+            catch
+            {
+                // E.g. access denied, or no kernel32 (not Windows).
+                return -1;
+            }
+
+            return bIsWow64 ? 0 : 1;
+        }
+
+        // Name: Helper_CanAccessModulesInfo
+        // 
+        // Purpose: 
+        // 	Checks whether Process.MainModule and Process.Modules can be read. Never throws.
+        // 
+        private bool Helper_CanAccessModulesInfo(Process objProcess)
+        {
+            try
+            {
+                return (objProcess.MainModule != null && objProcess.Modules != null);
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+        // Name: Helper_GetProcessFromID
+        // 
+        // Purpose: 
+        // 	Returns the process with the given ID, or null.
+        // 
+        private Process Helper_GetProcessFromID(int iProcessID)
+        {
+            try
+            {
+                return Process.GetProcessById(iProcessID);
+            }
+            catch
+            {
+                return null;
+            }
+        }
+
+        // Name: Helper_ProcessEvent_OutputDataReceived / Helper_ProcessEvent_ErrorDataReceived
+        // 
+        // Purpose: 
+        // 	Append each output line plus "\r\n" to g_sbRunProcessStdOutAndStdErr.
+        // 
+        private void Helper_ProcessEvent_OutputDataReceived(object sender, DataReceivedEventArgs e)
+        {
+            StringBuilder sb = g_sbRunProcessStdOutAndStdErr;
+
+            if (e.Data != null && sb != null)
+            {
+                lock (sb)
+                {
+                    sb.Append(e.Data + "\r\n");
+                }
+            }
+        }
+
+        private void Helper_ProcessEvent_ErrorDataReceived(object sender, DataReceivedEventArgs e)
+        {
+            Helper_ProcessEvent_OutputDataReceived(sender, e);
+        }
+
+        #endregion //Helpers
+
         #region "OS"
 
         // Name: OSGetWMIClassPropertyValue
@@ -203,7 +391,7 @@ namespace Priveren.InstallUtils
             { 
                 // The file is opened before any WMI work, so a bad path returns 2 without
                 // querying. The existing file is overwritten.
-                txtWriter = new StreamWriter(strOutputFile);
+                txtWriter = new StreamWriter(strOutputFileCleaned);
             }
             catch (Exception ex)
             {
@@ -742,7 +930,7 @@ namespace Priveren.InstallUtils
             { 
                 // The writer is created before querying, so an unwritable path returns 2 without
                 // touching WMI.
-                txtWriter = new StreamWriter(strOutputFile);
+                txtWriter = new StreamWriter(strOutputFileCleaned);
             }
             catch (Exception ex)
             {
@@ -1305,7 +1493,7 @@ namespace Priveren.InstallUtils
             // Open output.
             try 
             { 
-                txtWriter = new StreamWriter(strOutputFile);
+                txtWriter = new StreamWriter(strOutputFileCleaned);
             }
             catch (Exception ex)
             {
@@ -1423,7 +1611,7 @@ namespace Priveren.InstallUtils
             // Open output.
             try 
             { 
-                txtWriter = new StreamWriter(strOutputFile);
+                txtWriter = new StreamWriter(strOutputFileCleaned);
             }
             catch (Exception ex)
             {

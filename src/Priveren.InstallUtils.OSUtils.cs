@@ -1201,6 +1201,9 @@ namespace Priveren.InstallUtils
                         return 2;
                     }
 
+                    // The process has exited; this waits for the output handlers to finish.
+                    oProcessSearch.WaitForExit();
+
                     // The exit code is read only after HasExited is confirmed, because reading
                     // ExitCode on a running process throws.
                     if (0 != oProcessSearch.ExitCode)
@@ -1312,7 +1315,7 @@ namespace Priveren.InstallUtils
                                         {
                                             // Get Proc
                                             oProcess = Helper_GetProcessFromID(
-                                                Convert.ToInt16(strings[iPidIndex]));
+                                                Convert.ToInt32(strings[iPidIndex]));
 
                                             if (null != oProcess)
                                             {
