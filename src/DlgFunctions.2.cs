@@ -201,6 +201,7 @@ namespace Priveren.InstallUtils
             // prepare the button panel
             string[] str_buttons = buttoncaptions.Split(new char[] { '|' });
             List<Button> m_buttons = new List<Button>();
+            string clickedcaption = "";
 
             int highestbutton = 1;
             // Captions are split on '|' with empty entries kept, so "Yes||No" makes three buttons,
@@ -241,6 +242,8 @@ namespace Priveren.InstallUtils
                 button.Font = buttonfont;
                 button.TextAlign = ContentAlignment.MiddleCenter;
                 button.Text = t;
+                // A click records the caption, handed back once the window has closed, and closes it.
+                button.Click += delegate { clickedcaption = t; m_dlg.Close(); };
                 button.PerformLayout();
 
                 m_buttons.Add(button);
@@ -257,8 +260,6 @@ namespace Priveren.InstallUtils
 
             buttonpanel_height = 33;
 
-            MessageBox.Show("Text panel size: " + dialog_width + " X " + dialog_height + "\nButtons panel size: " + buttonpanel_width + " X " + buttonpanel_height + "\n");
-
             // After this step and the next one, dialog_width and buttonpanel_width are equal, both
             // the larger of the two. For example, 372 and 160 both become 372; 321 and 400 both
             // become 400.
@@ -267,8 +268,6 @@ namespace Priveren.InstallUtils
 
             if (buttonpanel_width < dialog_width)
                 buttonpanel_width = dialog_width;
-
-            MessageBox.Show("Text panel size: " + dialog_width + " X " + dialog_height + "\nButtons panel size: " + buttonpanel_width + " X " + buttonpanel_height + "\n");
 
            try
             {
@@ -421,8 +420,6 @@ namespace Priveren.InstallUtils
                 tl_topcontents.Controls.Add(tl_text, 0, 0);
                 tl_topcontents.Controls.Add(tl_buttons, 0, 1);
 
-                MessageBox.Show("Text panel size: " + tl_text.Width + " X " + tl_text.Height + "\nButtons panel size: " + tl_buttons.Width + " X " + tl_buttons.Height + "\nTop panel size: " + tl_topcontents.Width + " X " + tl_topcontents.Height);
-
                 // add our dialog panel to the base dialog,
                 //   and initialize base dialog with final pixel size
                 m_dlg.Controls.Add(tl_topcontents);
@@ -471,6 +468,7 @@ namespace Priveren.InstallUtils
                 break;
             }
 
+            strClickedButtonCaption = clickedcaption;
             return 0;
         }
 
