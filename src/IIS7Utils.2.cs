@@ -4,8 +4,6 @@ using System.IO;
 using System.ServiceProcess;
 using System.Security.Principal;
 using System.Management;
-using System.Management.Automation;
-using System.Management.Automation.Runspaces;
 using System.Security.AccessControl;
 using Microsoft.Web.Administration;
 using System.Diagnostics.Eventing.Reader;

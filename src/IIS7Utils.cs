@@ -21,6 +21,91 @@ namespace Priveren.InstallUtils
 {
     public partial class IIS7Utils
     {
+        // Gives the InstallShield string without the non-human-readable part: null, empty and
+        // NUL-leading input give "", otherwise the text is cut at the first NUL, so "abc\0junk"
+        // becomes "abc".
+        private string Helper_FixInstallShieldString(string strInstallShieldString)
+        {
+            if (string.IsNullOrEmpty(strInstallShieldString)) return "";
+            int iNul = strInstallShieldString.IndexOf((char)0);
+            return (iNul < 0) ? strInstallShieldString : strInstallShieldString.Substring(0, iNul);
+        }
+
+        // This function tells whether a configuration section is locked against web.config files at
+        // server level: its declaration says overrideModeDefault="Deny", or a <location> holds it
+        // with overrideMode="Deny".
+        // strSectionGroup - section group name (for example, 'system.webServer')
+        // strSection - section name (for example, 'defaultDocument')
+        // strLockedAt - (OUT) the configuration path that locks it (for example,
+        //               'MACHINE/WEBROOT/APPHOST' or 'MACHINE/WEBROOT/APPHOST/Default Web Site')
+        // Returns: 1 - the section is locked
+        // 0 - the section is not locked (or not declared)
+        public int IIS7ConfigSectionIsLocked(string strSectionGroup, string strSection, ref string strLockedAt)
+        {
+            string strGroupFixed = Helper_FixInstallShieldString(strSectionGroup).Trim('/');
+            string strSectionFixed = Helper_FixInstallShieldString(strSection);
+            const string strAppHostPath = "MACHINE/WEBROOT/APPHOST";
+
+            Microsoft.Web.Administration.Configuration config = new ServerManager().GetApplicationHostConfiguration();
+
+            SectionGroup group = config.RootSectionGroup;
+            foreach (string strName in strGroupFixed.Split('/'))
+            {
+                if (group != null) group = group.SectionGroups[strName];
+            }
+            SectionDefinition definition = (group == null) ? null : group.Sections[strSectionFixed];
+            if (definition == null) return 0;
+
+            if (string.Compare(definition.OverrideModeDefault, "Deny", true) == 0)
+            {
+                strLockedAt = strAppHostPath;
+                return 1;
+            }
+
+            foreach (string strLocation in config.GetLocationPaths())
+            {
+                if (config.GetSection(strGroupFixed + "/" + strSectionFixed, strLocation).OverrideMode == Microsoft.Web.Administration.OverrideMode.Deny)
+                {
+                    strLockedAt = (strLocation.Length == 0) ? strAppHostPath : strAppHostPath + "/" + strLocation;
+                    return 1;
+                }
+            }
+            return 0;
+        }
+
+        // Gives one line 'name=value (type: T)' for the virtual directory report, as IIS6Utils
+        // lists properties: a null value shows as "null", and a password is hidden.
+        private string Helper_GetConfigAttributeNameAndValue(ConfigurationAttribute attr)
+        {
+            object value = attr.Value;
+            string strValue = (value == null) ? "null" : value.ToString();
+            string strType = (value == null) ? "null" : value.GetType().ToString();
+            if (string.Equals(attr.Name, "password", StringComparison.OrdinalIgnoreCase))
+            {
+                // Do not retrieve the potential password of the user.
+                strValue = "**********";
+            }
+            return attr.Name + "=" + strValue + " (type: " + strType + ")";
+        }
+
+        // Adds one line per child element, depth first, named by its path under strParentPath
+        // (for example, '/images/limits') with its attributes, as IIS6Utils lists the children of
+        // a directory entry.
+        private void Helper_GetAllConfigElementsInfo(ConfigurationChildElementCollection elements, string strParentPath, ref List<string> listInfo)
+        {
+            foreach (Microsoft.Web.Administration.ConfigurationElement elem in elements)
+            {
+                string strPath = strParentPath.TrimEnd('/') + "/" + elem.ElementTagName;
+                List<string> listAttrs = new List<string>();
+                foreach (ConfigurationAttribute attr in elem.Attributes)
+                {
+                    listAttrs.Add(Helper_GetConfigAttributeNameAndValue(attr));
+                }
+                listInfo.Add(strPath + "  (" + string.Join(", ", listAttrs) + ")");
+                Helper_GetAllConfigElementsInfo(elem.ChildElements, strPath, ref listInfo);
+            }
+        }
+
         /// <summary>
         /// Lists every virtual directory of every site as "siteId@appPath@vdirPath|" records, with
         /// each record ending in '|', including the last. Returns 0 on success or 1 on an
@@ -299,10 +384,9 @@ namespace Priveren.InstallUtils
                                                 vdir.Attributes.Count);
                                             foreach (ConfigurationAttribute attr in vdir.Attributes)
                                             {
-                                                // The attribute text is passed as a format string,
-                                                // so any '{' or '}' in a value makes AppendFormat
-                                                // throw, which the outer catch reports as code 2.
-                                                strInfoBuf.AppendFormat("\t\t" + Helper_GetConfigAttributeNameAndValue(attr) + "\r\n");
+                                                // The attribute text is appended as it is, so a
+                                                // value holding '{' or '}' is listed like any other.
+                                                strInfoBuf.Append("\t\t" + Helper_GetConfigAttributeNameAndValue(attr) + "\r\n");
                                             }
                                         }
 
@@ -364,7 +448,7 @@ namespace Priveren.InstallUtils
                                                         {
                                                             foreach (Microsoft.Web.Administration.ConfigurationAttribute attr in configElem.Attributes)
                                                             {
-                                                                strInfoBuf.AppendFormat("\t\t\t\t" + Helper_GetConfigAttributeNameAndValue(attr) + "\r\n");
+                                                                strInfoBuf.Append("\t\t\t\t" + Helper_GetConfigAttributeNameAndValue(attr) + "\r\n");
                                                             }
                                                         }
                                                         catch (UnauthorizedAccessException UnauAcException)
@@ -484,10 +568,9 @@ namespace Priveren.InstallUtils
             string strVirtualDirWithSlash = "/" + Helper_FixInstallShieldString(strVirtualDir);
             StringBuilder vdirList = new StringBuilder();
 
-            // This checks the raw argument, not the fixed string as the sibling methods do, so
-            // input that Helper_FixInstallShieldString reduces to empty gets past this check and
-            // reaches ToInt64.
-            if (String.IsNullOrEmpty(strWebSiteID))
+            // This checks the fixed string, as the sibling methods do, so input that
+            // Helper_FixInstallShieldString reduces to empty is refused here.
+            if (String.IsNullOrEmpty(strSiteIDConverted))
             {
                 strErrorMsg = "Cannot get virtual directory info. Web Site ID is not specified.";
                 iRetVal = 1;

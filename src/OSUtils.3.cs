@@ -12,8 +12,6 @@ using System.DirectoryServices;
 using System.DirectoryServices.Protocols;
 using System.DirectoryServices.AccountManagement;
 using System.Data.Sql;
-using System.Management.Automation;
-using System.Management.Automation.Runspaces;
 using System.Security.Principal;
 
 namespace Priveren.InstallUtils
@@ -294,11 +292,11 @@ namespace Priveren.InstallUtils
         {
             if (Environment.UserInteractive)
             {
-                return 1;
+                return 0;
             }
             else
             {
-                return 0;
+                return 1;
             }
         }
 
