@@ -202,6 +202,18 @@ namespace Priveren.InstallUtils
 			base.OnFormClosing(e);
 		}
 
+		/// <summary>
+		/// Lets go of the message boxes the page owned while its fonts are alive: under Mono they
+		/// stay owned, and letting go of them from the finalizer lays out disposed fonts and ends
+		/// the process.
+		/// </summary>
+		protected override void OnFormClosed(FormClosedEventArgs e)
+		{
+			foreach (Form formOwned in this.OwnedForms)
+				formOwned.Owner = null;
+			base.OnFormClosed(e);
+		}
+
 		#region Windows Form Designer generated code
 		private void InitializeComponent()
 		{
