@@ -119,6 +119,10 @@ namespace Priveren.InstallUtils.Tests
 					if (c is Label || c.GetType().Name.Contains("Label"))
 						answer.Text += c.Text;
 				}
+				// Mono's message box draws its text itself, without a label.
+				FieldInfo textField = box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+				if (textField != null)
+					answer.Text += (string)textField.GetValue(box);
 				Button button = box.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == strButton);
 				button.PerformClick();
 			};

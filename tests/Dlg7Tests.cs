@@ -114,7 +114,8 @@ namespace Priveren.InstallUtils.Tests
 				DialogDriver.Click(dlg, "button_Next");
 			});
 			Assert.Equal("Mismatch", mismatch.Title);
-			Assert.Equal("Password", nonAscii.Title);
+			Assert.Equal("The passwords do not match.", mismatch.Text);
+			Assert.Equal("ASCII only", nonAscii.Text);
 			Assert.Equal(1, r);
 			Assert.Equal("new", pw);
 			Assert.Equal(2, opt);
@@ -149,6 +150,7 @@ namespace Priveren.InstallUtils.Tests
 				DialogDriver.Click(dlg, "button_Back");
 			});
 			Assert.Equal("Name", answer.Title);
+			Assert.Equal("Plain letters", answer.Text);
 			Assert.Equal(12, r);
 
 			r = DialogDriver.Run<DlgUserPassword, int>(() => new DlgFunctions().IUCS_ShowDialogUserPassword(0, "", ref user, ref pw, ref err), dlg => DialogDriver.Click(dlg, "button_Next"));
