@@ -44,9 +44,9 @@ namespace Priveren.InstallUtils
 
             strIunConfig = Helper_FixInstallShieldString(strConfig);
 
-            // The result of this call is discarded, so the dropdown items are split below exactly
-            // as the caller passed them.
-            Helper_FixInstallShieldString(strDropDownBoxesItems);
+            // The dropdown items are cleaned of the installer's padding before they are split
+            // below.
+            strDropDownBoxesItems = Helper_FixInstallShieldString(strDropDownBoxesItems);
 
             pstrFirstName = Helper_FixInstallShieldString(strFirstName);
             pstrLastName = Helper_FixInstallShieldString(strLastName);
