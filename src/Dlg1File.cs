@@ -58,13 +58,7 @@ namespace Priveren.InstallUtils
 		/// </summary>
 		private void button_Browse_Click(object sender, EventArgs e)
 		{
-			using (OpenFileDialog dlgFile = new OpenFileDialog())
-			{
-				dlgFile.Filter = m_strFileBrowseFilter;
-				dlgFile.FileName = textBox_File.Text;
-				if (dlgFile.ShowDialog(this) == DialogResult.OK)
-					textBox_File.Text = dlgFile.FileName;
-			}
+			Helper_BrowseFile(this, textBox_File, m_strFileBrowseFilter);
 		}
 
 		/// <summary>

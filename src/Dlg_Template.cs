@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -177,6 +178,47 @@ namespace Priveren.InstallUtils
 				if (dlgFolder.ShowDialog(owner) == DialogResult.OK)
 					textBox.Text = dlgFolder.SelectedPath;
 			}
+		}
+
+		/// <summary>
+		/// Lets the user pick a file, starting at the box's file; the filter applies when given.
+		/// </summary>
+		protected static void Helper_BrowseFile(IWin32Window owner, TextBox textBox, string strFilter)
+		{
+			using (OpenFileDialog dlgOpen = new OpenFileDialog())
+			{
+				if (strFilter.Length > 0)
+					dlgOpen.Filter = strFilter;
+				dlgOpen.FileName = textBox.Text;
+				if (dlgOpen.ShowDialog(owner) == DialogResult.OK)
+					textBox.Text = dlgOpen.FileName;
+			}
+		}
+
+		/// <summary>
+		/// Fills the drop-down with ID and caption pairs, showing the captions, and selects the
+		/// item of strSelectedID; with no such item nothing is selected.
+		/// </summary>
+		protected static void Helper_FillComboBox(ComboBox comboBox, IEnumerable<KeyValuePair<string, string>> items, string strSelectedID)
+		{
+			comboBox.DisplayMember = "Value";
+			comboBox.Items.Clear();
+			foreach (KeyValuePair<string, string> item in items)
+			{
+				int iIndex = comboBox.Items.Add(item);
+				if ((item.Key == strSelectedID) && (comboBox.SelectedIndex < 0))
+					comboBox.SelectedIndex = iIndex;
+			}
+		}
+
+		/// <summary>
+		/// The ID of the selected item, "" when nothing is selected.
+		/// </summary>
+		protected static string Helper_GetSelectedID(ComboBox comboBox)
+		{
+			if (comboBox.SelectedItem == null)
+				return "";
+			return ((KeyValuePair<string, string>)comboBox.SelectedItem).Key;
 		}
 
 		private static bool Helper_IsASCII(string strText)
