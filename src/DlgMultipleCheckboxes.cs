@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace Priveren.InstallUtils
@@ -50,23 +51,8 @@ namespace Priveren.InstallUtils
 
 			label_Explanation.Text = m_strExplanation;
 
-			// The boxes are stacked in a scrolling panel; each is named after its ID.
-			int iTop = 0;
-			foreach (Dictionary<string, string> dictEntry in DlgDownloadAndInstallConsts.Helper_ParseProductsInfo(m_strCheckboxesInfo))
-			{
-				string strID = dictEntry[DlgDownloadAndInstallConsts.PRODUCT_INFO_ID];
-				IPCheckBox checkBox_Entry = new IPCheckBox();
-				checkBox_Entry.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel);
-				checkBox_Entry.ForeColor = System.Drawing.Color.FromArgb(79, 80, 81);
-				checkBox_Entry.Location = new System.Drawing.Point(0, iTop);
-				checkBox_Entry.Size = new System.Drawing.Size(490, 24);
-				checkBox_Entry.Name = "checkBox_" + strID;
-				checkBox_Entry.Tag = strID;
-				checkBox_Entry.Text = dictEntry[DlgDownloadAndInstallConsts.PRODUCT_INFO_NAME];
-				checkBox_Entry.Checked = m_strSelectedCheckboxes.Contains("|" + strID + "|");
-				panel_Checkboxes.Controls.Add(checkBox_Entry);
-				iTop += 28;
-			}
+			Helper_AddCheckBoxes(panel_Checkboxes, DlgDownloadAndInstallConsts.Helper_ParseProductsInfo(m_strCheckboxesInfo).Select(dictEntry =>
+				new KeyValuePair<string, string>(dictEntry[DlgDownloadAndInstallConsts.PRODUCT_INFO_ID], dictEntry[DlgDownloadAndInstallConsts.PRODUCT_INFO_NAME])), m_strSelectedCheckboxes);
 
 			return iRet;
 		}
@@ -81,13 +67,7 @@ namespace Priveren.InstallUtils
 		/// </summary>
 		private void DlgMultipleCheckboxes_FormClosing(object sender, FormClosingEventArgs e)
 		{
-			string strSelected = "";
-			foreach (CheckBox checkBox_Entry in panel_Checkboxes.Controls)
-			{
-				if (checkBox_Entry.Checked)
-					strSelected += checkBox_Entry.Tag + "|";
-			}
-			m_strSelectedCheckboxes = (strSelected.Length > 0) ? "|" + strSelected : "";
+			m_strSelectedCheckboxes = Helper_GetCheckedIDs(panel_Checkboxes);
 		}
 
 		/// <summary>

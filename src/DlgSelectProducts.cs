@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -50,24 +51,8 @@ namespace Priveren.InstallUtils
 
 			label_Explanation.Text = m_strExplanation;
 
-			panel_Products.Controls.Clear();
-			int iTop = 0;
-			foreach (Dictionary<string, string> dictProduct in DlgDownloadAndInstallConsts.Helper_ParseProductsInfo(m_strProductsInfo))
-			{
-				string strID = dictProduct[DlgDownloadAndInstallConsts.PRODUCT_INFO_ID];
-				IPCheckBox checkBox_Product = new IPCheckBox();
-				checkBox_Product.Font = new Font("Arial", 12F, FontStyle.Regular, GraphicsUnit.Pixel);
-				checkBox_Product.ForeColor = Color.FromArgb(79, 80, 81);
-				checkBox_Product.IPUseCustom = false;
-				checkBox_Product.Location = new Point(0, iTop);
-				checkBox_Product.Name = "checkBox_" + strID;
-				checkBox_Product.Size = new Size(490, 22);
-				checkBox_Product.Tag = strID;
-				checkBox_Product.Text = dictProduct[DlgDownloadAndInstallConsts.PRODUCT_INFO_NAME];
-				checkBox_Product.Checked = m_strSelectedProducts.Contains("|" + strID + "|");
-				panel_Products.Controls.Add(checkBox_Product);
-				iTop += 25;
-			}
+			Helper_AddCheckBoxes(panel_Products, DlgDownloadAndInstallConsts.Helper_ParseProductsInfo(m_strProductsInfo).Select(dictProduct =>
+				new KeyValuePair<string, string>(dictProduct[DlgDownloadAndInstallConsts.PRODUCT_INFO_ID], dictProduct[DlgDownloadAndInstallConsts.PRODUCT_INFO_NAME])), m_strSelectedProducts);
 
 			button_Refresh.Visible = !m_bHideRefreshButton;
 
@@ -84,13 +69,7 @@ namespace Priveren.InstallUtils
 		/// </summary>
 		private void DlgSelectProducts_FormClosing(object sender, FormClosingEventArgs e)
 		{
-			string strSelected = "";
-			foreach (CheckBox checkBox_Product in panel_Products.Controls)
-			{
-				if (checkBox_Product.Checked)
-					strSelected += "|" + checkBox_Product.Tag;
-			}
-			m_strSelectedProducts = (strSelected.Length > 0) ? strSelected + "|" : "";
+			m_strSelectedProducts = Helper_GetCheckedIDs(panel_Products);
 		}
 
 		/// <summary>

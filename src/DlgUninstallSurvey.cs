@@ -1,5 +1,5 @@
 using System;
-using System.Drawing;
+using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Xml;
 
@@ -54,21 +54,10 @@ namespace Priveren.InstallUtils
 				return 1;
 			}
 
-			panel_Reasons.Controls.Clear();
-			int iTop = 0;
+			List<KeyValuePair<string, string>> listReasons = new List<KeyValuePair<string, string>>();
 			foreach (XmlElement xmlReason in xmlSurvey.SelectNodes("//Reason"))
-			{
-				IPCheckBox checkBox_Reason = new IPCheckBox();
-				checkBox_Reason.Font = new Font("Arial", 12F, FontStyle.Regular, GraphicsUnit.Pixel);
-				checkBox_Reason.ForeColor = Color.FromArgb(79, 80, 81);
-				checkBox_Reason.Location = new Point(0, iTop);
-				checkBox_Reason.Size = new Size(490, 22);
-				checkBox_Reason.Name = xmlReason.GetAttribute("ID");
-				checkBox_Reason.Text = xmlReason.GetAttribute("Caption");
-				checkBox_Reason.Checked = m_strSelectedReasonIDs.Contains("|" + checkBox_Reason.Name + "|");
-				panel_Reasons.Controls.Add(checkBox_Reason);
-				iTop += 24;
-			}
+				listReasons.Add(new KeyValuePair<string, string>(xmlReason.GetAttribute("ID"), xmlReason.GetAttribute("Caption")));
+			Helper_AddCheckBoxes(panel_Reasons, listReasons, m_strSelectedReasonIDs);
 			textBox_Comment.Text = m_strGeneralComment;
 
 			return 0;
@@ -94,14 +83,7 @@ namespace Priveren.InstallUtils
 				this.DialogResult = DialogResult.None;
 				return;
 			}
-			m_strSelectedReasonIDs = "";
-			foreach (CheckBox checkBox_Reason in panel_Reasons.Controls)
-			{
-				if (checkBox_Reason.Checked)
-					m_strSelectedReasonIDs += "|" + checkBox_Reason.Name;
-			}
-			if (m_strSelectedReasonIDs.Length > 0)
-				m_strSelectedReasonIDs += "|";
+			m_strSelectedReasonIDs = Helper_GetCheckedIDs(panel_Reasons);
 			m_strGeneralComment = textBox_Comment.Text;
 		}
 

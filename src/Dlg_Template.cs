@@ -221,6 +221,44 @@ namespace Priveren.InstallUtils
 			return ((KeyValuePair<string, string>)comboBox.SelectedItem).Key;
 		}
 
+		/// <summary>
+		/// Fills the panel with a check box for each (ID, caption) item, one under the other,
+		/// checked where its ID stands in strSelectedIDs ("|id|id|").
+		/// </summary>
+		protected static void Helper_AddCheckBoxes(Panel panel, IEnumerable<KeyValuePair<string, string>> items, string strSelectedIDs)
+		{
+			panel.Controls.Clear();
+			int iTop = 0;
+			foreach (KeyValuePair<string, string> item in items)
+			{
+				IPCheckBox checkBox_Item = new IPCheckBox();
+				checkBox_Item.Font = new Font("Arial", 12F, FontStyle.Regular, GraphicsUnit.Pixel);
+				checkBox_Item.ForeColor = Color.FromArgb(79, 80, 81);
+				checkBox_Item.Location = new Point(0, iTop);
+				checkBox_Item.Size = new Size(490, 22);
+				checkBox_Item.Name = "checkBox_" + item.Key;
+				checkBox_Item.Tag = item.Key;
+				checkBox_Item.Text = item.Value;
+				checkBox_Item.Checked = strSelectedIDs.Contains("|" + item.Key + "|");
+				panel.Controls.Add(checkBox_Item);
+				iTop += 25;
+			}
+		}
+
+		/// <summary>
+		/// The IDs of the panel's checked boxes as "|id|id|", "" when none is checked.
+		/// </summary>
+		protected static string Helper_GetCheckedIDs(Panel panel)
+		{
+			string strIDs = "";
+			foreach (CheckBox checkBox_Item in panel.Controls)
+			{
+				if (checkBox_Item.Checked)
+					strIDs += "|" + checkBox_Item.Tag;
+			}
+			return (strIDs.Length > 0) ? strIDs + "|" : "";
+		}
+
 		private static bool Helper_IsASCII(string strText)
 		{
 			foreach (char ch in strText)
