@@ -125,31 +125,27 @@ namespace Priveren.InstallUtils.Tests
 		}
 
 		/// <summary>
-		/// Types the path into the next file dialog and clicks its Open or Save button; call before
-		/// the click that opens it.
+		/// Hands the folder or file chooser that the next click opens (Mono's CommonDialog form) to act.
 		/// </summary>
-		public static void AnswerFileDialog(string strPath)
+		public static void OnChooser(Action<Form> act)
 		{
 			Timer timer = new Timer();
 			timer.Interval = 50;
 			timer.Tick += delegate
 			{
-				Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "DialogForm");
-				if (box == null)
+				Form chooser = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "DialogForm");
+				if (chooser == null)
 					return;
 				timer.Stop();
 				timer.Dispose();
-				// Mono's file dialog: the file name box is the plain editable combo box.
-				Control[] all = Descendants(box);
-				all.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = strPath;
-				all.OfType<Button>().First(b => b.Text.Contains("Save") || b.Text.Contains("Open")).PerformClick();
+				act(chooser);
 			};
 			timer.Start();
 		}
 
-		private static Control[] Descendants(Control parent)
+		public static void ClickButton(Form form, string strText)
 		{
-			return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c))).ToArray();
+			form.Controls.OfType<Button>().First(b => b.Text == strText).PerformClick();
 		}
 
 		public class MessageBoxAnswer

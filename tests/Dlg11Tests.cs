@@ -36,7 +36,11 @@ namespace Priveren.InstallUtils.Tests
 				"StaticText1=Server: web01@@Nle~~nlE@@Port: 443|Button1Caption=Save...", ref strErr), dlg =>
 			{
 				Assert.Equal("Save...", DialogDriver.Get<Button>(dlg, "button_SaveAs").Text);
-				DialogDriver.AnswerFileDialog(strFile);
+				DialogDriver.OnChooser(chooser =>
+				{
+					chooser.Controls.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = strFile;
+					DialogDriver.ClickButton(chooser, "Save");
+				});
 				DialogDriver.Click(dlg, "button_SaveAs");
 				DialogDriver.Click(dlg, "button_Back");
 			});

@@ -8,30 +8,6 @@ namespace Priveren.InstallUtils.Tests
 {
 	public class Dlg4Tests
 	{
-		/// <summary>
-		/// Hands the folder or file chooser that the next click opens (Mono's CommonDialog form) to act.
-		/// </summary>
-		private static void OnChooser(Action<Form> act)
-		{
-			Timer timer = new Timer();
-			timer.Interval = 50;
-			timer.Tick += delegate
-			{
-				Form chooser = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "DialogForm");
-				if (chooser == null)
-					return;
-				timer.Stop();
-				timer.Dispose();
-				act(chooser);
-			};
-			timer.Start();
-		}
-
-		private static void ClickButton(Form form, string strText)
-		{
-			form.Controls.OfType<Button>().First(b => b.Text == strText).PerformClick();
-		}
-
 		[Fact]
 		public void Folder1BrowsePutsChoiceInBox()
 		{
@@ -43,11 +19,11 @@ namespace Priveren.InstallUtils.Tests
 				Assert.Equal("/tmp", box.Text);
 				Assert.Equal(40, box.MaxLength);
 				Assert.Equal("Pick", DialogDriver.Get<Button>(dlg, "button_Browse").Text);
-				OnChooser(chooser =>
+				DialogDriver.OnChooser(chooser =>
 				{
 					TreeView tree = chooser.Controls.OfType<TreeView>().First();
 					tree.SelectedNode = tree.Nodes[0].Nodes.Cast<TreeNode>().First(n => n.Text == "Personal");
-					ClickButton(chooser, "OK");
+					DialogDriver.ClickButton(chooser, "OK");
 				});
 				DialogDriver.Click(dlg, "button_Browse");
 				DialogDriver.Click(dlg, "button_Next");
@@ -80,12 +56,12 @@ namespace Priveren.InstallUtils.Tests
 			string[] filters = null;
 			int r = DialogDriver.Run<Dlg1File, int>(() => new DlgFunctions().IUCS_ShowDialog1File(0, "FileBrowseFilter1=Text files (*.txt)||*.txt||All files||*.*", ref strFile, ref strErr), dlg =>
 			{
-				OnChooser(chooser =>
+				DialogDriver.OnChooser(chooser =>
 				{
 					ComboBox[] combos = chooser.Controls.OfType<ComboBox>().Where(c => c.GetType() == typeof(ComboBox)).ToArray();
 					filters = combos.First(c => c.DropDownStyle == ComboBoxStyle.DropDownList).Items.Cast<object>().Select(o => o.ToString()).ToArray();
 					combos.First(c => c.DropDownStyle != ComboBoxStyle.DropDownList).Text = strPick;
-					ClickButton(chooser, "Open");
+					DialogDriver.ClickButton(chooser, "Open");
 				});
 				DialogDriver.Click(dlg, "button_Browse");
 				DialogDriver.Click(dlg, "button_Next");
