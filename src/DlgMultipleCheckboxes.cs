@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Windows.Forms;
 
 namespace Priveren.InstallUtils
@@ -51,8 +50,7 @@ namespace Priveren.InstallUtils
 
 			label_Explanation.Text = m_strExplanation;
 
-			Helper_AddCheckBoxes(panel_Checkboxes, DlgDownloadAndInstallConsts.Helper_ParseProductsInfo(m_strCheckboxesInfo).Select(dictEntry =>
-				new KeyValuePair<string, string>(dictEntry[DlgDownloadAndInstallConsts.PRODUCT_INFO_ID], dictEntry[DlgDownloadAndInstallConsts.PRODUCT_INFO_NAME])), m_strSelectedCheckboxes);
+			Helper_AddCheckBoxes(panel_Checkboxes, Helper_ProductsInfoItems(m_strCheckboxesInfo), m_strSelectedCheckboxes);
 
 			return iRet;
 		}

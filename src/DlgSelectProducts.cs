@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -51,8 +50,7 @@ namespace Priveren.InstallUtils
 
 			label_Explanation.Text = m_strExplanation;
 
-			Helper_AddCheckBoxes(panel_Products, DlgDownloadAndInstallConsts.Helper_ParseProductsInfo(m_strProductsInfo).Select(dictProduct =>
-				new KeyValuePair<string, string>(dictProduct[DlgDownloadAndInstallConsts.PRODUCT_INFO_ID], dictProduct[DlgDownloadAndInstallConsts.PRODUCT_INFO_NAME])), m_strSelectedProducts);
+			Helper_AddCheckBoxes(panel_Products, Helper_ProductsInfoItems(m_strProductsInfo), m_strSelectedProducts);
 
 			button_Refresh.Visible = !m_bHideRefreshButton;
 

@@ -246,6 +246,15 @@ namespace Priveren.InstallUtils
 		}
 
 		/// <summary>
+		/// The (ID, name) items of a products-info string, for Helper_AddCheckBoxes.
+		/// </summary>
+		protected static IEnumerable<KeyValuePair<string, string>> Helper_ProductsInfoItems(string strProductsInfo)
+		{
+			foreach (Dictionary<string, string> dictProduct in DlgDownloadAndInstallConsts.Helper_ParseProductsInfo(strProductsInfo))
+				yield return new KeyValuePair<string, string>(dictProduct[DlgDownloadAndInstallConsts.PRODUCT_INFO_ID], dictProduct[DlgDownloadAndInstallConsts.PRODUCT_INFO_NAME]);
+		}
+
+		/// <summary>
 		/// The IDs of the panel's checked boxes as "|id|id|", "" when none is checked.
 		/// </summary>
 		protected static string Helper_GetCheckedIDs(Panel panel)
