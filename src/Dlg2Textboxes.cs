@@ -5,7 +5,7 @@ namespace Priveren.InstallUtils
 {
 	/// <summary>
 	/// Wizard page with an explanation and two captioned text boxes. Dlg2Textboxes_2,
-	/// Dlg2Textboxes3 and Dlg3Textboxes build on it.
+	/// Dlg2Textboxes3, Dlg3Textboxes and DlgSimpleCreds build on it.
 	/// </summary>
 	public class Dlg2Textboxes : Dlg_Template
 	{
@@ -25,10 +25,10 @@ namespace Priveren.InstallUtils
 		/// </summary>
 		private System.ComponentModel.IContainer components = null;
 		private IPLabel label_Explanation;
-		private IPLabel label_Textbox1Caption;
-		private IPTextBox textBox_Edit1;
-		private IPLabel label_Textbox2Caption;
-		private IPTextBox textBox_Edit2;
+		protected IPLabel label_Textbox1Caption;
+		protected IPTextBox textBox_Edit1;
+		protected IPLabel label_Textbox2Caption;
+		protected IPTextBox textBox_Edit2;
 
 		public Dlg2Textboxes()
 		{

@@ -245,6 +245,9 @@ namespace Priveren.InstallUtils
                 // A click records the caption, handed back once the window has closed, and closes it.
                 button.Click += delegate { clickedcaption = t; m_dlg.Close(); };
                 button.PerformLayout();
+                // What AutoSize gives the button, set here as Mono does not size a button without a
+                // parent; the columns below are sized from it.
+                button.Size = button.PreferredSize;
 
                 m_buttons.Add(button);
                 highestbutton++;
@@ -419,6 +422,8 @@ namespace Priveren.InstallUtils
 
                 tl_topcontents.Controls.Add(tl_text, 0, 0);
                 tl_topcontents.Controls.Add(tl_buttons, 0, 1);
+                // The form starts at the panels' size, as AutoSize does not grow a form under Mono.
+                m_dlg.ClientSize = tl_topcontents.Size;
 
                 // add our dialog panel to the base dialog,
                 //   and initialize base dialog with final pixel size

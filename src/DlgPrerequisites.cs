@@ -96,6 +96,7 @@ namespace Priveren.InstallUtils
 				label_Prereq.Name = "label_Prereq" + iEntry;
 				label_Prereq.Size = new Size(465, 20);
 				label_Prereq.Text = strText;
+				label_Prereq.ForeColor = Helper_GetStatusColor((OverallStatus)iStatus);
 				label_Prereq.VerticalTextAlign = IPLabel.TextAlign.middle;
 				panel_Prereqs.Controls.Add(pictureBox_Prereq);
 				panel_Prereqs.Controls.Add(label_Prereq);

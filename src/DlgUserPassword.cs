@@ -23,9 +23,9 @@ namespace Priveren.InstallUtils
 		private System.ComponentModel.IContainer components = null;
 		private IPLabel label_Explanation;
 		private IPLabel label_User;
-		private IPTextBox textBox_User;
+		protected IPTextBox textBox_User;
 		private IPLabel label_Password;
-		private IPTextBox textBox_Password;
+		protected IPTextBox textBox_Password;
 
 		public DlgUserPassword()
 		{
@@ -75,14 +75,14 @@ namespace Priveren.InstallUtils
 
 		/// <summary>
 		/// Copies the boxes back for every way of closing; on Next a failed credential check keeps
-		/// the page open.
+		/// the page open. Disabled boxes (DlgUserPasswordCheckbox's Windows sign-in) are not checked.
 		/// </summary>
 		private void DlgUserPassword_FormClosing(object sender, FormClosingEventArgs e)
 		{
 			m_strUser = textBox_User.Text;
 			m_strPassword = textBox_Password.Text;
 
-			if (this.DialogResult == DialogResult.OK && !Helper_CheckCredentials(m_strUser, m_strPassword, Helper_GetPasswordConfirmation()))
+			if (this.DialogResult == DialogResult.OK && textBox_User.Enabled && !Helper_CheckCredentials(m_strUser, m_strPassword, Helper_GetPasswordConfirmation()))
 			{
 				e.Cancel = true;
 				this.DialogResult = DialogResult.None;

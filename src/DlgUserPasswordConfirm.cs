@@ -79,7 +79,7 @@ namespace Priveren.InstallUtils
 			this.label_Confirm.Location = new System.Drawing.Point(225, 315);
 			this.label_Confirm.Name = "label_Confirm";
 			this.label_Confirm.Size = new System.Drawing.Size(312, 15);
-			this.label_Confirm.TabIndex = 1;
+			this.label_Confirm.TabIndex = 6;
 			// 
 			// textBox_Confirm
 			// 
@@ -90,7 +90,7 @@ namespace Priveren.InstallUtils
 			this.textBox_Confirm.Location = new System.Drawing.Point(225, 332);
 			this.textBox_Confirm.Name = "textBox_Confirm";
 			this.textBox_Confirm.Size = new System.Drawing.Size(312, 21);
-			this.textBox_Confirm.TabIndex = 2;
+			this.textBox_Confirm.TabIndex = 7;
 			// 
 			// label_Footnote
 			// 
@@ -98,7 +98,7 @@ namespace Priveren.InstallUtils
 			this.label_Footnote.Location = new System.Drawing.Point(225, 440);
 			this.label_Footnote.Name = "label_Footnote";
 			this.label_Footnote.Size = new System.Drawing.Size(513, 50);
-			this.label_Footnote.TabIndex = 3;
+			this.label_Footnote.TabIndex = 8;
 			// 
 			// DlgUserPasswordConfirm
 			// 

@@ -299,12 +299,13 @@ namespace Priveren.InstallUtils
 
 		/// <summary>
 		/// Cancel and the close box ask first while m_bConfirmDlgClosing holds; "No" keeps the page
-		/// open. The pages' own FormClosing handlers run after this.
+		/// open. The pages' own FormClosing handlers run after this. On .NET Framework a modal page
+		/// closed by setting DialogResult gets CloseReason.None, so Cancel is told by its result.
 		/// </summary>
 		protected override void OnFormClosing(FormClosingEventArgs e)
 		{
-			if (m_bConfirmDlgClosing && (e.CloseReason == CloseReason.UserClosing) &&
-				((this.DialogResult == DialogResult.Cancel) || (this.DialogResult == DialogResult.None)))
+			if (m_bConfirmDlgClosing && ((this.DialogResult == DialogResult.Cancel) ||
+				((e.CloseReason == CloseReason.UserClosing) && (this.DialogResult == DialogResult.None))))
 			{
 				if (MessageBox.Show(this, m_strMsg_FormClosing, m_strMsgBoxTitle_FormClosing, MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
 				{

@@ -97,6 +97,23 @@ namespace Priveren.InstallUtils.Tests
 		}
 
 		/// <summary>
+		/// Types each text into the focused box, pressing Tab between them as a user does: the key
+		/// goes through the focused control's key handling to the page's tab order.
+		/// </summary>
+		public static void TypeWithTabs(Form form, params string[] texts)
+		{
+			for (int i = 0; i < texts.Length; i++)
+			{
+				if (i > 0)
+				{
+					Message msgTab = Message.Create(form.ActiveControl.Handle, 0x0100 /* WM_KEYDOWN */, (IntPtr)Keys.Tab, IntPtr.Zero);
+					form.ActiveControl.PreProcessMessage(ref msgTab);
+				}
+				((TextBoxBase)form.ActiveControl).SelectedText = texts[i];
+			}
+		}
+
+		/// <summary>
 		/// Answers the next message box with the button of that caption and returns its text
 		/// through the holder; call before the click that opens it.
 		/// </summary>

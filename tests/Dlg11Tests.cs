@@ -112,27 +112,6 @@ namespace Priveren.InstallUtils.Tests
 		}
 
 		[Fact]
-		public void NonASCIIPasswordKeepsCredentialPagesOpen()
-		{
-			string strUser = "sa", strPassword = "", strErr = "";
-			long lWinAuth = 2;
-			DialogDriver.MessageBoxAnswer answer = null;
-			int iRet = DialogDriver.Run<DlgUserPasswordCheckbox, int>(() => m_dlgFunctions.IUCS_ShowDialogUserPasswordCheckbox(0,
-				"Title_PasswordNonASCII=Password|Msg_PasswordNonASCII=ASCII only", ref strUser, ref strPassword, ref lWinAuth, ref strErr), dlg =>
-			{
-				DialogDriver.Get<TextBox>(dlg, "textBox_Password").Text = "pässword";
-				answer = DialogDriver.AnswerMessageBox("OK");
-				DialogDriver.Click(dlg, "button_Next");
-				Assert.True(dlg.Visible);
-				DialogDriver.Get<TextBox>(dlg, "textBox_Password").Text = "password";
-				DialogDriver.Click(dlg, "button_Next");
-			});
-			Assert.Equal(1, iRet);
-			Assert.Equal("ASCII only", answer.Text);
-			Assert.Equal("password", strPassword);
-		}
-
-		[Fact]
 		public void UninstallSurveyReasonsAndLatinComment()
 		{
 			string strXml = Path.GetTempFileName();

@@ -14,14 +14,22 @@ namespace Priveren.InstallUtils.Tests
 		public void MessageDialogHandsBackClickedCaption()
 		{
 			string cap = "", err = "";
-			int r = DialogDriver.Run<Form, int>(() => new DlgFunctions().IUCS_ShowMessageDialog(0, "Question", "", "Continue?", "Yes|No|Later", ref cap, ref err), dlg =>
+			string text = "Setup found settings from an earlier installation. Do you want to keep them for this one, or start over?";
+			int r = DialogDriver.Run<Form, int>(() => new DlgFunctions().IUCS_ShowMessageDialog(0, "Question", "", text, "Keep settings|Discard settings|No", ref cap, ref err), dlg =>
 			{
 				Assert.Equal("Question", dlg.Text);
-				Assert.Equal("Later", DialogDriver.Get<Button>(dlg, "button_3").Text);
+				Label label = DialogDriver.Get<Label>(dlg, "label_Text");
+				Assert.True(dlg.ClientRectangle.Contains(dlg.RectangleToClient(label.RectangleToScreen(label.ClientRectangle))));
+				// Every button lies inside the window and is wide enough for its whole caption.
+				foreach (Button button in new[] { "button_1", "button_2", "button_3" }.Select(name => DialogDriver.Get<Button>(dlg, name)))
+				{
+					Assert.True(dlg.ClientRectangle.Contains(dlg.RectangleToClient(button.RectangleToScreen(button.ClientRectangle))), button.Text + " lies outside the window");
+					Assert.True(button.Width >= TextRenderer.MeasureText(button.Text, button.Font).Width, button.Text + " is clipped");
+				}
 				DialogDriver.Click(dlg, "button_2");
 			});
 			Assert.Equal(0, r);
-			Assert.Equal("No", cap);
+			Assert.Equal("Discard settings", cap);
 		}
 
 		[Fact]

@@ -167,18 +167,18 @@ namespace Priveren.InstallUtils.Tests
 			{
 				Assert.Equal("Again:", DialogDriver.Get<IPLabel>(dlg, "label_Confirm").Text);
 				Assert.Equal("Note", DialogDriver.Get<IPLabel>(dlg, "label_Footnote").Text);
-				Type(dlg, "textBox_User", "bob");
-				Type(dlg, "textBox_Password", "a");
+				// Typed as a user would: the cursor starts in the user box, Tab goes to the password, then the confirmation.
+				DialogDriver.TypeWithTabs(dlg, "alice", "pw3", "pw4");
 				answer = DialogDriver.AnswerMessageBox("OK");
 				DialogDriver.Click(dlg, "button_Next");
 				Assert.True(dlg.Visible);
-				Type(dlg, "textBox_Confirm", "a");
+				Type(dlg, "textBox_Confirm", "pw3");
 				DialogDriver.Click(dlg, "button_Next");
 			});
 			Assert.True(answer.Shown);
 			Assert.Equal(1, r);
-			Assert.Equal("bob", user);
-			Assert.Equal("a", pw);
+			Assert.Equal("alice", user);
+			Assert.Equal("pw3", pw);
 		}
 
 		[Fact]

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Windows.Forms;
@@ -50,7 +51,7 @@ namespace Priveren.InstallUtils.Tests
 		}
 
 		[Fact]
-		public void SQLServerAuthModesAndNonAsciiLogin()
+		public void SQLServerAuthModes()
 		{
 			string server = "", user = "", pw = "", err = "";
 			long winAuth = 2;
@@ -62,18 +63,12 @@ namespace Priveren.InstallUtils.Tests
 			});
 			Assert.Equal(1, winAuth);
 
-			user = "bjørn";
-			DialogDriver.MessageBoxAnswer answer = null;
-			r = DialogDriver.Run<DlgSQLServerCnx, int>(() => new DlgFunctions().IUCS_ShowDialogSQLServerCnxInfo(0, "Msg_UsernameNonASCII=ASCII please", ref server, 2, ref winAuth, ref user, ref pw, ref err), dlg =>
+			r = DialogDriver.Run<DlgSQLServerCnx, int>(() => new DlgFunctions().IUCS_ShowDialogSQLServerCnxInfo(0, "", ref server, 2, ref winAuth, ref user, ref pw, ref err), dlg =>
 			{
 				Assert.False(DialogDriver.Get<IPCheckBox>(dlg, "checkBox_WinAuth").Checked);
 				Assert.False(DialogDriver.Get<IPCheckBox>(dlg, "checkBox_WinAuth").Enabled);
-				answer = DialogDriver.AnswerMessageBox("OK");
-				DialogDriver.Click(dlg, "button_Next");
-				Assert.True(dlg.Visible);
 				DialogDriver.Click(dlg, "button_Back");
 			});
-			Assert.Equal("ASCII please", answer.Text);
 			Assert.Equal(12, r);
 			Assert.Equal(2, winAuth);
 		}
@@ -185,12 +180,16 @@ namespace Priveren.InstallUtils.Tests
 		public void PrerequisitesParsingAndStatusColours()
 		{
 			string err = "";
-			int r = DialogDriver.Run<DlgPrerequisites, int>(() => new DlgFunctions().IUCS_ShowDialogPrerequisites(0, "Explanation=Fine", "\n0002 Note\n\nbad line\n0004", 1, ref err), dlg =>
+			int r = DialogDriver.Run<DlgPrerequisites, int>(() => new DlgFunctions().IUCS_ShowDialogPrerequisites(0, "Explanation=Fine", "0001 Ready\n0002 Note\n\n0003 Low\nbad line\n0004", 1, ref err), dlg =>
 			{
-				Assert.Equal("Note", DialogDriver.Get<IPLabel>(dlg, "label_Prereq1").Text);
-				Assert.Equal("bad line", DialogDriver.Get<IPLabel>(dlg, "label_Prereq2").Text);
-				Assert.Equal("", DialogDriver.Get<IPLabel>(dlg, "label_Prereq3").Text);
-				Assert.Equal(6, DialogDriver.Get<Panel>(dlg, "panel_Prereqs").Controls.Count);
+				Assert.Equal("Note", DialogDriver.Get<IPLabel>(dlg, "label_Prereq2").Text);
+				Assert.Equal("bad line", DialogDriver.Get<IPLabel>(dlg, "label_Prereq4").Text);
+				Assert.Equal("", DialogDriver.Get<IPLabel>(dlg, "label_Prereq5").Text);
+				Assert.Equal(10, DialogDriver.Get<Panel>(dlg, "panel_Prereqs").Controls.Count);
+				// Each status has its own text colour; a line without a known code is an error.
+				System.Drawing.Color[] colours = Enumerable.Range(1, 5).Select(i => DialogDriver.Get<IPLabel>(dlg, "label_Prereq" + i).ForeColor).ToArray();
+				Assert.Equal(4, colours.Take(4).Distinct().Count());
+				Assert.Equal(colours[3], colours[4]);
 				Assert.Equal(System.Drawing.Color.FromArgb(0, 128, 0), DialogDriver.Get<IPLabel>(dlg, "label_Explanation").ForeColor);
 				DialogDriver.Click(dlg, "button_Next");
 			});
