@@ -169,17 +169,17 @@ namespace Priveren.InstallUtils {
                             item.iID = iCountItem;
                             this.m_listSummaryTableItems.Add(item);
                             ++iCountItem;
-
-                            // The struct was copied into the list, so resetting the fields here
-                            // does not change the stored entry.
-                            item.iID = -1;
-                            item.strName = "";
-                            item.enumStatus = ItemStatus.Unknown;
-                            item.strStatus = "";
-                            item.strLinkCaption = "";
-                            item.strLinkTarget = "";
-                            item.enumLinkType = ItemLinkType.Unknown;
                         }
+
+                        // The struct was copied into the list, so resetting the fields here does
+                        // not change the stored entry; a skipped item's fields are cleared too.
+                        item.iID = -1;
+                        item.strName = "";
+                        item.enumStatus = ItemStatus.Unknown;
+                        item.strStatus = "";
+                        item.strLinkCaption = "";
+                        item.strLinkTarget = "";
+                        item.enumLinkType = ItemLinkType.Unknown;
                         continue;
                     }
 
@@ -516,7 +516,9 @@ namespace Priveren.InstallUtils {
             } else { // assume URL type
                 try {
                     Process.Start(linkTarget.strLinkTarget);
-                } catch (Exception) {
+                } catch (Exception execpt) {
+                    MessageBox.Show("An error occurred while attempting to open the link: " +
+                        execpt.ToString());
                 }
             }
 

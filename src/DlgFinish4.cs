@@ -151,14 +151,16 @@ namespace Priveren.InstallUtils
                             // an empty name is reported only from the second header on.
                             if (iItemFound > 1)
                                 m_strErrorMsg += "Skipping an item (name not specified)\r\n";
-                            continue;
                         }
-                        // IDs count stored items only. Skipped items leave no gap, so the IDs run
-                        // 0, 1, 2 and so on.
-                        sItem.iID = iItem;
-                        m_listSummaryTableItems.Add(sItem);
-                        iItem++;
-                        //reset the current item and start loading the next one
+                        else
+                        {
+                            // IDs count stored items only. Skipped items leave no gap, so the IDs
+                            // run 0, 1, 2 and so on.
+                            sItem.iID = iItem;
+                            m_listSummaryTableItems.Add(sItem);
+                            iItem++;
+                        }
+                        //reset the current item, stored or skipped, and start loading the next one
                         sItem.iID = -1;
                         sItem.strName = "";
                         sItem.enumStatus = ItemStatus.Unknown;
@@ -635,7 +637,10 @@ namespace Priveren.InstallUtils
                 {
                     System.Diagnostics.Process.Start(sLinkTarget.strLinkTarget);
                 }
-                catch { }//do nothing here
+                catch (Exception ex)
+                {
+                    MessageBox.Show("An error occurred while attempting to open the link: " + ex.ToString());
+                }
             }
         }
         /// <summary>

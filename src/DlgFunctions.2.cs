@@ -161,6 +161,7 @@ namespace Priveren.InstallUtils
                     bMeasureWasSuccessful = MeasureText("Sample text.", textfont, 680, out measured_text_width, out measured_text_maxwidth, out measured_text_height, out measured_text_maxheight);
                 else
                     bMeasureWasSuccessful = MeasureText(text, textfont, 680, out measured_text_width, out measured_text_maxwidth, out measured_text_height, out measured_text_maxheight);
+                textfont.Dispose();
 
                 // When measuring fails or throws, the largest text panel size, 700 X 500, is used.
                 if (!bMeasureWasSuccessful)
@@ -192,10 +193,11 @@ namespace Priveren.InstallUtils
             }
             else
             {
-                // The graphic adds a 50-pixel column to the width and also 50 to the height. A 320
-                // X 60 text panel becomes 372 X 112; without a graphic it would be 321 X 61.
+                // The graphic adds a 50-pixel column to the width; beside the text it makes the
+                // panel at least 50 high. A 320 X 60 text panel becomes 372 X 62; without a graphic
+                // it would be 321 X 61.
                 dialog_width = 50 + textpanel_width + 2;
-                dialog_height = 50 + textpanel_height + 2;
+                dialog_height = Math.Max(50, textpanel_height) + 2;
             }
 
             // prepare the button panel
@@ -473,6 +475,9 @@ namespace Priveren.InstallUtils
                 break;
             }
 
+            // The image file stays locked until its bitmap is let go.
+            if (graphicsbitmap != null)
+                graphicsbitmap.Dispose();
             strClickedButtonCaption = clickedcaption;
             return 0;
         }

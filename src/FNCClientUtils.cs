@@ -184,6 +184,7 @@ namespace Priveren.InstallUtils
         SendMessage(intptrWindow, WM_COPYDATA, IntPtr.Zero, CopyDataStructPtr);
 
         Marshal.FreeHGlobal(CopyDataStructPtr);
+        Marshal.FreeHGlobal(cds.lpData);
       }
       catch
       {
@@ -461,6 +462,7 @@ namespace Priveren.InstallUtils
         // indicate that we failed to open the output file
         threadData.strResultMsg += "Exception occurred while attempting to open output file for writing: " + e.ToString();
         threadData.lResult = HelperRetCode_FailedToOpenOutputFile;
+        ReleaseFNCObjects();
         return;
       }
 
@@ -789,10 +791,9 @@ namespace Priveren.InstallUtils
 
     private static void FNCNotificationEvent_DownloadComplete(int iRetCode)
     {
-      // This is 0x80004004 written as a positive long, so it compares equal to the return code
-      // once widened from int only if the caller delivers it unsigned; a negative int with the
-      // same bits would fall into the failure branch.
-      const long FNCNotificationDownloadCancelled = 2147500036L;
+      // 0x80004004 (abort) as the int the notification delivers, so it still compares equal once
+      // the return code is widened to long.
+      const int FNCNotificationDownloadCancelled = unchecked((int)0x80004004);
 
       bEvent_FNCNotificationDownloadFinished = true;
       lEvent_FNCNotificationDownloadResult = iRetCode;
@@ -1017,6 +1018,7 @@ namespace Priveren.InstallUtils
         oFNCProfileMgr.AddGroup(cleanProductGUID, cleanGroupName);
         oFNCProfileMgr.SetValue(cleanProductGUID, cleanGroupName, cleanProperty, cleanValue);
         oFNCProfileMgr.UploadCollection(cleanProductGUID);
+        System.Runtime.InteropServices.Marshal.FinalReleaseComObject(oFNCProfileMgr);
       }
       catch (Exception e)
       {
@@ -1330,6 +1332,7 @@ namespace Priveren.InstallUtils
           lNumTransactionsProcessed = 0;
           lNumTransactionsFailed = 0;
           strErrorMsg = "The file is empty. No transaction items to upload.";
+          srSource.Close();
           return LogAndUpload_Success;
         }
 
@@ -1589,8 +1592,9 @@ namespace Priveren.InstallUtils
           windowsUserAccountName = strWindowsUserAccountName;
         }
 
-        // Owner is the SID of the token owner, used as the profile value.
-        strWindowsUserAccountSID = user.Owner.ToString();
+        // The user's own SID is the profile value; the token owner is the Administrators group
+        // when the installer runs elevated.
+        strWindowsUserAccountSID = user.User.ToString();
         if (String.IsNullOrEmpty(strWindowsUserAccountSID))
         {
           strWindowsUserAccountSID = "";

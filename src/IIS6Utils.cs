@@ -351,8 +351,9 @@ namespace Priveren.InstallUtils
             ref string strErrorMsg
         )
         {
-            // Only "" is rejected here. A null file name reaches the StreamWriter constructor and
-            // fails with the exception message and code 1.
+            // The name is cut at the installer's NUL padding; null, empty and NUL-led names are
+            // rejected here.
+            strOutputFile = Helper_FixInstallShieldString(strOutputFile);
             if (strOutputFile == "")
             {
                 strErrorMsg = "The output file is not specified.";
@@ -417,6 +418,7 @@ namespace Priveren.InstallUtils
                             BindingFlags.GetProperty, null, objNative, null);
                         foreach (object oOP in optProps)
                             tw.WriteLine("\t'" + oOP + "'");
+                        de.Close();
                     }
                 }
                 schemaRoot.Close();
@@ -448,6 +450,7 @@ namespace Priveren.InstallUtils
         )
         {
             // Return codes: 1 no file, 2 file open failed, 3 enumeration failed, 0 success.
+            strOutputFile = Helper_FixInstallShieldString(strOutputFile);
             if (strOutputFile == "")
             {
                 strErrorMsg = "The output file is not specified.";
@@ -473,13 +476,17 @@ namespace Priveren.InstallUtils
                 List<string> listChildren = new List<string>();
                 // The "IIsWebService" prefix labels the top of each listed class path, so every
                 // line starts with it.
-                Helper_DirEntryGetAllChildrenClassNamesAndPaths(rootIIS, "IIsWebService", ref listChildren);
+                iRet = 0;
+                if (Helper_DirEntryGetAllChildrenClassNamesAndPaths(rootIIS, "IIsWebService", ref listChildren) < 0)
+                {
+                    strErrorMsg = "Failed to enumerate the child directory entries.";
+                    iRet = 3;
+                }
                 foreach (string strChild in listChildren)
                 {
                     tw.WriteLine(strChild);
                 }
                 rootIIS.Close();
-                iRet = 0;
             }
             catch (Exception ex)
             {
@@ -503,6 +510,7 @@ namespace Priveren.InstallUtils
             ref string strErrorMsg
         )
         {
+            strOutputFile = Helper_FixInstallShieldString(strOutputFile);
             if (strOutputFile == "")
             {
                 strErrorMsg = "The output file is not specified.";
@@ -527,13 +535,17 @@ namespace Priveren.InstallUtils
                 List<string> listChildren = new List<string>();
                 // An empty class filter collects the path of every object under w3svc, at any
                 // depth.
-                Helper_DirEntryGetAllChildrenPaths(rootIIS, "", ref listChildren);
+                iRet = 0;
+                if (Helper_DirEntryGetAllChildrenPaths(rootIIS, "", ref listChildren) < 0)
+                {
+                    strErrorMsg = "Failed to enumerate the child directory entries.";
+                    iRet = 3;
+                }
                 foreach (string strChild in listChildren)
                 {
                     tw.WriteLine(strChild);
                 }
                 rootIIS.Close();
-                iRet = 0;
             }
             catch (Exception ex)
             {
@@ -953,7 +965,8 @@ namespace Priveren.InstallUtils
             string strPath = Helper_FixInstallShieldString(strObjectPath);
             string strProp = Helper_FixInstallShieldString(strProperty);
             string strVal = Helper_FixInstallShieldString(strValue);
-            string strATyp = Helper_FixInstallShieldString(strAddType);
+            // The type is matched ignoring case, so "Bool" takes the "bool" branches below.
+            string strATyp = Helper_FixInstallShieldString(strAddType).ToLowerInvariant();
             if (strPath.Length == 0)
             {
                 strErrorMsg = "The directory object is not specified.";
@@ -1456,14 +1469,18 @@ namespace Priveren.InstallUtils
                     strErrorMsg = "Could not create an active directory entry object.";
                     return 1;
                 }
-                // The return value is -1 when enumeration of the top-level children fails. In that
-                // case the code below treats it as a non-zero count and reports "-1" directories.
+                // The return value is -1 when enumeration of the top-level children fails.
                 iNumVirtualDirs = Helper_DirEntryGetAllChildrenPaths(webSvc, "IIsWebVirtualDir", ref listVirtualDirs);
                 webSvc.Close();
             }
             catch (Exception ex)
             {
                 strErrorMsg = "Exception occurred: " + ex.ToString();
+                return 2;
+            }
+            if (iNumVirtualDirs < 0)
+            {
+                strErrorMsg = "Failed to enumerate the virtual directories.";
                 return 2;
             }
             foreach (string strVirtualDir in listVirtualDirs)
@@ -1524,6 +1541,11 @@ namespace Priveren.InstallUtils
             catch (Exception ex)
             {
                 strErrorMsg = "Exception occurred: " + ex.ToString();
+                return 2;
+            }
+            if (iNumAppPools < 0)
+            {
+                strErrorMsg = "Failed to enumerate the application pools.";
                 return 2;
             }
             foreach (string strAppPool in listAppPools)
@@ -1704,6 +1726,7 @@ namespace Priveren.InstallUtils
             strDummy = "";
             strWebSiteID = Helper_FixInstallShieldString(strWebSiteID);
             strVirtualDirName = Helper_FixInstallShieldString(strVirtualDirName);
+            strRootDir = Helper_FixInstallShieldString(strRootDir);
             // Only a result of 0 stops here. An error result of -1 falls through to the next
             // checks and the create attempt.
             if (IIS6ObjectExists("IIS://localhost/w3svc/" + strWebSiteID, ref strDummy) == 0)
@@ -1765,6 +1788,7 @@ namespace Priveren.InstallUtils
             strDummy = "";
             strWebSiteID = Helper_FixInstallShieldString(strWebSiteID);
             strApplicationName = Helper_FixInstallShieldString(strApplicationName);
+            strRootDir = Helper_FixInstallShieldString(strRootDir);
             strAppPoolName = Helper_FixInstallShieldString(strAppPoolName);
             if (IIS6ObjectExists("IIS://localhost/w3svc/" + strWebSiteID, ref strDummy) == 0)
             {

@@ -955,10 +955,9 @@ namespace Priveren.InstallUtils
                                             if (item["mimeType"] != null)
                                                 registeredType = item["mimeType"].ToString();
 
-                                            // Unlike the default document check, this comparison
-                                            // is case sensitive, so ".JSON" does not match an
-                                            // existing ".json".
-                                            if (registeredExt == strExt)
+                                            // As with the default document check, case is
+                                            // ignored, so ".JSON" matches an existing ".json".
+                                            if (string.Compare(registeredExt, strExt, true) == 0)
                                             {
                                                 strErrorMsg = "MIME map for '" + strExt + "' is already registered (type is '" + registeredType + "'). No need to add.";
                                                 // An existing mapping is left as it is, even when

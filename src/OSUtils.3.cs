@@ -112,7 +112,9 @@ namespace Priveren.InstallUtils
             //Test whether we can login.
             try
             {
-                bIsValid = pc.ValidateCredentials(strUserDomainFixed + "\\" + strUserNameFixed, strPasswordFixed, ContextOptions.SimpleBind);
+                // Negotiate with signing and sealing, so the password never crosses the network in
+                // clear text.
+                bIsValid = pc.ValidateCredentials(strUserDomainFixed + "\\" + strUserNameFixed, strPasswordFixed, ContextOptions.Negotiate | ContextOptions.Signing | ContextOptions.Sealing);
             }
             catch (LdapException ex2)
             {
@@ -127,6 +129,10 @@ namespace Priveren.InstallUtils
 
                 lErrNum = (long)5;
                 return -1;
+            }
+            finally
+            {
+                pc.Dispose();
             }
 
             if (bIsValid)
@@ -230,11 +236,12 @@ namespace Priveren.InstallUtils
             }
 
             //Test whether we can login.
-            ContextOptions tmpCO = ContextOptions.SimpleBind;
+            //The first bind negotiates with signing and sealing, so no password is sent in clear text.
+            ContextOptions tmpCO = ContextOptions.Negotiate | ContextOptions.Signing | ContextOptions.Sealing;
             //Tells us whether we're already trying to bind with SSL enabled
             while (true)
             {
-                //Retry the bind with SSL enabled if the plain bind is refused.
+                //Retry with a simple bind over SSL if the negotiated bind is refused.
                 try
                 {
                     bIsValid = pc.ValidateCredentials(strUserDomainFixed + "\\" + strUserNameFixed, strPasswordFixed, tmpCO);
@@ -245,7 +252,7 @@ namespace Priveren.InstallUtils
                     if (!tmpCO.HasFlag(ContextOptions.SecureSocketLayer))
                     {
                         //Now we're trying to bind with SSL enabled.
-                        tmpCO |= ContextOptions.SecureSocketLayer;
+                        tmpCO = ContextOptions.SimpleBind | ContextOptions.SecureSocketLayer;
                         continue;
                     }
                     //We've already tried SSL or the server might not support it.
@@ -254,6 +261,7 @@ namespace Priveren.InstallUtils
                         strErrorMsg = ex.ToString();
 
                         lErrNum = (long)5;
+                        pc.Dispose();
                         return -1;
                     }
                 }
@@ -262,6 +270,7 @@ namespace Priveren.InstallUtils
                     strErrorMsg = "LDAP exception:  " + ex2.ToString();
 
                     lErrNum = ex2.ErrorCode;
+                    pc.Dispose();
                     return -1;
                 }
                 catch (Exception ex)
@@ -269,10 +278,12 @@ namespace Priveren.InstallUtils
                     strErrorMsg = ex.ToString();
 
                     lErrNum = (long)5;
+                    pc.Dispose();
                     return -1;
                 }
                 break;
             }
+            pc.Dispose();
 
             if (bIsValid)
             {

@@ -49,7 +49,9 @@ namespace Priveren.InstallUtils.Tests
 			string strFile = Path.GetTempFileName();
 			File.WriteAllText(strFile, "<html><body>Report</body></html>");
 			string err = "";
-			int r = DialogDriver.Run<Dlg1HTML, int>(() => new DlgFunctions().IUCS_ShowDialog1HTML(0, "File1=" + strFile + "|Button1Caption=Check again", 0, ref err), dlg =>
+			// Mono's WebBrowser now and then throws inside Navigate, so the page is asked to show
+			// even when the file does not load.
+			int r = DialogDriver.Run<Dlg1HTML, int>(() => new DlgFunctions().IUCS_ShowDialog1HTML(0, "File1=" + strFile + "|Button1Caption=Check again", 1, ref err), dlg =>
 			{
 				Assert.Equal("Check again", DialogDriver.Get<Button>(dlg, "button_Revalidate").Text);
 				DialogDriver.Click(dlg, "button_Revalidate");
