@@ -47,7 +47,9 @@ namespace Priveren.InstallUtils.Tests
       <site name='Docs' id='2'>
         <application path='/'>
           <virtualDirectory path='/' physicalPath='DIR/www2' />
-          <virtualDirectory path='/manuals' physicalPath='DIR/docs' />
+          <virtualDirectory path='/manuals' physicalPath='DIR/docs'>
+            <add key='pages' value='{1}-{2}' />
+          </virtualDirectory>
         </application>
       </site>
     </sites>
@@ -124,6 +126,8 @@ namespace Priveren.InstallUtils.Tests
 			Assert.Contains("\t\tpassword=********** (type: System.String)\r\n", strInfo);
 			Assert.DoesNotContain("secret", strInfo);
 			Assert.Contains("Configuration Child Elements (count: 0)", strInfo);
+			Assert.Equal(0, iis.IIS7VirtualDirGetInfo("2", "", "manuals", ref strInfo, ref strErr));
+			Assert.Contains("\t\t\t\tvalue={1}-{2} (type: System.String)\r\n", strInfo);
 		}
 
 		[Fact]
