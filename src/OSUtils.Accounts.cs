@@ -40,14 +40,14 @@ namespace Priveren.InstallUtils
             string strPasswordFixed = Helper_FixInstallShieldString(strPassword);
 
             //Default to an unknown failure.
-            lErrNum = (long)-1;
+            lErrNum = -1;
 
             //Make sure we gather the required parameters from the caller/script.
             if (string.IsNullOrEmpty(strUserDomainFixed))
             {
                 strErrorMsg = "Account domain is not specified.";
 
-                lErrNum = (long)1;
+                lErrNum = 1;
                 return -1;
             }
 
@@ -55,7 +55,7 @@ namespace Priveren.InstallUtils
             {
                 strErrorMsg = "Username is not specified.";
 
-                lErrNum = (long)1;
+                lErrNum = 1;
                 return -1;
             }
 
@@ -63,7 +63,7 @@ namespace Priveren.InstallUtils
             {
                 strErrorMsg = "Password is not specified.";
 
-                lErrNum = (long)1;
+                lErrNum = 1;
                 return -1;
             }
 
@@ -83,7 +83,7 @@ namespace Priveren.InstallUtils
                 {
                     strErrorMsg = "Failed to create principal context object.";
 
-                    lErrNum = (long)2;
+                    lErrNum = 2;
                     return -1;
                 }
             }
@@ -91,7 +91,7 @@ namespace Priveren.InstallUtils
             {
                 strErrorMsg = "Server Down exception:  " + ex1.ToString();
 
-                lErrNum = (long)3;
+                lErrNum = 3;
                 return -1;
             }
             catch (LdapException ex2)
@@ -105,7 +105,7 @@ namespace Priveren.InstallUtils
             {
                 strErrorMsg = ex.ToString();
 
-                lErrNum = (long)4;
+                lErrNum = 4;
                 return -1;
             }
 
@@ -127,7 +127,7 @@ namespace Priveren.InstallUtils
             {
                 strErrorMsg = ex.ToString();
 
-                lErrNum = (long)5;
+                lErrNum = 5;
                 return -1;
             }
             finally
@@ -166,14 +166,14 @@ namespace Priveren.InstallUtils
             string strPasswordFixed = Helper_FixInstallShieldString(strPassword);
 
             //Default to an unknown failure.
-            lErrNum = (long)-1;
+            lErrNum = -1;
 
             //Make sure we gather the required parameters from the caller/script.
             if (string.IsNullOrEmpty(strUserDomainFixed))
             {
                 strErrorMsg = "Account domain is not specified.";
 
-                lErrNum = (long)1;
+                lErrNum = 1;
                 return -1;
             }
 
@@ -181,7 +181,7 @@ namespace Priveren.InstallUtils
             {
                 strErrorMsg = "Username is not specified.";
 
-                lErrNum = (long)1;
+                lErrNum = 1;
                 return -1;
             }
 
@@ -189,7 +189,7 @@ namespace Priveren.InstallUtils
             {
                 strErrorMsg = "Password is not specified.";
 
-                lErrNum = (long)1;
+                lErrNum = 1;
                 return -1;
             }
 
@@ -209,7 +209,7 @@ namespace Priveren.InstallUtils
                 {
                     strErrorMsg = "Failed to create principal context object.";
 
-                    lErrNum = (long)2;
+                    lErrNum = 2;
                     return -1;
                 }
             }
@@ -217,7 +217,7 @@ namespace Priveren.InstallUtils
             {
                 strErrorMsg = "Server Down exception:  " + ex1.ToString();
 
-                lErrNum = (long)3;
+                lErrNum = 3;
                 return -1;
             }
             catch (LdapException ex2)
@@ -231,7 +231,7 @@ namespace Priveren.InstallUtils
             {
                 strErrorMsg = ex.ToString();
 
-                lErrNum = (long)4;
+                lErrNum = 4;
                 return -1;
             }
 
@@ -260,7 +260,7 @@ namespace Priveren.InstallUtils
                     {
                         strErrorMsg = ex.ToString();
 
-                        lErrNum = (long)5;
+                        lErrNum = 5;
                         pc.Dispose();
                         return -1;
                     }
@@ -277,7 +277,7 @@ namespace Priveren.InstallUtils
                 {
                     strErrorMsg = ex.ToString();
 
-                    lErrNum = (long)5;
+                    lErrNum = 5;
                     pc.Dispose();
                     return -1;
                 }
