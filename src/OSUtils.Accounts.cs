@@ -237,22 +237,22 @@ namespace Priveren.InstallUtils
 
             //Test whether we can login.
             //The first bind negotiates with signing and sealing, so no password is sent in clear text.
-            ContextOptions tmpCO = ContextOptions.Negotiate | ContextOptions.Signing | ContextOptions.Sealing;
+            ContextOptions bindOptions = ContextOptions.Negotiate | ContextOptions.Signing | ContextOptions.Sealing;
             //Tells us whether we're already trying to bind with SSL enabled
             while (true)
             {
                 //Retry with a simple bind over SSL if the negotiated bind is refused.
                 try
                 {
-                    bIsValid = pc.ValidateCredentials(strUserDomainFixed + "\\" + strUserNameFixed, strPasswordFixed, tmpCO);
+                    bIsValid = pc.ValidateCredentials(strUserDomainFixed + "\\" + strUserNameFixed, strPasswordFixed, bindOptions);
                 }
                 catch (DirectoryOperationException ex)
                 {
                     //SSL not tried yet.
-                    if (!tmpCO.HasFlag(ContextOptions.SecureSocketLayer))
+                    if (!bindOptions.HasFlag(ContextOptions.SecureSocketLayer))
                     {
                         //Now we're trying to bind with SSL enabled.
-                        tmpCO = ContextOptions.SimpleBind | ContextOptions.SecureSocketLayer;
+                        bindOptions = ContextOptions.SimpleBind | ContextOptions.SecureSocketLayer;
                         continue;
                     }
                     //We've already tried SSL or the server might not support it.
