@@ -1066,14 +1066,14 @@ namespace Priveren.InstallUtils
                 {
                     // Check the Name properties to see if the feature matches the search criteria.
                     System.Management.PropertyData objProp;
-                    string strTmp1;
+                    string strName;
 
                     // Instances with no Name, or a null Name, are skipped entirely and never
                     // appear in the result.
                     objProp = objProduct.Properties["Name"];
                     if (objProp != null && objProp.Value != null)
                     {
-                        strTmp1 = objProp.Value.ToString();
+                        strName = objProp.Value.ToString();
                         bMatch = false;
                         bStr1Match = false;
                         bStr2Match = false;
@@ -1087,15 +1087,15 @@ namespace Priveren.InstallUtils
                         else
                         {
                             // Determine whether we have a Name match.
-                            if (string.IsNullOrEmpty(strSearch1Cleaned) || strTmp1.Contains(strSearch1Cleaned))
+                            if (string.IsNullOrEmpty(strSearch1Cleaned) || strName.Contains(strSearch1Cleaned))
                             {
                                 bStr1Match = true;
                             }
-                            if (string.IsNullOrEmpty(strSearch2Cleaned) || strTmp1.Contains(strSearch2Cleaned))
+                            if (string.IsNullOrEmpty(strSearch2Cleaned) || strName.Contains(strSearch2Cleaned))
                             {
                                 bStr2Match = true;
                             }
-                            if (string.IsNullOrEmpty(strSearch3Cleaned) || strTmp1.Contains(strSearch3Cleaned))
+                            if (string.IsNullOrEmpty(strSearch3Cleaned) || strName.Contains(strSearch3Cleaned))
                             {
                                 bStr3Match = true;
                             }
@@ -1108,17 +1108,17 @@ namespace Priveren.InstallUtils
                         
                         if (bMatch)
                         {
-                            string strTmp2;
+                            string strID;
 
                             // Get the feature ID.
                             objProp = objProduct.Properties["ID"];
                             // A matching feature with no ID is dropped silently.
                             if (objProp != null && objProp.Value != null)
                             {
-                                strTmp2 = objProp.Value.ToString();
+                                strID = objProp.Value.ToString();
 
                                 // ID=Name.
-                                builder.AppendFormat("{0}={1}|", strTmp2, strTmp1);
+                                builder.AppendFormat("{0}={1}|", strID, strName);
                             }
                         }
                     }
@@ -1736,7 +1736,7 @@ namespace Priveren.InstallUtils
 
             try
             {
-                string strTmp;
+                string strGroupMembers;
 
                 System.Management.ConnectionOptions  options = new System.Management.ConnectionOptions();
                 System.Management.ManagementScope   scope;
@@ -1768,7 +1768,7 @@ namespace Priveren.InstallUtils
                     if (objProp != null && objProp.Value != null && objProp.Value.ToString() == strGroupCleaned)
                     {
                         strErrorMsg = "The group '" + strGroupCleaned + "' is restricted.";
-                        strTmp = "";
+                        strGroupMembers = "";
                         
                         // We found our group. Now get members.
                         objProp = objProduct.Properties["Members"];
@@ -1782,21 +1782,21 @@ namespace Priveren.InstallUtils
                                 {
                                     // Array members are joined with a trailing '|'. For example, {
                                     // "A", "B" } becomes "A|B|".
-                                    strTmp = strTmp + arr[i] + "|";
+                                    strGroupMembers = strGroupMembers + arr[i] + "|";
                                 }
                             }
                             else
                             {
                                 // Single value.
-                                strTmp = objProp.Value.ToString();
+                                strGroupMembers = objProp.Value.ToString();
                             }
                         }
 
                         // When no members are listed, strMembers keeps the caller's value, but the
                         // group still counts as restricted.
-                        if (strTmp.Length > 0)
+                        if (strGroupMembers.Length > 0)
                         {
-                            strMembers = strTmp;
+                            strMembers = strGroupMembers;
                         }
 
                         // Restricted.
