@@ -818,7 +818,7 @@ namespace Priveren.InstallUtils
                 return 0;
             }
 
-            int iErrorCount = 0;
+            int iReturnValue = 0;
 
             strErrorMsg = "";
             // OSGetProcessIds joins IDs with '|', so splitting on '|' gives one ID per item. Empty
@@ -845,7 +845,7 @@ namespace Priveren.InstallUtils
 
                     // Any failed kill makes the method return 3, however many failed. The loop
                     // still goes on to try the remaining IDs.
-                    iErrorCount = 3;
+                    iReturnValue = 3;
                     continue;
                 }
 
@@ -858,7 +858,7 @@ namespace Priveren.InstallUtils
                     strApp + "' - " +  strOutMsg;
             }
 
-            return iErrorCount;
+            return iReturnValue;
         }
         #endregion
 
