@@ -301,7 +301,7 @@ namespace Priveren.InstallUtils
                     // The provider architecture is 64, and requiring it means WMI must serve the
                     // 64-bit view rather than quietly use the caller's own bitness. Without this
                     // context a 32-bit host process would read 32-bit provider data.
-                    namedCollection.Add("__ProviderArchitecture", (32 * 2));
+                    namedCollection.Add("__ProviderArchitecture", 64);
                     namedCollection.Add("__RequiredArchitecture", true);
                     options.Context = namedCollection;
                 }
