@@ -113,10 +113,9 @@ namespace Priveren.InstallUtils {
 
             InitializeComponent();
 
-            // Example with a 17 pixel scroll bar: 513 - 30 - 320 - 17 - 2 = 144. The literal 513
-            // matches the panel width set in the designer and SUMMARY_TABLE_WIDTH, so all three
-            // must change together.
-            SUMMARY_TABLE_COLUMN3_WIDTH = 513 - SUMMARY_TABLE_COLUMN1_WIDTH - SUMMARY_TABLE_COLUMN2_WIDTH - SystemInformation.VerticalScrollBarWidth - 2;
+            // Example with a 17 pixel scroll bar: 513 - 30 - 320 - 17 - 2 = 144. SUMMARY_TABLE_WIDTH
+            // matches the panel width set in the designer, so the two must change together.
+            SUMMARY_TABLE_COLUMN3_WIDTH = SUMMARY_TABLE_WIDTH - SUMMARY_TABLE_COLUMN1_WIDTH - SUMMARY_TABLE_COLUMN2_WIDTH - SystemInformation.VerticalScrollBarWidth - 2;
             m_listSummaryTableItems = new List<structSummaryTableItem>();
 
             m_strHeading2 = "";
