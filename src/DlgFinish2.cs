@@ -361,7 +361,7 @@ namespace Priveren.InstallUtils {
                     label_ItemName.Size = new Size();
                     label_ItemName.Margin = new Padding(0, 6, 5, 6);
                     label_ItemName.Font = this.fontItemName;
-                    label_ItemName.Text = oSummaryItem.strName; ;
+                    label_ItemName.Text = oSummaryItem.strName;
                     label_ItemName.TextAlign = ContentAlignment.MiddleLeft;
                     label_ItemName.TabStop = false;
                     this.tableLayoutPanel_Summary.Controls.Add(label_ItemName, 1, iRow);
@@ -389,7 +389,7 @@ namespace Priveren.InstallUtils {
                         linkLabel_MoreLink.AutoSize = true;
                         linkLabel_MoreLink.Margin = new Padding(0, 0, 2, 2);
                         linkLabel_MoreLink.Dock = DockStyle.Fill;
-                        linkLabel_MoreLink.TabStop = true; ;
+                        linkLabel_MoreLink.TabStop = true;
                         linkLabel_MoreLink.TabIndex = iLinkTabIndex++;
                         linkLabel_MoreLink.Text = oSummaryItem.strLinkCaption;
                         linkLabel_MoreLink.TextAlign = ContentAlignment.MiddleRight;
