@@ -73,11 +73,11 @@ namespace Priveren.InstallUtils
     private static bool bEvent_FNCNotificationDownloadFinished = false;
     private static bool bEvent_FNCNotificationDownloadSuccessful = false;
     private static bool bEvent_FNCNotificationDownloadCancelling = false;
-    private static int bEvent_FNCNotificationDownloadCancelCounter = 0;
+    private static int iEvent_FNCNotificationDownloadCancelCounter = 0;
     private static bool bEvent_FNCNotificationDownloadCancelled = false;
     private static bool bEvent_FNCNotificationDownloadFailed = false;
     private static long lEvent_FNCNotificationDownloadResult = -1;
-    private static string lEvent_FNCFNCNotificationDownloadCancelFile = "";
+    private static string strEvent_FNCNotificationDownloadCancelFile = "";
     private static string strEvent_ProductID = "";
     private static int iEvent_CurProgress = -1;
     private static FNCClient11Lib.USAgent m_oFNCAgent = null;
@@ -672,7 +672,7 @@ namespace Priveren.InstallUtils
     private static void FNCNotificationEvent_ProgressChanged(int iBytes, int iPercent, string strTransferRate, string strTimeRemaining)
     {
       /* check download-cancel file */
-      if (File.Exists(lEvent_FNCFNCNotificationDownloadCancelFile) == true)
+      if (File.Exists(strEvent_FNCNotificationDownloadCancelFile) == true)
       {
         string strMsg = "";
 
@@ -695,7 +695,7 @@ namespace Priveren.InstallUtils
           if (m_oNotification != null)
           {
             // a proper cancel is possible
-            bEvent_FNCNotificationDownloadCancelCounter++;
+            iEvent_FNCNotificationDownloadCancelCounter++;
 
             strMsg = "StatusType=DownloadCancel|";
             strMsg += "ProductID=" + strEvent_ProductID + "|";
