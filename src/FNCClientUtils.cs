@@ -1561,7 +1561,7 @@ namespace Priveren.InstallUtils
 
       string cleanProductGUID = Helper_FixInstallShieldString(strProductGUID);
       string strWindowsUserAccountName = "";
-      string windowsUserAccountName = "";
+      string strWindowsUserNameWithoutDomain = "";
       string strWindowsUserAccountSID = "";
 
       if (String.IsNullOrEmpty(cleanProductGUID))
@@ -1585,11 +1585,11 @@ namespace Priveren.InstallUtils
         }
         else if (strWindowsUserAccountName.Contains<char>('\\'))
         {
-          windowsUserAccountName = strWindowsUserAccountName.Substring(strWindowsUserAccountName.LastIndexOf('\\') + 1);
+          strWindowsUserNameWithoutDomain = strWindowsUserAccountName.Substring(strWindowsUserAccountName.LastIndexOf('\\') + 1);
         }
         else
         {
-          windowsUserAccountName = strWindowsUserAccountName;
+          strWindowsUserNameWithoutDomain = strWindowsUserAccountName;
         }
 
         // The user's own SID is the profile value; the token owner is the Administrators group
@@ -1639,12 +1639,12 @@ namespace Priveren.InstallUtils
 
         /* user can be re-mapped using SID, but account name is overridden by the key,
          * so must create a dir w/ correct account name */
-        if (String.IsNullOrEmpty(windowsUserAccountName) == false
-          && strAppDataDir.Contains(@"\" + windowsUserAccountName + @"\") == false
+        if (String.IsNullOrEmpty(strWindowsUserNameWithoutDomain) == false
+          && strAppDataDir.Contains(@"\" + strWindowsUserNameWithoutDomain + @"\") == false
           && strAppDataDir.Contains(@"\Default\") == true)
         {
           // Every "Default" in the path is replaced, not just the folder segment.
-          strAppDataDir = strAppDataDir.Replace("Default", windowsUserAccountName);
+          strAppDataDir = strAppDataDir.Replace("Default", strWindowsUserNameWithoutDomain);
 
           strFLEXDir = Path.Combine(strAppDataDir, "FLEXnet");
           if (Directory.Exists(strFLEXDir) == false)
