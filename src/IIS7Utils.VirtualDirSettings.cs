@@ -795,7 +795,7 @@ namespace Priveren.InstallUtils
             long lWebSiteID = 0;
             string strFullWebSitePath = "";
             string strFullVirtualDirPath = "";
-            string myLockedAncestor = "";
+            string strLockedAncestor = "";
 
             string strWeb = Helper_FixInstallShieldString(strWebSiteID);
             string strApp = "/" + Helper_FixInstallShieldString(strAppName);
@@ -854,11 +854,11 @@ namespace Priveren.InstallUtils
                                         // Get the full application path...
                                         Configuration oConfig = null;
 
-                                        myLockedAncestor = "";
+                                        strLockedAncestor = "";
                                         // When staticContent is locked, the mapping goes into
                                         // applicationHost.config at the location path and not into
                                         // web.config.
-                                        if (1 == IIS7ConfigSectionIsLocked("system.webServer", "staticContent", ref myLockedAncestor))
+                                        if (1 == IIS7ConfigSectionIsLocked("system.webServer", "staticContent", ref strLockedAncestor))
                                         {
                                             bLocked = true;
                                         }

@@ -561,7 +561,7 @@ namespace Priveren.InstallUtils
             bool bIsVDirFound = false;
             int iRetVal = 0;   // default error value
             long lSiteID;
-            string po = "";
+            string strPhysicalPath = "";
 
             string strSiteIDConverted = Helper_FixInstallShieldString(strWebSiteID);
             string strAppNameWithSlash = "/" + Helper_FixInstallShieldString(strAppName);
@@ -609,7 +609,7 @@ namespace Priveren.InstallUtils
                                         // The path is held in a local and copied to strPath only
                                         // after the search succeeds, so strPath is left untouched
                                         // on every failure code.
-                                        po = vdir.PhysicalPath;
+                                        strPhysicalPath = vdir.PhysicalPath;
                                         break;  // done 
                                     }
                                 }
@@ -630,7 +630,7 @@ namespace Priveren.InstallUtils
 
             if (bIsVDirFound == true)
             {
-                strPath = po;
+                strPath = strPhysicalPath;
                 iRetVal = 0;
             }
             else if (bIsAppNameFound == true)
