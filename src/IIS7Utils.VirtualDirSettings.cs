@@ -167,18 +167,15 @@ namespace Priveren.InstallUtils
                                             // A value outside -32768..32767, or one that is not a
                                             // number, throws. The catch then returns 4 and nothing
                                             // is committed.
-                                            Int16 attValue = Convert.ToInt16(strVal);
-                                            attribute.Value = attValue;
+                                            attribute.Value = Convert.ToInt16(strVal);
                                         }
                                         else if (attribute.Value.GetType().ToString() == "System.Int32")
                                         {
-                                            Int32 attValue = Convert.ToInt32(strVal);
-                                            attribute.Value = attValue;
+                                            attribute.Value = Convert.ToInt32(strVal);
                                         }
                                         else if (attribute.Value.GetType().ToString() == "System.Int64")
                                         {
-                                            Int64 attValue = Convert.ToInt64(strVal);
-                                            attribute.Value = attValue;
+                                            attribute.Value = Convert.ToInt64(strVal);
                                         }
                                         else if (attribute.Value.GetType().ToString() == "System.String")
                                         {
@@ -215,8 +212,7 @@ namespace Priveren.InstallUtils
                                                 strErrorMsg = "Incorrect seconds value in the time span '" + strVal + "'.";
                                                 return 9;
                                             }
-                                            TimeSpan mySpan = new TimeSpan(hrs, mns, scs);
-                                            attribute.Value = mySpan;
+                                            attribute.Value = new TimeSpan(hrs, mns, scs);
                                         }
                                         else
                                         {

@@ -1312,18 +1312,15 @@ namespace Priveren.InstallUtils
                 {
                     // Out-of-range or non-numeric input throws OverflowException or
                     // FormatException here and ends up as code 2, not 9.
-                    short sh = System.Convert.ToInt16(strValueFixed);
-                    configAttr.Value = sh;
+                    configAttr.Value = System.Convert.ToInt16(strValueFixed);
                 }
                 else if (attrTypeName == "System.Int32")
                 {
-                    int sh = System.Convert.ToInt32(strValueFixed);
-                    configAttr.Value = sh;
+                    configAttr.Value = System.Convert.ToInt32(strValueFixed);
                 }
                 else if (attrTypeName == "System.Int64")
                 {
-                    long sh = System.Convert.ToInt64(strValueFixed);
-                    configAttr.Value = sh;
+                    configAttr.Value = System.Convert.ToInt64(strValueFixed);
                 }
                 else if (attrTypeName == "System.String")
                 {
@@ -1331,8 +1328,6 @@ namespace Priveren.InstallUtils
                 }
                 else if (attrTypeName == "System.TimeSpan")
                 {
-                    TimeSpan minSessionTime;
-
                     // Exactly "H:M:S" is required. Minutes and seconds must be 0–59 but hours are
                     // not bounded, so "30:00:00" gives 1.06:00:00. Non-numeric parts throw and
                     // return 2.
@@ -1359,9 +1354,7 @@ namespace Priveren.InstallUtils
                         return 9;  // failure - incorrect timespan string format
                     }
 
-                    minSessionTime = new TimeSpan(iHour, iMinutes, iSeconds);
-
-                    configAttr.Value = minSessionTime;
+                    configAttr.Value = new TimeSpan(iHour, iMinutes, iSeconds);
                 }
                 else
                 {
