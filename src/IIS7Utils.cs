@@ -1249,7 +1249,7 @@ namespace Priveren.InstallUtils
                     else
                     {
                         // There are more elements, kepp iterating
-                        int k; k = 2;
+                        int k;
                         for (k = 2; k < all_sect.Length; k++)
                         {
                             configElem = configElem.GetChildElement(all_sect[k]);
