@@ -31,14 +31,12 @@ namespace Priveren.InstallUtils
             // the first NUL, so "abc\0junk" becomes "abc".
             if (strInstallShieldString[0] == (char)0) return "";
             StringBuilder sbRet = new StringBuilder();
-            char c;
             foreach (char ch in strInstallShieldString)
             {
-                c = (char)ch;
                 // Everything from the first NUL onward is dropped, so trailing buffer bytes never
                 // reach a path or a property value.
-                if ((int)c == 0) break;
-                sbRet.AppendFormat("{0}", c);
+                if (ch == 0) break;
+                sbRet.AppendFormat("{0}", ch);
             }
             return sbRet.ToString();
         }
