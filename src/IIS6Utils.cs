@@ -1034,10 +1034,10 @@ namespace Priveren.InstallUtils
                 rootIIS.Close();
                 DirectoryEntry ieObj = new DirectoryEntry(strPath);
                 bFound = false;
-                System.Collections.IDictionaryEnumerator de2 = ieObj.Properties.GetEnumerator();
-                while (de2.MoveNext())
+                System.Collections.IDictionaryEnumerator idictionaryEnum = ieObj.Properties.GetEnumerator();
+                while (idictionaryEnum.MoveNext())
                 {
-                    System.Collections.DictionaryEntry de = de2.Entry;
+                    System.Collections.DictionaryEntry de = idictionaryEnum.Entry;
                     if (de.Key.ToString() == strProp)
                     {
                         bFound = true;
