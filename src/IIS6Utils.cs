@@ -1037,8 +1037,7 @@ namespace Priveren.InstallUtils
                 System.Collections.IDictionaryEnumerator idictionaryEnum = ieObj.Properties.GetEnumerator();
                 while (idictionaryEnum.MoveNext())
                 {
-                    System.Collections.DictionaryEntry de = idictionaryEnum.Entry;
-                    if (de.Key.ToString() == strProp)
+                    if (idictionaryEnum.Entry.Key.ToString() == strProp)
                     {
                         bFound = true;
                         string strType = ieObj.Properties[strProp].Value.GetType().ToString();
