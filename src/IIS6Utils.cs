@@ -2041,34 +2041,34 @@ namespace Priveren.InstallUtils
             try
             {
                 DirectoryEntry apppool = new DirectoryEntry(strAppPoolPath);
-                string AS;
+                string strState;
                 // AppPoolState maps as 1 starting, 2 started, 3 stopping, 4 stopped. A missing
                 // value is reported as stopped. The return value carries the same number, and 0
                 // means unknown or error.
                 if (apppool.Properties["AppPoolState"].Value == null)
                 {
-                    AS = "4";
+                    strState = "4";
                 }
                 else
                 {
-                    AS = apppool.Properties["AppPoolState"].Value.ToString();
+                    strState = apppool.Properties["AppPoolState"].Value.ToString();
                 }
-                if (AS == "1")
+                if (strState == "1")
                 {
                     strErrorMsg = "Application pool is starting.";
                     iRet = 1;
                 }
-                else if (AS == "2")
+                else if (strState == "2")
                 {
                     strErrorMsg = "Application pool is started.";
                     iRet = 2;
                 }
-                else if (AS == "3")
+                else if (strState == "3")
                 {
                     strErrorMsg = "Application pool is stopping.";
                     iRet = 3;
                 }
-                else if (AS == "4")
+                else if (strState == "4")
                 {
                     strErrorMsg = "Application pool is stopped.";
                     iRet = 4;
@@ -2119,25 +2119,25 @@ namespace Priveren.InstallUtils
             try
             {
                 DirectoryEntry AppPool = new DirectoryEntry(strAppPoolPath);
-                string AS;
+                string strState;
                 if (AppPool.Properties["AppPoolState"].Value == null)
                 {
                     // A missing AppPoolState is treated as "4" (stopped), so Start is still
                     // invoked for a pool whose state is not yet recorded.
-                    AS = "4";
+                    strState = "4";
                 }
                 else
                 {
-                    AS = AppPool.Properties["AppPoolState"].Value.ToString();
+                    strState = AppPool.Properties["AppPoolState"].Value.ToString();
                 }
                 // States 1 and 3 are the starting and stopping transitions. A start is refused
                 // while either is in progress, so the two operations never overlap.
-                if (AS == "1" || AS == "3")
+                if (strState == "1" || strState == "3")
                 {
                     strErrorMsg = "The application pool cannot be started at this time. Another stop/start operation is in progress.";
                     return 2;
                 }
-                if (AS == "2")
+                if (strState == "2")
                 {
                     strErrorMsg = "The application pool is running.";
                     return 0;
@@ -2160,8 +2160,8 @@ namespace Priveren.InstallUtils
                     System.Threading.Thread.Sleep(1000);
                     iCntr++;
                     AppPool.RefreshCache();
-                    AS = AppPool.Properties["AppPoolState"].Value.ToString();
-                    if (AS == "2")
+                    strState = AppPool.Properties["AppPoolState"].Value.ToString();
+                    if (strState == "2")
                     {
                         break;
                     }
@@ -2170,8 +2170,8 @@ namespace Priveren.InstallUtils
                 // The state is read once more after the loop, so a pool that reaches state 2
                 // during the last wait still counts as started and does not return 3.
                 AppPool.RefreshCache();
-                AS = AppPool.Properties["AppPoolState"].Value.ToString();
-                if (string.Compare(AS, "2") != 0)
+                strState = AppPool.Properties["AppPoolState"].Value.ToString();
+                if (string.Compare(strState, "2") != 0)
                 {
                     strErrorMsg = "Finished waiting for the application pool to start. Timeout expired.";
                     return 3;
@@ -2217,24 +2217,24 @@ namespace Priveren.InstallUtils
             try
             {
                 DirectoryEntry AppPool = new DirectoryEntry(strAppPoolPath);
-                string AS;
+                string strState;
                 // A missing AppPoolState is treated as "2" (started) here, while the start path
                 // treats it as "4". Either way the requested action is attempted rather than
                 // skipped.
                 if (AppPool.Properties["AppPoolState"].Value == null)
                 {
-                    AS = "2";
+                    strState = "2";
                 }
                 else
                 {
-                    AS = AppPool.Properties["AppPoolState"].Value.ToString();
+                    strState = AppPool.Properties["AppPoolState"].Value.ToString();
                 }
-                if (AS == "1" || AS == "3")
+                if (strState == "1" || strState == "3")
                 {
                     strErrorMsg = "The application pool cannot be stopped at this time. Another stop/start operation is in progress.";
                     return 2;
                 }
-                if (AS == "4")
+                if (strState == "4")
                 {
                     strErrorMsg = "The application pool is stopped.";
                     return 0;
@@ -2253,16 +2253,16 @@ namespace Priveren.InstallUtils
                     System.Threading.Thread.Sleep(1000);
                     iCntr++;
                     AppPool.RefreshCache();
-                    AS = AppPool.Properties["AppPoolState"].Value.ToString();
-                    if (AS == "4")
+                    strState = AppPool.Properties["AppPoolState"].Value.ToString();
+                    if (strState == "4")
                     {
                         break;
                     }
                     iTimeout--;
                 }
                 AppPool.RefreshCache();
-                AS = AppPool.Properties["AppPoolState"].Value.ToString();
-                if (string.Compare(AS, "4") != 0)
+                strState = AppPool.Properties["AppPoolState"].Value.ToString();
+                if (string.Compare(strState, "4") != 0)
                 {
                     strErrorMsg = "Finished waiting for the application pool to stop. Timeout expired.";
                     return 3;
@@ -2315,44 +2315,44 @@ namespace Priveren.InstallUtils
                     // exception occurred, and 8 means the state is unknown.
                     return 8;
                 }
-                string AS = site.Properties["ServerState"].Value.ToString();
+                string strState = site.Properties["ServerState"].Value.ToString();
                 site.Close();
                 strErrorMsg = "The web site is in unknown state.";
                 iRet = 8;
                 // These checks are independent ifs over distinct values, so at most one matches.
                 // Any value outside 1 to 7 keeps the default result of 8 and the "unknown state"
                 // message.
-                if (AS == "1")
+                if (strState == "1")
                 {
                     strErrorMsg = "The web site is starting.";
                     iRet = 1;
                 }
-                if (AS == "2")
+                if (strState == "2")
                 {
                     strErrorMsg = "The web site is started.";
                     iRet = 2;
                 }
-                if (AS == "3")
+                if (strState == "3")
                 {
                     strErrorMsg = "The web site is stopping.";
                     iRet = 3;
                 }
-                if (AS == "4")
+                if (strState == "4")
                 {
                     strErrorMsg = "The web site is stopped.";
                     iRet = 4;
                 }
-                if (AS == "5")
+                if (strState == "5")
                 {
                     strErrorMsg = "The web site is pausing.";
                     iRet = 5;
                 }
-                if (AS == "6")
+                if (strState == "6")
                 {
                     strErrorMsg = "The web site is paused.";
                     iRet = 6;
                 }
-                if (AS == "7")
+                if (strState == "7")
                 {
                     strErrorMsg = "The web site is continuing.";
                     iRet = 7;
@@ -2382,7 +2382,7 @@ namespace Priveren.InstallUtils
             ref string strErrorMsg
         )
         {
-            string strAS, strDummy;
+            string strState, strDummy;
             strDummy = "";
             strWebSiteID = Helper_FixInstallShieldString(strWebSiteID);
             string strWebSitePath = "IIS://localhost/w3svc/" + strWebSiteID;
@@ -2397,21 +2397,21 @@ namespace Priveren.InstallUtils
                 DirectoryEntry site = new DirectoryEntry(strWebSitePath);
                 // ServerState is read without a null check, so a site with no recorded state
                 // throws and returns 4.
-                strAS = site.Properties["ServerState"].Value.ToString();
+                strState = site.Properties["ServerState"].Value.ToString();
                 // Server states 3, 5 and 7 (stopping, pausing, continuing) block a start. State 1
                 // is already starting, so no Start is invoked and the code only waits for state 2.
-                if (strAS == "3" || strAS == "5" || strAS == "7")
+                if (strState == "3" || strState == "5" || strState == "7")
                 {
                     strErrorMsg = "The web site cannot be started at this time. A stop/pause/continue operation is in progress.";
                     return 2;
                 }
                 else
                 {
-                    if (strAS == "1")
+                    if (strState == "1")
                     {
                         strErrorMsg = "The web site is starting.";
                     }
-                    else if (strAS == "2")
+                    else if (strState == "2")
                     {
                         strErrorMsg = "The web site is started.";
                         return 0;
@@ -2431,16 +2431,16 @@ namespace Priveren.InstallUtils
                 {
                     System.Threading.Thread.Sleep(1000);
                     site.RefreshCache();
-                    strAS = site.Properties["ServerState"].Value.ToString();
-                    if (strAS == "2")
+                    strState = site.Properties["ServerState"].Value.ToString();
+                    if (strState == "2")
                     {
                         break;
                     }
                     iTimeout--;
                 }
                 site.RefreshCache();
-                strAS = site.Properties["ServerState"].Value.ToString();
-                if (string.Compare(strAS, "2") != 0)
+                strState = site.Properties["ServerState"].Value.ToString();
+                if (string.Compare(strState, "2") != 0)
                 {
                     strErrorMsg = "Finished waiting for the web site to start. Timeout expired.";
                     return 3;
@@ -2472,7 +2472,7 @@ namespace Priveren.InstallUtils
             ref string strErrorMsg
         )
         {
-            string strAS, strDummy;
+            string strState, strDummy;
             strDummy = "";
             strWebSiteID = Helper_FixInstallShieldString(strWebSiteID);
             string strWebSitePath = "IIS://localhost/w3svc/" + strWebSiteID;
@@ -2486,21 +2486,21 @@ namespace Priveren.InstallUtils
             {
                 DirectoryEntry site = new DirectoryEntry(strWebSitePath);
                 // As with start, a missing ServerState throws here and ends in the catch.
-                strAS = site.Properties["ServerState"].Value.ToString();
+                strState = site.Properties["ServerState"].Value.ToString();
                 // Server states 1, 5 and 7 block a stop. State 3 is already stopping, so the code
                 // only waits for state 4 without invoking Stop again.
-                if (strAS == "1" || strAS == "5" || strAS == "7")
+                if (strState == "1" || strState == "5" || strState == "7")
                 {
                     strErrorMsg = "The web site cannot be stopped at this time. Another stop/pause/continue operation is in progress.";
                     return 2;
                 }
                 else
                 {
-                    if (strAS == "3")
+                    if (strState == "3")
                     {
                         strErrorMsg = "The web site is stopping.";
                     }
-                    else if (strAS == "4")
+                    else if (strState == "4")
                     {
                         strErrorMsg = "The web site is stopped.";
                         return 0;
@@ -2519,16 +2519,16 @@ namespace Priveren.InstallUtils
                 {
                     System.Threading.Thread.Sleep(1000);
                     site.RefreshCache();
-                    strAS = site.Properties["ServerState"].Value.ToString();
-                    if (strAS == "4")
+                    strState = site.Properties["ServerState"].Value.ToString();
+                    if (strState == "4")
                     {
                         break;
                     }
                     iTimeout--;
                 }
                 site.RefreshCache();
-                strAS = site.Properties["ServerState"].Value.ToString();
-                if (string.Compare(strAS, "4") != 0)
+                strState = site.Properties["ServerState"].Value.ToString();
+                if (string.Compare(strState, "4") != 0)
                 {
                     strErrorMsg = "Finished waiting for the web site to stop. Timeout expired.";
                     return 3;
