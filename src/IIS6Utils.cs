@@ -376,34 +376,34 @@ namespace Priveren.InstallUtils
                 // Schema children are listed in enumeration order with a 1-based counter repeated
                 // on every line, so the lines of one child can be grepped together.
                 DirectoryEntry schemaRoot = new DirectoryEntry("IIS://localhost/Schema");
-                foreach (DirectoryEntry obj in schemaRoot.Children)
+                foreach (DirectoryEntry schemaChild in schemaRoot.Children)
                 {
                     iNumSchemaChildren++;
                     tw.WriteLine("---------------------------------------------------------------------------------------------");
                     tw.WriteLine("IIS schema child " + iNumSchemaChildren.ToString() +
-                        " - SchemaClassName: '" + obj.SchemaClassName + "'");
+                        " - SchemaClassName: '" + schemaChild.SchemaClassName + "'");
                     tw.WriteLine("IIS schema child " + iNumSchemaChildren.ToString() +
-                        " - schema entry: '" + obj.SchemaEntry.ToString() + "'");
+                        " - schema entry: '" + schemaChild.SchemaEntry.ToString() + "'");
                     tw.WriteLine("IIS schema child " + iNumSchemaChildren.ToString() +
-                        " - name: '" + obj.Name + "'");
+                        " - name: '" + schemaChild.Name + "'");
                     tw.WriteLine("IIS schema child " + iNumSchemaChildren.ToString() +
-                        " - path: '" + obj.Path + "'");
+                        " - path: '" + schemaChild.Path + "'");
                     tw.WriteLine("IIS schema child " + iNumSchemaChildren.ToString() +
-                        " - parent: '" + obj.Parent.ToString() + "'");
+                        " - parent: '" + schemaChild.Parent.ToString() + "'");
                     tw.WriteLine("IIS schema child " + iNumSchemaChildren.ToString() +
-                        " - authentication type: '" + obj.AuthenticationType.ToString() + "'");
+                        " - authentication type: '" + schemaChild.AuthenticationType.ToString() + "'");
                     tw.WriteLine("IIS schema child " + iNumSchemaChildren.ToString() +
-                        " - guid: '" + obj.Guid.ToString() + "'");
+                        " - guid: '" + schemaChild.Guid.ToString() + "'");
                     tw.WriteLine("IIS schema child " + iNumSchemaChildren.ToString() +
-                        " - username: '" + obj.Username + "'");
+                        " - username: '" + schemaChild.Username + "'");
                     // Only "Class" schema entries expose mandatory and optional property lists.
                     // They are read through late binding on the native COM object.
-                    if (string.Compare(obj.SchemaClassName, "Class", true) == 0)
+                    if (string.Compare(schemaChild.SchemaClassName, "Class", true) == 0)
                     {
-                        DirectoryEntry de = new DirectoryEntry(obj.Path);
+                        DirectoryEntry de = new DirectoryEntry(schemaChild.Path);
                         object objNative = de.NativeObject;
                         Type typeObjNative = objNative.GetType();
-                        tw.WriteLine("Enumerating properties of '" + obj.Path + "'");
+                        tw.WriteLine("Enumerating properties of '" + schemaChild.Path + "'");
                         tw.WriteLine("Mandatory properties:");
                         // The property lists are fetched by name with InvokeMember, because
                         // DirectoryEntry has no typed member for them.
@@ -573,10 +573,10 @@ namespace Priveren.InstallUtils
             try
             {
                 DirectoryEntry entryMimeMap = new DirectoryEntry(strPath);
-                PropertyValueCollection iasMap = entryMimeMap.Properties["MimeMap"];
-                sbMap.AppendFormat("Number of MIME map objects: {0}\n", iasMap.Count);
+                PropertyValueCollection mimeMaps = entryMimeMap.Properties["MimeMap"];
+                sbMap.AppendFormat("Number of MIME map objects: {0}\n", mimeMaps.Count);
                 // An empty MimeMap is reported as success with a fixed message instead of a count.
-                if (iasMap.Count == 0)
+                if (mimeMaps.Count == 0)
                 {
                     strMimeMapsInfo = "No defined MIME maps.";
                     strErrorMsg = "Successfully retrieved MIME maps info. There are no registered MIME maps.";
@@ -584,7 +584,7 @@ namespace Priveren.InstallUtils
                 }
                 // When at least one map exists, the call returns 1 and strMimeMapsInfo is left
                 // unchanged.
-                foreach (object mm in iasMap)
+                foreach (object mm in mimeMaps)
                 {
                     strErrorMsg = "This version of InstallUtilsCs.dll does not support this function.";
                     return 1;
@@ -1603,8 +1603,8 @@ namespace Priveren.InstallUtils
             
             try
             {
-                DirectoryEntry websvc = new DirectoryEntry("IIS://localhost/w3svc/AppPools");
-                DirectoryEntry appPool = websvc.Children.Add(strAppPoolName, "IIsApplicationPool");
+                DirectoryEntry appPools = new DirectoryEntry("IIS://localhost/w3svc/AppPools");
+                DirectoryEntry appPool = appPools.Children.Add(strAppPoolName, "IIsApplicationPool");
                 // An empty user selects identity type 2, and any user name selects type 3 together
                 // with the name and password given.
                 if (string.IsNullOrEmpty(strUserGB))
@@ -1621,9 +1621,9 @@ namespace Priveren.InstallUtils
                 }
                 // The new pool is committed before its parent, as with the sites.
                 appPool.CommitChanges();
-                websvc.CommitChanges();
+                appPools.CommitChanges();
                 appPool.Close();
-                websvc.Close();
+                appPools.Close();
             }
             catch (Exception ex)
             {
@@ -1859,22 +1859,22 @@ namespace Priveren.InstallUtils
             
             try
             {
-                DirectoryEntry da = new DirectoryEntry("IIS://localhost/w3svc/AppPools");
-                foreach (DirectoryEntry obj in da.Children)
+                DirectoryEntry appPools = new DirectoryEntry("IIS://localhost/w3svc/AppPools");
+                foreach (DirectoryEntry appPool in appPools.Children)
                 {
                     // Names are compared exactly, with case mattering, while the existence check
                     // ignores case. A name differing only in case reaches "was not found" and
                     // still returns 0.
-                    if (obj.Name == strAppPoolGB)
+                    if (appPool.Name == strAppPoolGB)
                     {
                         bRemoved = true;
                         // The removal happens while the Children collection is being enumerated.
                         // Any failure this causes is caught and returns 2.
-                        da.Children.Remove(obj);
+                        appPools.Children.Remove(appPool);
                     }
                 }
-                da.CommitChanges();
-                da.Close();
+                appPools.CommitChanges();
+                appPools.Close();
             }
             catch (Exception ex)
             {
