@@ -1043,25 +1043,25 @@ namespace Priveren.InstallUtils
                         string strType = ieObj.Properties[strProp].Value.GetType().ToString();
                         if (strType == "System.Boolean")
                         {
-                            bool iValue;
+                            bool bValue;
                             // Only "true" in any letter case gives true. Every other string,
                             // including "", "1" and "yes", gives false.
                             if (string.Compare(strVal, "True", true) == 0)
                             {
-                                iValue = true;
+                                bValue = true;
                             }
                             else
                             {
-                                iValue = false;
+                                bValue = false;
                             }
                             if (bAdd)
                             {
                                 iNumAdded++;
-                                ieObj.Properties[strProp].Add(iValue);
+                                ieObj.Properties[strProp].Add(bValue);
                             }
                             else
                             {
-                                ieObj.Properties[strProp].Value = iValue;
+                                ieObj.Properties[strProp].Value = bValue;
                             }
                         }
                         else if (strType == "System.Int16")
@@ -1205,16 +1205,16 @@ namespace Priveren.InstallUtils
                                         // non-numeric piece throws and the call returns 7.
                                         if (strATyp == "bool")
                                         {
-                                            bool iValue;
+                                            bool bValue;
                                             if (string.Compare(str, "True", true) == 0)
                                             {
-                                                iValue = true;
+                                                bValue = true;
                                             }
                                             else
                                             {
-                                                iValue = false;
+                                                bValue = false;
                                             }
-                                            ieObj.Properties[strProp].Add(iValue);
+                                            ieObj.Properties[strProp].Add(bValue);
                                             iNumAdded++;
                                         }
                                         else if (strATyp == "number")
