@@ -1219,8 +1219,7 @@ namespace Priveren.InstallUtils
                                         }
                                         else if (strATyp == "number")
                                         {
-                                            int iValue = Convert.ToInt32(str);
-                                            ieObj.Properties[strProp].Add(iValue);
+                                            ieObj.Properties[strProp].Add(Convert.ToInt32(str));
                                             iNumAdded++;
                                         }
                                         else if (strATyp == "string")
@@ -1274,8 +1273,7 @@ namespace Priveren.InstallUtils
                     }
                     else if (strATyp == "number")
                     {
-                        int iValue = Convert.ToInt32(strVal);
-                        ieObj.Properties[strProp].Value = iValue;
+                        ieObj.Properties[strProp].Value = Convert.ToInt32(strVal);
                         iNumAdded = 1;
                     }
                     else if (strATyp == "string")
