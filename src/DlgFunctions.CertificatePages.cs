@@ -190,11 +190,11 @@ namespace Priveren.InstallUtils
             strPort = dlgGatewayConfiguration.m_strPort;
 
             // this corresponds to the values in Items array of the "Feature_Function" list box found in setup.rul and used as return value of Cust_GetDlgStatus
-            iRet = 1;
+            iRet = INSTALLSHIELD_NEXT;
             // Results other than OK, Cancel and Ignore keep the default of 1 and so count as next.
             // Ignore is the one result that maps to back.
-            if (dlgResult == DialogResult.OK) { iRet = 1; }
-            if (dlgResult == DialogResult.Cancel) { iRet = 2; }
+            if (dlgResult == DialogResult.OK) { iRet = INSTALLSHIELD_NEXT; }
+            if (dlgResult == DialogResult.Cancel) { iRet = INSTALLSHIELD_CANCEL; }
             if (dlgResult == DialogResult.Ignore) { iRet = INSTALLSHIELD_BACK; }
 
             return iRet;
@@ -342,11 +342,11 @@ namespace Priveren.InstallUtils
             else { lSelectedOption = 3; }
 
             // this corresponds to the values in Items array of the "Feature_Function" list box found in setup.rul and used as return value of Cust_GetDlgStatus
-            iRet = 1;
+            iRet = INSTALLSHIELD_NEXT;
             // Same mapping as the gateway dialog: anything other than Cancel or Ignore counts as
             // next.
-            if (dlgResult == DialogResult.OK) { iRet = 1; }
-            if (dlgResult == DialogResult.Cancel) { iRet = 2; }
+            if (dlgResult == DialogResult.OK) { iRet = INSTALLSHIELD_NEXT; }
+            if (dlgResult == DialogResult.Cancel) { iRet = INSTALLSHIELD_CANCEL; }
             if (dlgResult == DialogResult.Ignore) { iRet = INSTALLSHIELD_BACK; }
             
             return iRet;
@@ -470,9 +470,9 @@ namespace Priveren.InstallUtils
             else { lSelectedOption = 2; }
 
             // this corresponds to the values in Items array of the "Feature_Function" list box found in setup.rul and used as return value of Cust_GetDlgStatus
-            iRet = 1;
-            if (dlgResult == DialogResult.OK) { iRet = 1; }
-            if (dlgResult == DialogResult.Cancel) { iRet = 2; }
+            iRet = INSTALLSHIELD_NEXT;
+            if (dlgResult == DialogResult.OK) { iRet = INSTALLSHIELD_NEXT; }
+            if (dlgResult == DialogResult.Cancel) { iRet = INSTALLSHIELD_CANCEL; }
             if (dlgResult == DialogResult.Ignore) { iRet = INSTALLSHIELD_BACK; }
             
             return iRet;
@@ -602,9 +602,9 @@ namespace Priveren.InstallUtils
             else if (dlgCertificate3.m_eSelectedOption == DlgCertificate3.SelectedOption.Option2) { lSelectedOption = 2; }
 
             // this corresponds to the values in Items array of the "Feature_Function" list box found in setup.rul and used as return value of Cust_GetDlgStatus
-            iRet = 1;
-            if (dlgResult == DialogResult.OK) { iRet = 1; }
-            if (dlgResult == DialogResult.Cancel) { iRet = 2; }
+            iRet = INSTALLSHIELD_NEXT;
+            if (dlgResult == DialogResult.OK) { iRet = INSTALLSHIELD_NEXT; }
+            if (dlgResult == DialogResult.Cancel) { iRet = INSTALLSHIELD_CANCEL; }
             if (dlgResult == DialogResult.Ignore) { iRet = INSTALLSHIELD_BACK; }
             
             return iRet;
@@ -723,9 +723,9 @@ namespace Priveren.InstallUtils
             if (dlg2RadioButtons2Textboxes.m_eSelectedOption == Dlg2RadioButtons2Textboxes.SelectedOption.Option2) { lOption = 2; strTextbox1 = dlg2RadioButtons2Textboxes.m_strTextbox1; strTextbox2 = dlg2RadioButtons2Textboxes.m_strTextbox2; }
 
             // this corresponds to the values in Items array of the "Feature_Function" list box found in setup.rul and used as return value of Cust_GetDlgStatus
-            iRet = 1;
-            if (dlgResult == DialogResult.OK) { iRet = 1; }
-            if (dlgResult == DialogResult.Cancel) { iRet = 2; }
+            iRet = INSTALLSHIELD_NEXT;
+            if (dlgResult == DialogResult.OK) { iRet = INSTALLSHIELD_NEXT; }
+            if (dlgResult == DialogResult.Cancel) { iRet = INSTALLSHIELD_CANCEL; }
             if (dlgResult == DialogResult.Ignore) { iRet = INSTALLSHIELD_BACK; }
      
            return iRet;
@@ -854,9 +854,9 @@ namespace Priveren.InstallUtils
             strTextbox2 = dlg3RadioButtons2Textboxes.m_strOption3Textbox2;
 
             // this corresponds to the values in Items array of the "Feature_Function" list box found in setup.rul and used as return value of Cust_GetDlgStatus
-            iRet = 1;
-            if (dlgResult == DialogResult.OK) { iRet = 1; }
-            if (dlgResult == DialogResult.Cancel) { iRet = 2; }
+            iRet = INSTALLSHIELD_NEXT;
+            if (dlgResult == DialogResult.OK) { iRet = INSTALLSHIELD_NEXT; }
+            if (dlgResult == DialogResult.Cancel) { iRet = INSTALLSHIELD_CANCEL; }
             if (dlgResult == DialogResult.Ignore) { iRet = INSTALLSHIELD_BACK; }
 
             return iRet;

@@ -299,14 +299,14 @@ namespace Priveren.InstallUtils
             
             // Only Cancel and Ignore change this default. Any other DialogResult (None, Abort,
             // Retry, Yes, No) is reported as 1, the same as OK.
-            iRet = 1; //OK
+            iRet = INSTALLSHIELD_NEXT; //OK
             if(result == DialogResult.OK)
             {
-                iRet = 1;
+                iRet = INSTALLSHIELD_NEXT;
             }
             if(result == DialogResult.Cancel)
             {
-                iRet = 2;
+                iRet = INSTALLSHIELD_CANCEL;
             }
             // Ignore is the result translated into the installer's back code. A dialog that closes
             // with Ignore for any other reason will read as Back.
@@ -454,14 +454,14 @@ namespace Priveren.InstallUtils
             // stripped here.
             strSelected = dlg.m_strSelectedCheckboxes;
 
-            iRet = 1; //OK
+            iRet = INSTALLSHIELD_NEXT; //OK
             if(result == DialogResult.OK)
             {
-                iRet = 1;
+                iRet = INSTALLSHIELD_NEXT;
             }
             if(result == DialogResult.Cancel)
             {
-                iRet = 2;
+                iRet = INSTALLSHIELD_CANCEL;
             }
             if(result == DialogResult.Ignore)
             {
@@ -642,14 +642,14 @@ namespace Priveren.InstallUtils
             strSelectedItemID = dlg.m_strOption2SelectedItem;
             strEdit1 = dlg.m_strEdit1;
 
-            iRet = 1; //OK
+            iRet = INSTALLSHIELD_NEXT; //OK
             if(result == DialogResult.OK)
             {
-                iRet = 1;
+                iRet = INSTALLSHIELD_NEXT;
             }
             if(result == DialogResult.Cancel)
             {
-                iRet = 2;
+                iRet = INSTALLSHIELD_CANCEL;
             }
             if(result == DialogResult.Ignore)
             {
@@ -801,14 +801,14 @@ namespace Priveren.InstallUtils
 				lSelectedOption = 2;
 			}
 
-            iRet = 1; //OK
+            iRet = INSTALLSHIELD_NEXT; //OK
             if(result == DialogResult.OK)
             {
-                iRet = 1;
+                iRet = INSTALLSHIELD_NEXT;
             }
             if(result == DialogResult.Cancel)
             {
-                iRet = 2;
+                iRet = INSTALLSHIELD_CANCEL;
             }
             if(result == DialogResult.Ignore)
             {
@@ -983,14 +983,14 @@ namespace Priveren.InstallUtils
                 lOption3 = 2;
             }
             
-            iRet = 1; //OK
+            iRet = INSTALLSHIELD_NEXT; //OK
             if(result == DialogResult.OK)
             {
-                iRet = 1;
+                iRet = INSTALLSHIELD_NEXT;
             }
             if(result == DialogResult.Cancel)
             {
-                iRet = 2;
+                iRet = INSTALLSHIELD_CANCEL;
             }
             if(result == DialogResult.Ignore)
             {
@@ -1186,14 +1186,14 @@ namespace Priveren.InstallUtils
 				lOption3 = 2;
 			}
             
-			iRet = 1; //OK
+			iRet = INSTALLSHIELD_NEXT; //OK
 			if(result == DialogResult.OK)
 			{
-				iRet = 1;
+				iRet = INSTALLSHIELD_NEXT;
 			}
 			if(result == DialogResult.Cancel)
 			{
-				iRet = 2;
+				iRet = INSTALLSHIELD_CANCEL;
 			}
 			if(result == DialogResult.Ignore)
 			{
@@ -1385,14 +1385,14 @@ namespace Priveren.InstallUtils
 				lSelectedOption = 3;
 			}
 
-			iRet = 1; //OK
+			iRet = INSTALLSHIELD_NEXT; //OK
 			if(result == DialogResult.OK)
 			{
-				iRet = 1;
+				iRet = INSTALLSHIELD_NEXT;
 			}
 			if(result == DialogResult.Cancel)
 			{
-				iRet = 2;
+				iRet = INSTALLSHIELD_CANCEL;
 			}
 			if(result == DialogResult.Ignore)
 			{

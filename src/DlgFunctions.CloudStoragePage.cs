@@ -284,11 +284,11 @@ namespace Priveren.InstallUtils
 
 			// Map the button pressed to the return value
 
-			iRet = 1;
+			iRet = INSTALLSHIELD_NEXT;
 
 			// Any result other than these three keeps the default of 1 and is reported as OK.
-			if (dlgRes == DialogResult.OK) iRet = 1;
-			if (dlgRes == DialogResult.Cancel) iRet = 2;
+			if (dlgRes == DialogResult.OK) iRet = INSTALLSHIELD_NEXT;
+			if (dlgRes == DialogResult.Cancel) iRet = INSTALLSHIELD_CANCEL;
 			if (dlgRes == DialogResult.Ignore) iRet = INSTALLSHIELD_BACK;
 
 			return iRet;

@@ -237,9 +237,9 @@ namespace Priveren.InstallUtils
 
             // Any dialog result other than OK, Cancel or Ignore returns 1, the same as OK. Ignore
             // is what this code maps to Back.
-            iResult = 1;
-            if (dlgResult == DialogResult.OK) { iResult = 1; }
-            if (dlgResult == DialogResult.Cancel) { iResult = 2; }
+            iResult = INSTALLSHIELD_NEXT;
+            if (dlgResult == DialogResult.OK) { iResult = INSTALLSHIELD_NEXT; }
+            if (dlgResult == DialogResult.Cancel) { iResult = INSTALLSHIELD_CANCEL; }
             if (dlgResult == DialogResult.Ignore) { iResult = INSTALLSHIELD_BACK; }
 
             return iResult;
@@ -429,9 +429,9 @@ namespace Priveren.InstallUtils
             strUser = dlg.m_strSQLLoginName;
             strPassword = dlg.m_strPassword;
 
-            iResult = 1;
-            if (dlgResult == DialogResult.OK) { iResult = 1; }
-            if (dlgResult == DialogResult.Cancel) { iResult = 2; }
+            iResult = INSTALLSHIELD_NEXT;
+            if (dlgResult == DialogResult.OK) { iResult = INSTALLSHIELD_NEXT; }
+            if (dlgResult == DialogResult.Cancel) { iResult = INSTALLSHIELD_CANCEL; }
             if (dlgResult == DialogResult.Ignore) { iResult = INSTALLSHIELD_BACK; }
 
             return iResult;
@@ -605,9 +605,9 @@ namespace Priveren.InstallUtils
 
             strPassword = dlg.m_strPassword;
 
-            iResult = 1;
-            if (dlgResult == DialogResult.OK) { iResult = 1; }
-            if (dlgResult == DialogResult.Cancel) { iResult = 2; }
+            iResult = INSTALLSHIELD_NEXT;
+            if (dlgResult == DialogResult.OK) { iResult = INSTALLSHIELD_NEXT; }
+            if (dlgResult == DialogResult.Cancel) { iResult = INSTALLSHIELD_CANCEL; }
             if (dlgResult == DialogResult.Ignore) { iResult = INSTALLSHIELD_BACK; }
 
             return iResult;
@@ -831,9 +831,9 @@ namespace Priveren.InstallUtils
 
             strPassword = dlg.m_strPassword;
 
-            iResult = 1;
-            if (dlgResult == DialogResult.OK) { iResult = 1; }
-            if (dlgResult == DialogResult.Cancel) { iResult = 2; }
+            iResult = INSTALLSHIELD_NEXT;
+            if (dlgResult == DialogResult.OK) { iResult = INSTALLSHIELD_NEXT; }
+            if (dlgResult == DialogResult.Cancel) { iResult = INSTALLSHIELD_CANCEL; }
             if (dlgResult == DialogResult.Ignore) { iResult = INSTALLSHIELD_BACK; }
 
             return iResult;
@@ -999,9 +999,9 @@ namespace Priveren.InstallUtils
             // initialization (which was used to color the
             // dialog image and message) is no longer used.
 
-            iResult = 1;
-            if (dlgResult == DialogResult.OK) { iResult = 1; }
-            if (dlgResult == DialogResult.Cancel) { iResult = 2; }
+            iResult = INSTALLSHIELD_NEXT;
+            if (dlgResult == DialogResult.OK) { iResult = INSTALLSHIELD_NEXT; }
+            if (dlgResult == DialogResult.Cancel) { iResult = INSTALLSHIELD_CANCEL; }
             if (dlgResult == DialogResult.Ignore) { iResult = INSTALLSHIELD_BACK; }
             // Retry is checked last and is only mapped here and in the older prerequisites dialog;
             // in the other dialogs a Retry result returns 1.
@@ -1141,9 +1141,9 @@ namespace Priveren.InstallUtils
             // initialization (which was used to color the
             // dialog image and message) is no longer used.
 
-            iResult = 1;
-            if (dlgResult == DialogResult.OK) { iResult = 1; }
-            if (dlgResult == DialogResult.Cancel) { iResult = 2; }
+            iResult = INSTALLSHIELD_NEXT;
+            if (dlgResult == DialogResult.OK) { iResult = INSTALLSHIELD_NEXT; }
+            if (dlgResult == DialogResult.Cancel) { iResult = INSTALLSHIELD_CANCEL; }
             if (dlgResult == DialogResult.Ignore) { iResult = INSTALLSHIELD_BACK; }
             // Retry maps to the installer's Retry code so the caller can run the check again.
             if (dlgResult == DialogResult.Retry) { iResult = INSTALLSHIELD_RETRY; }

@@ -138,9 +138,9 @@ namespace Priveren.InstallUtils
 
             // Only OK, Cancel and Ignore are mapped. Ignore is what this page reports for back.
             // Any other result, such as Abort or None, counts as next (1).
-            result = 1;
-            if (dr == System.Windows.Forms.DialogResult.OK) result = 1;
-            if (dr == System.Windows.Forms.DialogResult.Cancel) result = 2;
+            result = INSTALLSHIELD_NEXT;
+            if (dr == System.Windows.Forms.DialogResult.OK) result = INSTALLSHIELD_NEXT;
+            if (dr == System.Windows.Forms.DialogResult.Cancel) result = INSTALLSHIELD_CANCEL;
             if (dr == System.Windows.Forms.DialogResult.Ignore) result = INSTALLSHIELD_BACK;
 
             return result;
@@ -228,9 +228,9 @@ namespace Priveren.InstallUtils
                 }
             }
 
-            result = 1;
-            if (dr == System.Windows.Forms.DialogResult.OK) result = 1;
-            if (dr == System.Windows.Forms.DialogResult.Cancel) result = 2;
+            result = INSTALLSHIELD_NEXT;
+            if (dr == System.Windows.Forms.DialogResult.OK) result = INSTALLSHIELD_NEXT;
+            if (dr == System.Windows.Forms.DialogResult.Cancel) result = INSTALLSHIELD_CANCEL;
             if (dr == System.Windows.Forms.DialogResult.Ignore) result = INSTALLSHIELD_BACK;
 
             return result;
@@ -330,9 +330,9 @@ namespace Priveren.InstallUtils
             // Written back even when the user cancelled or went back.
             strReturnData = dlg.m_strReturnData;
 
-            result = 1;
-            if (dr == System.Windows.Forms.DialogResult.OK) result = 1;
-            if (dr == System.Windows.Forms.DialogResult.Cancel) result = 2;
+            result = INSTALLSHIELD_NEXT;
+            if (dr == System.Windows.Forms.DialogResult.OK) result = INSTALLSHIELD_NEXT;
+            if (dr == System.Windows.Forms.DialogResult.Cancel) result = INSTALLSHIELD_CANCEL;
             if (dr == System.Windows.Forms.DialogResult.Ignore) result = INSTALLSHIELD_BACK;
 
             return result;
@@ -479,9 +479,9 @@ namespace Priveren.InstallUtils
             if (dlg.m_bCheckbox3) lCheck3 = 1;
             else lCheck3 = 2;
 
-            result = 1;
-            if (dr == System.Windows.Forms.DialogResult.OK) result = 1;
-            if (dr == System.Windows.Forms.DialogResult.Cancel) result = 2;
+            result = INSTALLSHIELD_NEXT;
+            if (dr == System.Windows.Forms.DialogResult.OK) result = INSTALLSHIELD_NEXT;
+            if (dr == System.Windows.Forms.DialogResult.Cancel) result = INSTALLSHIELD_CANCEL;
             if (dr == System.Windows.Forms.DialogResult.Ignore) result = INSTALLSHIELD_BACK;
 
             return result;
@@ -591,9 +591,9 @@ namespace Priveren.InstallUtils
             strPassword = dlg.m_strPassword;
 
 
-            result = 1;
-            if (dr == System.Windows.Forms.DialogResult.OK) result = 1;
-            if (dr == System.Windows.Forms.DialogResult.Cancel) result = 2;
+            result = INSTALLSHIELD_NEXT;
+            if (dr == System.Windows.Forms.DialogResult.OK) result = INSTALLSHIELD_NEXT;
+            if (dr == System.Windows.Forms.DialogResult.Cancel) result = INSTALLSHIELD_CANCEL;
             if (dr == System.Windows.Forms.DialogResult.Ignore) result = INSTALLSHIELD_BACK;
 
             return result;
@@ -696,9 +696,9 @@ namespace Priveren.InstallUtils
             strUninstReasonIDs = dlg.m_strSelectedReasonIDs;
             strComment = dlg.m_strGeneralComment;
 
-            result = 1;
-            if (dr == System.Windows.Forms.DialogResult.OK) result = 1;
-            if (dr == System.Windows.Forms.DialogResult.Cancel) result = 2;
+            result = INSTALLSHIELD_NEXT;
+            if (dr == System.Windows.Forms.DialogResult.OK) result = INSTALLSHIELD_NEXT;
+            if (dr == System.Windows.Forms.DialogResult.Cancel) result = INSTALLSHIELD_CANCEL;
             if (dr == System.Windows.Forms.DialogResult.Ignore) result = INSTALLSHIELD_BACK;
 
             return result;
@@ -822,9 +822,9 @@ namespace Priveren.InstallUtils
             strEdit1 = dlg.m_strEdit1;
             strEdit2 = dlg.m_strEdit2;
 
-            result = 1;
-            if (dr == System.Windows.Forms.DialogResult.OK) result = 1;
-            if (dr == System.Windows.Forms.DialogResult.Cancel) result = 2;
+            result = INSTALLSHIELD_NEXT;
+            if (dr == System.Windows.Forms.DialogResult.OK) result = INSTALLSHIELD_NEXT;
+            if (dr == System.Windows.Forms.DialogResult.Cancel) result = INSTALLSHIELD_CANCEL;
             if (dr == System.Windows.Forms.DialogResult.Ignore) result = INSTALLSHIELD_BACK;
 
             return result;

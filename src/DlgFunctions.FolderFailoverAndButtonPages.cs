@@ -146,9 +146,9 @@ namespace Priveren.InstallUtils
             // Back/next/cancel code for the script: OK gives 1, Cancel gives 2, and Ignore is how
             // the page reports Back. Any other result, such as Abort or None, also gives 1, the
             // same as Next.
-            iResult = 1;
-            if (dlgResult == DialogResult.OK) iResult = 1;
-            if (dlgResult == DialogResult.Cancel) iResult = 2;
+            iResult = INSTALLSHIELD_NEXT;
+            if (dlgResult == DialogResult.OK) iResult = INSTALLSHIELD_NEXT;
+            if (dlgResult == DialogResult.Cancel) iResult = INSTALLSHIELD_CANCEL;
             if (dlgResult == DialogResult.Ignore) iResult = INSTALLSHIELD_BACK;
             return iResult;
         }
@@ -283,9 +283,9 @@ namespace Priveren.InstallUtils
             strFolder1 = dlg.m_strFolder1;
             strFolder2 = dlg.m_strFolder2;
 
-            iResult = 1;
-            if (dlgResult == DialogResult.OK) iResult = 1;
-            if (dlgResult == DialogResult.Cancel) iResult = 2;
+            iResult = INSTALLSHIELD_NEXT;
+            if (dlgResult == DialogResult.OK) iResult = INSTALLSHIELD_NEXT;
+            if (dlgResult == DialogResult.Cancel) iResult = INSTALLSHIELD_CANCEL;
             if (dlgResult == DialogResult.Ignore) iResult = INSTALLSHIELD_BACK;
             return iResult;
         }
@@ -405,9 +405,9 @@ namespace Priveren.InstallUtils
             // Written back on every non-failure result, including Cancel and Back.
             strFile = dlg.m_strFile;
 
-            iResult = 1;
-            if (dlgResult == DialogResult.OK) iResult = 1;
-            if (dlgResult == DialogResult.Cancel) iResult = 2;
+            iResult = INSTALLSHIELD_NEXT;
+            if (dlgResult == DialogResult.OK) iResult = INSTALLSHIELD_NEXT;
+            if (dlgResult == DialogResult.Cancel) iResult = INSTALLSHIELD_CANCEL;
             if (dlgResult == DialogResult.Ignore) iResult = INSTALLSHIELD_BACK;
             return iResult;
         }
@@ -533,9 +533,9 @@ namespace Priveren.InstallUtils
             else
                 lSelectedOption = 2;
 
-            iResult = 1;
-            if (dlgResult == DialogResult.OK) iResult = 1;
-            if (dlgResult == DialogResult.Cancel) iResult = 2;
+            iResult = INSTALLSHIELD_NEXT;
+            if (dlgResult == DialogResult.OK) iResult = INSTALLSHIELD_NEXT;
+            if (dlgResult == DialogResult.Cancel) iResult = INSTALLSHIELD_CANCEL;
             if (dlgResult == DialogResult.Ignore) iResult = INSTALLSHIELD_BACK;
             return iResult;
         }
@@ -665,9 +665,9 @@ namespace Priveren.InstallUtils
             else
                 lSelectedOption = 2;
 
-            iResult = 1;
-            if (dlgResult == DialogResult.OK) iResult = 1;
-            if (dlgResult == DialogResult.Cancel) iResult = 2;
+            iResult = INSTALLSHIELD_NEXT;
+            if (dlgResult == DialogResult.OK) iResult = INSTALLSHIELD_NEXT;
+            if (dlgResult == DialogResult.Cancel) iResult = INSTALLSHIELD_CANCEL;
             if (dlgResult == DialogResult.Ignore) iResult = INSTALLSHIELD_BACK;
             return iResult;
         }
@@ -832,9 +832,9 @@ namespace Priveren.InstallUtils
             else
                 lSelectedOption = 3;
 
-            iResult = 1;
-            if (dlgResult == DialogResult.OK) iResult = 1;
-            if (dlgResult == DialogResult.Cancel) iResult = 2;
+            iResult = INSTALLSHIELD_NEXT;
+            if (dlgResult == DialogResult.OK) iResult = INSTALLSHIELD_NEXT;
+            if (dlgResult == DialogResult.Cancel) iResult = INSTALLSHIELD_CANCEL;
             if (dlgResult == DialogResult.Ignore) iResult = INSTALLSHIELD_BACK;
             return iResult;
         }
@@ -935,9 +935,9 @@ namespace Priveren.InstallUtils
                 break;
             }
 
-            iResult = 1;
-            if (dlgResult == DialogResult.OK) iResult = 1;
-            if (dlgResult == DialogResult.Cancel) iResult = 2;
+            iResult = INSTALLSHIELD_NEXT;
+            if (dlgResult == DialogResult.OK) iResult = INSTALLSHIELD_NEXT;
+            if (dlgResult == DialogResult.Cancel) iResult = INSTALLSHIELD_CANCEL;
             if (dlgResult == DialogResult.Ignore) iResult = INSTALLSHIELD_BACK;
             // Yes is how the page reports its extra button. It maps to INSTALLSHIELD_BUTTON1, so
             // the script can tell it apart from Next.
@@ -1045,9 +1045,9 @@ namespace Priveren.InstallUtils
                 break;
             }
 
-            iResult = 1;
-            if (dlgResult == DialogResult.OK) iResult = 1;
-            if (dlgResult == DialogResult.Cancel) iResult = 2;
+            iResult = INSTALLSHIELD_NEXT;
+            if (dlgResult == DialogResult.OK) iResult = INSTALLSHIELD_NEXT;
+            if (dlgResult == DialogResult.Cancel) iResult = INSTALLSHIELD_CANCEL;
             if (dlgResult == DialogResult.Ignore) iResult = INSTALLSHIELD_BACK;
             // Yes reports the first extra button and No the second. Each check tests a distinct
             // result, so at most one assignment applies.
@@ -1206,9 +1206,9 @@ namespace Priveren.InstallUtils
 
             // Unlike the button pages, Yes and No are not mapped here; they would fall through to
             // 1.
-            iResult = 1;
-            if (dlgResult == DialogResult.OK) iResult = 1;
-            if (dlgResult == DialogResult.Cancel) iResult = 2;
+            iResult = INSTALLSHIELD_NEXT;
+            if (dlgResult == DialogResult.OK) iResult = INSTALLSHIELD_NEXT;
+            if (dlgResult == DialogResult.Cancel) iResult = INSTALLSHIELD_CANCEL;
             if (dlgResult == DialogResult.Ignore) iResult = INSTALLSHIELD_BACK;
             return iResult;
         }

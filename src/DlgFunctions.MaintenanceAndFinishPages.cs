@@ -171,14 +171,14 @@ namespace Priveren.InstallUtils
             { lSelectedOption = 2; }
 
             //format the return value to match the values returned by an installshield dialog
-            iToReturn = 1;
+            iToReturn = INSTALLSHIELD_NEXT;
 
             // The three tests are independent and at most one can match, so their order does not
             // matter.
             if (dlgResult == DialogResult.OK)
-            { iToReturn = 1; } //Next button was clicked
+            { iToReturn = INSTALLSHIELD_NEXT; } //Next button was clicked
             if (dlgResult == DialogResult.Cancel)
-            { iToReturn = 2; } //Cancel button was clicked
+            { iToReturn = INSTALLSHIELD_CANCEL; } //Cancel button was clicked
             // The dialogs close with Ignore to mean Back. dlgResult starts as Ignore here, but
             // every path that reaches this point assigned it from ShowDialog first.
             if (dlgResult == DialogResult.Ignore)
@@ -327,12 +327,12 @@ namespace Priveren.InstallUtils
             { lSelectedOption = 2; }
             
             //format the return value to match the values returned by an installshield dialog
-            iToReturn = 1;
+            iToReturn = INSTALLSHIELD_NEXT;
 
             if (dlgResult == DialogResult.OK)
-            { iToReturn = 1; } //Next button was clicked
+            { iToReturn = INSTALLSHIELD_NEXT; } //Next button was clicked
             if (dlgResult == DialogResult.Cancel ) 
-            { iToReturn = 2; } //Cancel button was clicked
+            { iToReturn = INSTALLSHIELD_CANCEL; } //Cancel button was clicked
             // Ignore is how the dialog reports Back.
             if (dlgResult == DialogResult.Ignore )
             { iToReturn = INSTALLSHIELD_BACK; } //The Back button was clicked
@@ -479,12 +479,12 @@ namespace Priveren.InstallUtils
             { lSelectedOption = 3; }
 
             //format the return value to match the values returned by an installshield dialog
-            iToReturn = 1;
+            iToReturn = INSTALLSHIELD_NEXT;
 
             if (dlgResult == DialogResult.OK)
-            { iToReturn = 1; } //Next button was clicked
+            { iToReturn = INSTALLSHIELD_NEXT; } //Next button was clicked
             if (dlgResult == DialogResult.Cancel ) 
-            { iToReturn = 2; } //Cancel button was clicked
+            { iToReturn = INSTALLSHIELD_CANCEL; } //Cancel button was clicked
             // Ignore is the dialog's Back result.
             if (dlgResult == DialogResult.Ignore )
             { iToReturn = INSTALLSHIELD_BACK; } //The Back button was clicked
@@ -628,12 +628,12 @@ namespace Priveren.InstallUtils
             { lOption2 = 2; }
 
             //format the return value to match the values returned by an installshield dialog
-            iToReturn = 1;
+            iToReturn = INSTALLSHIELD_NEXT;
 
             if (dlgResult == DialogResult.OK)
-            { iToReturn = 1; } //Next button was clicked
+            { iToReturn = INSTALLSHIELD_NEXT; } //Next button was clicked
             if (dlgResult == DialogResult.Cancel )
-            { iToReturn = 2; } //Cancel button was clicked
+            { iToReturn = INSTALLSHIELD_CANCEL; } //Cancel button was clicked
             // Ignore is the dialog's Back result.
             if (dlgResult == DialogResult.Ignore )
             { iToReturn = INSTALLSHIELD_BACK; } //The Back button was clicked
@@ -758,12 +758,12 @@ namespace Priveren.InstallUtils
             }
 
             //format the return value to match the values returned by an installshield dialog
-            iToReturn = 1;
+            iToReturn = INSTALLSHIELD_NEXT;
 
             if (dlgResult == DialogResult.OK)
-            { iToReturn = 1; } //Next button was clicked
+            { iToReturn = INSTALLSHIELD_NEXT; } //Next button was clicked
             if (dlgResult == DialogResult.Cancel )
-            { iToReturn = 2; } //Cancel button was clicked
+            { iToReturn = INSTALLSHIELD_CANCEL; } //Cancel button was clicked
             if (dlgResult == DialogResult.Ignore )
             { iToReturn = INSTALLSHIELD_BACK; } //The Back button was clicked
 
@@ -881,12 +881,12 @@ namespace Priveren.InstallUtils
             }
 
             //format the return value to match the values returned by an installshield dialog
-            iToReturn = 1;
+            iToReturn = INSTALLSHIELD_NEXT;
 
             if (dlgResult == DialogResult.OK)
-            { iToReturn = 1; } //Next button was clicked
+            { iToReturn = INSTALLSHIELD_NEXT; } //Next button was clicked
             if (dlgResult == DialogResult.Cancel )
-            { iToReturn = 2; } //Cancel button was clicked
+            { iToReturn = INSTALLSHIELD_CANCEL; } //Cancel button was clicked
             if (dlgResult == DialogResult.Ignore )
             { iToReturn = INSTALLSHIELD_BACK; } //The Back button was clicked
 
@@ -1051,12 +1051,12 @@ namespace Priveren.InstallUtils
             }
             
             //format the return value to match the values returned by an installshield dialog
-            iToReturn = 1;
+            iToReturn = INSTALLSHIELD_NEXT;
 
             if (dlgResult == DialogResult.OK)
-            { iToReturn = 1; } //Next button was clicked
+            { iToReturn = INSTALLSHIELD_NEXT; } //Next button was clicked
             if (dlgResult == DialogResult.Cancel )
-            { iToReturn = 2; } //Cancel button was clicked
+            { iToReturn = INSTALLSHIELD_CANCEL; } //Cancel button was clicked
             if (dlgResult == DialogResult.Ignore )
             { iToReturn = INSTALLSHIELD_BACK; } //The Back button was clicked
 
@@ -1195,12 +1195,12 @@ namespace Priveren.InstallUtils
             { lSelectedOption = 2; }
 
             //format the return value to match the values returned by an installshield dialog
-            iToReturn = 1;
+            iToReturn = INSTALLSHIELD_NEXT;
 
             if (dlgResult == DialogResult.OK)
-            { iToReturn = 1; } //Next button was clicked
+            { iToReturn = INSTALLSHIELD_NEXT; } //Next button was clicked
             if (dlgResult == DialogResult.Cancel )
-            { iToReturn = 2; } //Cancel button was clicked
+            { iToReturn = INSTALLSHIELD_CANCEL; } //Cancel button was clicked
             if (dlgResult == DialogResult.Ignore )
             { iToReturn = INSTALLSHIELD_BACK; } //The Back button was clicked
 
@@ -1354,12 +1354,12 @@ namespace Priveren.InstallUtils
             { lOption2 = 2; }
 
             //format the return value to match the values returned by an installshield dialog
-            iToReturn = 1;
+            iToReturn = INSTALLSHIELD_NEXT;
 
             if (dlgResult == DialogResult.OK)
-            { iToReturn = 1; } //Next button was clicked
+            { iToReturn = INSTALLSHIELD_NEXT; } //Next button was clicked
             if (dlgResult == DialogResult.Cancel )
-            { iToReturn = 2; } //Cancel button was clicked
+            { iToReturn = INSTALLSHIELD_CANCEL; } //Cancel button was clicked
             // Ignore is the dialog's Back result.
             if (dlgResult == DialogResult.Ignore )
             { iToReturn = INSTALLSHIELD_BACK; } //The Back button was clicked

@@ -634,13 +634,13 @@ namespace Priveren.InstallUtils
 
             // Result mapping: OK gives 1, Cancel gives 2, Ignore gives INSTALLSHIELD_BACK, and any
             // other DialogResult also gives 1. Setup and show failures return -1 earlier.
-            nResult = 1;    // ok is pressed by default
+            nResult = INSTALLSHIELD_NEXT;    // ok is pressed by default
 
             if (dlgResult == DialogResult.OK)
-                nResult = 1;
+                nResult = INSTALLSHIELD_NEXT;
 
             if (dlgResult == DialogResult.Cancel)
-                nResult = 2;
+                nResult = INSTALLSHIELD_CANCEL;
 
             // back key was pressed
             if (dlgResult == DialogResult.Ignore)
@@ -768,13 +768,13 @@ namespace Priveren.InstallUtils
                 break;
             }
 
-            nResult = 1;    // ok is pressed by default
+            nResult = INSTALLSHIELD_NEXT;    // ok is pressed by default
 
             if (dlgResult == DialogResult.OK)
-                nResult = 1;
+                nResult = INSTALLSHIELD_NEXT;
 
             if (dlgResult == DialogResult.Cancel)
-                nResult = 2;
+                nResult = INSTALLSHIELD_CANCEL;
 
             // back key was pressed
             if (dlgResult == DialogResult.Ignore)
@@ -907,13 +907,13 @@ namespace Priveren.InstallUtils
             if (!string.IsNullOrEmpty(dlg.m_strErrorMsg))
                 strErrorMsg = dlg.m_strErrorMsg;
 
-            nResult = 1;    // ok is pressed by default
+            nResult = INSTALLSHIELD_NEXT;    // ok is pressed by default
 
             if (dlgResult == DialogResult.OK)
-                nResult = 1;
+                nResult = INSTALLSHIELD_NEXT;
 
             if (dlgResult == DialogResult.Cancel)
-                nResult = 2;
+                nResult = INSTALLSHIELD_CANCEL;
 
             // backkey was pressed
             if (dlgResult == DialogResult.Ignore)
@@ -1072,13 +1072,13 @@ namespace Priveren.InstallUtils
                 lOption1 = 2;
 
 
-            nResult = 1;    // ok is pressed by default
+            nResult = INSTALLSHIELD_NEXT;    // ok is pressed by default
 
             if (dlgResult == DialogResult.OK)
-                nResult = 1;
+                nResult = INSTALLSHIELD_NEXT;
 
             if (dlgResult == DialogResult.Cancel)
-                nResult = 2;
+                nResult = INSTALLSHIELD_CANCEL;
 
             // backkey was pressed
             if (dlgResult == DialogResult.Ignore)
@@ -1239,13 +1239,13 @@ namespace Priveren.InstallUtils
 
 
 
-            nResult = 1;    // ok is pressed by default
+            nResult = INSTALLSHIELD_NEXT;    // ok is pressed by default
 
             if (dlgResult == DialogResult.OK)
-                nResult = 1;
+                nResult = INSTALLSHIELD_NEXT;
 
             if (dlgResult == DialogResult.Cancel)
-                nResult = 2;
+                nResult = INSTALLSHIELD_CANCEL;
 
             // backkey was pressed
             if (dlgResult == DialogResult.Ignore)
@@ -1436,13 +1436,13 @@ namespace Priveren.InstallUtils
                 lOption3 = 2;
 
 
-            nResult = 1;    // ok is pressed by default
+            nResult = INSTALLSHIELD_NEXT;    // ok is pressed by default
 
             if (dlgResult == DialogResult.OK)
-                nResult = 1;
+                nResult = INSTALLSHIELD_NEXT;
 
             if (dlgResult == DialogResult.Cancel)
-                nResult = 2;
+                nResult = INSTALLSHIELD_CANCEL;
 
             // backkey was pressed
             if (dlgResult == DialogResult.Ignore)

@@ -282,14 +282,14 @@ namespace Priveren.InstallUtils
 
             // ****************************************
             // Evaluate the dialog result
-            retval = 1;
+            retval = INSTALLSHIELD_NEXT;
             if (result == DialogResult.OK)
             {
-                retval = 1;
+                retval = INSTALLSHIELD_NEXT;
             }
             if (result == DialogResult.Cancel)
             {
-                retval = 2;
+                retval = INSTALLSHIELD_CANCEL;
             }
             if (result == DialogResult.Ignore)
             {
@@ -554,7 +554,7 @@ namespace Priveren.InstallUtils
 
             // ****************************************
             // Evaluate the dialog result
-            retval = 1;
+            retval = INSTALLSHIELD_NEXT;
             if (result == DialogResult.OK)
             {
                 // Both conditions must hold. Hyperlink 2 must be configured to act as Next, and
@@ -567,12 +567,12 @@ namespace Priveren.InstallUtils
                 }
                 else
                 {
-                    retval = 1;
+                    retval = INSTALLSHIELD_NEXT;
                 }
             }
             if (result == DialogResult.Cancel)
             {
-                retval = 2;
+                retval = INSTALLSHIELD_CANCEL;
             }
             if (result == DialogResult.Ignore)
             {
@@ -866,7 +866,7 @@ namespace Priveren.InstallUtils
 
             // ****************************************
             // Evaluate the dialog result
-            retval = 1;
+            retval = INSTALLSHIELD_NEXT;
             if (result == DialogResult.OK)
             {
                 if (myDialog.m_Hyperlink2ClicksNext && myDialog.m_Hyperlink2Clicked)
@@ -875,12 +875,12 @@ namespace Priveren.InstallUtils
                 }
                 else
                 {
-                    retval = 1;
+                    retval = INSTALLSHIELD_NEXT;
                 }
             }
             if (result == DialogResult.Cancel)
             {
-                retval = 2;
+                retval = INSTALLSHIELD_CANCEL;
             }
             if (result == DialogResult.Ignore)
             {
@@ -1056,14 +1056,14 @@ namespace Priveren.InstallUtils
 
             // ****************************************
             // Evaluate the dialog result
-            retval = 1;
+            retval = INSTALLSHIELD_NEXT;
             if (result == DialogResult.OK)
             {
-                retval = 1;
+                retval = INSTALLSHIELD_NEXT;
             }
             if (result == DialogResult.Cancel)
             {
-                retval = 2;
+                retval = INSTALLSHIELD_CANCEL;
             }
             if (result == DialogResult.Ignore)
             {
@@ -1244,14 +1244,14 @@ namespace Priveren.InstallUtils
 
             // ****************************************
             // Evaluate the dialog result
-            retval = 1;
+            retval = INSTALLSHIELD_NEXT;
             if (result == DialogResult.OK)
             {
-                retval = 1;
+                retval = INSTALLSHIELD_NEXT;
             }
             if (result == DialogResult.Cancel)
             {
-                retval = 2;
+                retval = INSTALLSHIELD_CANCEL;
             }
             if (result == DialogResult.Ignore)   // Back button pressed
             {
@@ -1582,14 +1582,14 @@ namespace Priveren.InstallUtils
 
             // ****************************************
             // Evaluate the dialog result
-            retval = 1;
+            retval = INSTALLSHIELD_NEXT;
             if (result == DialogResult.OK)
             {
-                retval = 1;
+                retval = INSTALLSHIELD_NEXT;
             }
             if (result == DialogResult.Cancel)
             {
-                retval = 2;
+                retval = INSTALLSHIELD_CANCEL;
             }
 
             // ****************************************

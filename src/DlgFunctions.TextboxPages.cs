@@ -151,9 +151,9 @@ namespace Priveren.InstallUtils
 
             // Any result other than Cancel or Ignore, including None or Abort, is reported as 1,
             // the same as Next.
-            iRet = 1;
-            if (dlgResult == DialogResult.OK) iRet = 1;
-            if (dlgResult == DialogResult.Cancel) iRet = 2;
+            iRet = INSTALLSHIELD_NEXT;
+            if (dlgResult == DialogResult.OK) iRet = INSTALLSHIELD_NEXT;
+            if (dlgResult == DialogResult.Cancel) iRet = INSTALLSHIELD_CANCEL;
             // The page closes with Ignore when the user presses Back, and that result is passed on
             // as INSTALLSHIELD_BACK.
             if (dlgResult == DialogResult.Ignore) iRet = INSTALLSHIELD_BACK;
@@ -283,9 +283,9 @@ namespace Priveren.InstallUtils
             // The text is returned on every exit, including Cancel and Back.
             strEdit1 = dlg.m_strEdit1;
 
-            iRet = 1;
-            if (dlgResult == DialogResult.OK) iRet = 1;
-            if (dlgResult == DialogResult.Cancel) iRet = 2;
+            iRet = INSTALLSHIELD_NEXT;
+            if (dlgResult == DialogResult.OK) iRet = INSTALLSHIELD_NEXT;
+            if (dlgResult == DialogResult.Cancel) iRet = INSTALLSHIELD_CANCEL;
             if (dlgResult == DialogResult.Ignore) iRet = INSTALLSHIELD_BACK;
 
             return (iRet);
@@ -424,9 +424,9 @@ namespace Priveren.InstallUtils
             strEdit1 = dlg.m_strEdit1;
             strEdit2 = dlg.m_strEdit2;
 
-            iRet = 1;
-            if (dlgResult == DialogResult.OK) iRet = 1;
-            if (dlgResult == DialogResult.Cancel) iRet = 2;
+            iRet = INSTALLSHIELD_NEXT;
+            if (dlgResult == DialogResult.OK) iRet = INSTALLSHIELD_NEXT;
+            if (dlgResult == DialogResult.Cancel) iRet = INSTALLSHIELD_CANCEL;
             if (dlgResult == DialogResult.Ignore) iRet = INSTALLSHIELD_BACK;
 
             return (iRet);
@@ -570,9 +570,9 @@ namespace Priveren.InstallUtils
             strEdit1 = dlg.m_strEdit1;
             strEdit2 = dlg.m_strEdit2;
 
-            iRet = 1;
-            if (dlgResult == DialogResult.OK) iRet = 1;
-            if (dlgResult == DialogResult.Cancel) iRet = 2;
+            iRet = INSTALLSHIELD_NEXT;
+            if (dlgResult == DialogResult.OK) iRet = INSTALLSHIELD_NEXT;
+            if (dlgResult == DialogResult.Cancel) iRet = INSTALLSHIELD_CANCEL;
             if (dlgResult == DialogResult.Ignore) iRet = INSTALLSHIELD_BACK;
 
             return (iRet);
@@ -708,9 +708,9 @@ namespace Priveren.InstallUtils
             strEdit1 = dlg.m_strEdit1;
             strEdit2 = dlg.m_strEdit2;
 
-            iRet = 1;
-            if (dlgResult == DialogResult.OK) iRet = 1;
-            if (dlgResult == DialogResult.Cancel) iRet = 2;
+            iRet = INSTALLSHIELD_NEXT;
+            if (dlgResult == DialogResult.OK) iRet = INSTALLSHIELD_NEXT;
+            if (dlgResult == DialogResult.Cancel) iRet = INSTALLSHIELD_CANCEL;
             if (dlgResult == DialogResult.Ignore) iRet = INSTALLSHIELD_BACK;
 
             return (iRet);
@@ -862,9 +862,9 @@ namespace Priveren.InstallUtils
             strEdit2 = dlg.m_strEdit2;
             strEdit3 = dlg.m_strEdit3;
 
-            iRet = 1;
-            if (dlgResult == DialogResult.OK) iRet = 1;
-            if (dlgResult == DialogResult.Cancel) iRet = 2;
+            iRet = INSTALLSHIELD_NEXT;
+            if (dlgResult == DialogResult.OK) iRet = INSTALLSHIELD_NEXT;
+            if (dlgResult == DialogResult.Cancel) iRet = INSTALLSHIELD_CANCEL;
             if (dlgResult == DialogResult.Ignore) iRet = INSTALLSHIELD_BACK;
 
             return (iRet);
@@ -1088,9 +1088,9 @@ namespace Priveren.InstallUtils
 
             // The checkbox state is written before the exit code, so it is updated on Cancel and
             // Back as well.
-            iRet = 1;
-            if (dlgResult == DialogResult.OK) iRet = 1;
-            if (dlgResult == DialogResult.Cancel) iRet = 2;
+            iRet = INSTALLSHIELD_NEXT;
+            if (dlgResult == DialogResult.OK) iRet = INSTALLSHIELD_NEXT;
+            if (dlgResult == DialogResult.Cancel) iRet = INSTALLSHIELD_CANCEL;
             if (dlgResult == DialogResult.Ignore) iRet = INSTALLSHIELD_BACK;
 
             return (iRet);

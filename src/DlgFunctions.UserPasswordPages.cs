@@ -278,14 +278,14 @@ namespace Priveren.InstallUtils
             strEdit6 = dlg6Textboxes.m_strEdit6;
 
             // Determine return code
-            iRetVal = 1;
+            iRetVal = INSTALLSHIELD_NEXT;
             if (DlgRes == System.Windows.Forms.DialogResult.OK)
             {
-                iRetVal = 1; // IDOK
+                iRetVal = INSTALLSHIELD_NEXT; // IDOK
             }
             if (DlgRes == System.Windows.Forms.DialogResult.Cancel)
             {
-                iRetVal = 2; // IDCANCEL
+                iRetVal = INSTALLSHIELD_CANCEL; // IDCANCEL
             }
             if (DlgRes == System.Windows.Forms.DialogResult.Ignore)
             {
@@ -443,14 +443,14 @@ namespace Priveren.InstallUtils
             }
 
             // Determine return code
-            iRetVal = 1;
+            iRetVal = INSTALLSHIELD_NEXT;
             if (DlgRes == System.Windows.Forms.DialogResult.OK)
             {
-                iRetVal = 1; // IDOK
+                iRetVal = INSTALLSHIELD_NEXT; // IDOK
             }
             if (DlgRes == System.Windows.Forms.DialogResult.Cancel)
             {
-                iRetVal = 2; // IDCANCEL
+                iRetVal = INSTALLSHIELD_CANCEL; // IDCANCEL
             }
             if (DlgRes == System.Windows.Forms.DialogResult.Ignore)
             {
@@ -640,16 +640,16 @@ namespace Priveren.InstallUtils
             }
 
             // Determine return code
-            iRetVal = 1;
+            iRetVal = INSTALLSHIELD_NEXT;
             // The checks are independent rather than chained. Each DialogResult matches at most
             // one of them, so the order does not change the result.
             if (DlgRes == System.Windows.Forms.DialogResult.OK)
             {
-                iRetVal = 1; // IDOK
+                iRetVal = INSTALLSHIELD_NEXT; // IDOK
             }
             if (DlgRes == System.Windows.Forms.DialogResult.Cancel)
             {
-                iRetVal = 2; // IDCANCEL
+                iRetVal = INSTALLSHIELD_CANCEL; // IDCANCEL
             }
             if (DlgRes == System.Windows.Forms.DialogResult.Ignore)
             {
@@ -811,14 +811,14 @@ namespace Priveren.InstallUtils
             strPassword = dlgUserPassword.m_strPassword;
 
             // Determine return code
-            iRetVal = 1;
+            iRetVal = INSTALLSHIELD_NEXT;
             if (DlgRes == System.Windows.Forms.DialogResult.OK)
             {
-                iRetVal = 1; // IDOK
+                iRetVal = INSTALLSHIELD_NEXT; // IDOK
             }
             if (DlgRes == System.Windows.Forms.DialogResult.Cancel)
             {
-                iRetVal = 2; // IDCANCEL
+                iRetVal = INSTALLSHIELD_CANCEL; // IDCANCEL
             }
             if (DlgRes == System.Windows.Forms.DialogResult.Ignore)
             {
@@ -986,14 +986,14 @@ namespace Priveren.InstallUtils
             strPassword = dlgUserPasswordConfirm.m_strPassword;
 
             // Determine return code
-            iRetVal = 1;
+            iRetVal = INSTALLSHIELD_NEXT;
             if (DlgRes == System.Windows.Forms.DialogResult.OK)
             {
-                iRetVal = 1; // IDOK
+                iRetVal = INSTALLSHIELD_NEXT; // IDOK
             }
             if (DlgRes == System.Windows.Forms.DialogResult.Cancel)
             {
-                iRetVal = 2; // IDCANCEL
+                iRetVal = INSTALLSHIELD_CANCEL; // IDCANCEL
             }
             if (DlgRes == System.Windows.Forms.DialogResult.Ignore)
             {
@@ -1217,14 +1217,14 @@ namespace Priveren.InstallUtils
             strPassword2 = dlgUserPasswordConfirmX2.m_strPassword2;
 
             // Determine return code
-            iRetVal = 1;
+            iRetVal = INSTALLSHIELD_NEXT;
             if (DlgRes == System.Windows.Forms.DialogResult.OK)
             {
-                iRetVal = 1; // IDOK
+                iRetVal = INSTALLSHIELD_NEXT; // IDOK
             }
             if (DlgRes == System.Windows.Forms.DialogResult.Cancel)
             {
-                iRetVal = 2; // IDCANCEL
+                iRetVal = INSTALLSHIELD_CANCEL; // IDCANCEL
             }
             if (DlgRes == System.Windows.Forms.DialogResult.Ignore)
             {
@@ -1445,14 +1445,14 @@ namespace Priveren.InstallUtils
             }
 
             // Determine return code
-            iRetVal = 1;
+            iRetVal = INSTALLSHIELD_NEXT;
             if (DlgRes == System.Windows.Forms.DialogResult.OK)
             {
-                iRetVal = 1; // IDOK
+                iRetVal = INSTALLSHIELD_NEXT; // IDOK
             }
             if (DlgRes == System.Windows.Forms.DialogResult.Cancel)
             {
-                iRetVal = 2; // IDCANCEL
+                iRetVal = INSTALLSHIELD_CANCEL; // IDCANCEL
             }
             if (DlgRes == System.Windows.Forms.DialogResult.Ignore)
             {
