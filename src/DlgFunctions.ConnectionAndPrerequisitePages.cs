@@ -346,11 +346,11 @@ namespace Priveren.InstallUtils
 
                 // 1 allows only Windows sign-in and 2 only SQL sign-in; any other value, including
                 // 0, allows both.
-                if (lAllowedAuthModes == 1)
+                if (lAllowedAuthModes == ALLOWED_SQL_SERVER_AUTH_MODES_WINDOWS_ONLY)
                 {
                     dlg.m_eAllowedAuthModes = DlgSQLServerCnx.AllowedAuthModes.WindowsOnly;
                 }
-                else if (lAllowedAuthModes == 2)
+                else if (lAllowedAuthModes == ALLOWED_SQL_SERVER_AUTH_MODES_SQL_ONLY)
                 {
                     dlg.m_eAllowedAuthModes = DlgSQLServerCnx.AllowedAuthModes.SQLOnly;
                 }
@@ -902,19 +902,19 @@ namespace Priveren.InstallUtils
 
                 // 1 to 4 select Success, Info, Warning and Error. Any other value, such as 0,
                 // shows as Error.
-                if (iOverallStatus == 1)
+                if (iOverallStatus == PREREQ_STATUS_SUCCESS)
                 {
                     dlg.m_eOverallStatus = DlgPrerequisites.OverallStatus.Success;
                 }
-                else if (iOverallStatus == 2)
+                else if (iOverallStatus == PREREQ_STATUS_INFO)
                 {
                     dlg.m_eOverallStatus = DlgPrerequisites.OverallStatus.Info;
                 }
-                else if (iOverallStatus == 3)
+                else if (iOverallStatus == PREREQ_STATUS_WARNING)
                 {
                     dlg.m_eOverallStatus = DlgPrerequisites.OverallStatus.Warning;
                 }
-                else if (iOverallStatus == 4)
+                else if (iOverallStatus == PREREQ_STATUS_ERROR)
                 {
                     dlg.m_eOverallStatus = DlgPrerequisites.OverallStatus.Error;
                 }
@@ -1063,19 +1063,19 @@ namespace Priveren.InstallUtils
 
             // The status is passed as lowercase text here rather than an enum, with the same rule
             // that any value outside 1 to 4 becomes "error".
-            if (iOverallStatus == 1)
+            if (iOverallStatus == PREREQ_STATUS_SUCCESS)
             {
                 dlg.m_strOverallStatus = "success";
             }
-            else if (iOverallStatus == 2)
+            else if (iOverallStatus == PREREQ_STATUS_INFO)
             {
                 dlg.m_strOverallStatus = "info";
             }
-            else if (iOverallStatus == 3)
+            else if (iOverallStatus == PREREQ_STATUS_WARNING)
             {
                 dlg.m_strOverallStatus = "warning";
             }
-            else if (iOverallStatus == 4)
+            else if (iOverallStatus == PREREQ_STATUS_ERROR)
             {
                 dlg.m_strOverallStatus = "error";
             }
