@@ -89,7 +89,7 @@ namespace Priveren.InstallUtils
                 // Only exactly 1 means checked. Any other input (0, 2, negative) starts the box
                 // unchecked. Because the output uses 1 and 2, a value passed back in from a
                 // previous call keeps its meaning.
-                if (lOption1 == 1)
+                if (lOption1 == RETURN_DATA_CHECKBOX_CHECKED)
                 {
                     dlg.m_bOption1 = true;
                 }
@@ -114,7 +114,7 @@ namespace Priveren.InstallUtils
                 {
                     dlg.m_strOption2Caption = strValue;
 		        }
-                if (lOption2 == 1)
+                if (lOption2 == RETURN_DATA_CHECKBOX_CHECKED)
                 {
                     dlg.m_bOption2 = true;
                 }
@@ -136,7 +136,7 @@ namespace Priveren.InstallUtils
                 {
                     dlg.m_strOption3Caption = strValue;
 		        }
-                if (lOption3 == 1)
+                if (lOption3 == RETURN_DATA_CHECKBOX_CHECKED)
                 {
                     dlg.m_bOption3 = true;
                 }
@@ -158,7 +158,7 @@ namespace Priveren.InstallUtils
                 {
                     dlg.m_strOption4Caption = strValue;
 		        }
-                if (lOption4 == 1)
+                if (lOption4 == RETURN_DATA_CHECKBOX_CHECKED)
                 {
                     dlg.m_bOption4 = true;
                 }
@@ -180,7 +180,7 @@ namespace Priveren.InstallUtils
                 {
                     dlg.m_strOption5Caption = strValue;
 		        }
-                if (lOption5 == 1)
+                if (lOption5 == RETURN_DATA_CHECKBOX_CHECKED)
                 {
                     dlg.m_bOption5 = true;
                 }
@@ -254,47 +254,47 @@ namespace Priveren.InstallUtils
             // testing for zero never sees unchecked.
             if(dlg.m_bOption1)
             {
-                lOption1 = 1;
+                lOption1 = RETURN_DATA_CHECKBOX_CHECKED;
             }
             else
             {
-                lOption1 = 2;
+                lOption1 = RETURN_DATA_CHECKBOX_UNCHECKED;
             }
             
             if(dlg.m_bOption2)
             {
-                lOption2 = 1;
+                lOption2 = RETURN_DATA_CHECKBOX_CHECKED;
             }
             else
             {
-                lOption2 = 2;
+                lOption2 = RETURN_DATA_CHECKBOX_UNCHECKED;
             }
             
             if(dlg.m_bOption3)
             {
-                lOption3 = 1;
+                lOption3 = RETURN_DATA_CHECKBOX_CHECKED;
             }
             else
             {
-                lOption3 = 2;
+                lOption3 = RETURN_DATA_CHECKBOX_UNCHECKED;
             }
             
             if(dlg.m_bOption4)
             {
-                lOption4 = 1;
+                lOption4 = RETURN_DATA_CHECKBOX_CHECKED;
             }
             else
             {
-                lOption4 = 2;
+                lOption4 = RETURN_DATA_CHECKBOX_UNCHECKED;
             }
             
             if(dlg.m_bOption5)
             {
-                lOption5 = 1;
+                lOption5 = RETURN_DATA_CHECKBOX_CHECKED;
             }
             else
             {
-                lOption5 = 2;
+                lOption5 = RETURN_DATA_CHECKBOX_UNCHECKED;
             }
             
             // Only Cancel and Ignore change this default. Any other DialogResult (None, Abort,
@@ -912,7 +912,7 @@ namespace Priveren.InstallUtils
                     dlg.m_strOption3Caption = strValue;
 		        }
                 // Only exactly 1 checks the box. On output it becomes 1 or 2.
-                if(lOption3 == 1)
+                if(lOption3 == RETURN_DATA_CHECKBOX_CHECKED)
                 {
                     dlg.m_bOption3 = true;
                 }
@@ -976,11 +976,11 @@ namespace Priveren.InstallUtils
 			}
 			if(dlg.m_bOption3)
             {
-                lOption3 = 1;
+                lOption3 = RETURN_DATA_CHECKBOX_CHECKED;
             }
             else
             {
-                lOption3 = 2;
+                lOption3 = RETURN_DATA_CHECKBOX_UNCHECKED;
             }
             
             iRet = INSTALLSHIELD_NEXT; //OK
@@ -1114,7 +1114,7 @@ namespace Priveren.InstallUtils
 				{
 					dlg.m_strOption3Caption = strValue;
 				}
-				if(lOption3 == 1)
+				if(lOption3 == RETURN_DATA_CHECKBOX_CHECKED)
 				{
 					dlg.m_bOption3 = true;
 				}
@@ -1179,11 +1179,11 @@ namespace Priveren.InstallUtils
 			}
 			if(dlg.m_bOption3)
 			{
-				lOption3 = 1;
+				lOption3 = RETURN_DATA_CHECKBOX_CHECKED;
 			}
 			else
 			{
-				lOption3 = 2;
+				lOption3 = RETURN_DATA_CHECKBOX_UNCHECKED;
 			}
             
 			iRet = INSTALLSHIELD_NEXT; //OK

@@ -170,7 +170,7 @@ namespace Priveren.InstallUtils
 				// [bool] Checkbox1 gets complicated. May have been passed as lOption1.
 				//
 				// For CheckBox 0 = not initialized, 1 = checked, 2 = unchecked
-				if (lOption1 == 1) {
+				if (lOption1 == RETURN_DATA_CHECKBOX_CHECKED) {
 					// Only 1 starts the box checked. 0, 2 and any other value start it unchecked.
 					dlg.m_bCheckBox1 = true;
 				}
@@ -276,9 +276,9 @@ namespace Priveren.InstallUtils
 
 			if (dlg.m_bCheckBox1) {
 				// lOption1 always comes back as 1 or 2, never 0, even if it was passed in as 0.
-				lOption1 = 1;
+				lOption1 = RETURN_DATA_CHECKBOX_CHECKED;
 			} else {
-				lOption1 = 2;
+				lOption1 = RETURN_DATA_CHECKBOX_UNCHECKED;
 			}
 
 

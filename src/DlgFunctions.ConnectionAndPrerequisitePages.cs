@@ -124,7 +124,7 @@ namespace Priveren.InstallUtils
                 dlg.m_strHostname = strHostname2;
                 // Only exactly 1 counts as localhost; 0, 2 or any other value starts the checkbox
                 // cleared.
-                if (lIsLocalhost == 1)
+                if (lIsLocalhost == RETURN_DATA_CHECKBOX_CHECKED)
                 {
                     dlg.m_bLocalhost = true;
                 }
@@ -223,13 +223,13 @@ namespace Priveren.InstallUtils
             strHostname = dlg.m_strHostname;
             if (dlg.m_bLocalhost)
             {
-                lIsLocalhost = 1;
+                lIsLocalhost = RETURN_DATA_CHECKBOX_CHECKED;
             }
             else
             {
                 // Any value other than 1 reports as 2, so the caller gets 1 or 2 and never the 0
                 // or other value it may have passed in.
-                lIsLocalhost = 2;
+                lIsLocalhost = RETURN_DATA_CHECKBOX_UNCHECKED;
             }
             strPort = dlg.m_strPort;
             strUser = dlg.m_strLoginName;
@@ -361,7 +361,7 @@ namespace Priveren.InstallUtils
 
                 dlg.m_strSQLServer = strSQLServer2;
                 // Only 1 selects Windows sign-in; on return the flag is always 1 or 2.
-                if (lWinAuth == 1)
+                if (lWinAuth == RETURN_DATA_CHECKBOX_CHECKED)
                 {
                     dlg.m_bUseWinAuth = true;
                 }
@@ -420,11 +420,11 @@ namespace Priveren.InstallUtils
             strSQLServer = dlg.m_strSQLServer;
             if (dlg.m_bUseWinAuth)
             {
-                lWinAuth = 1;
+                lWinAuth = RETURN_DATA_CHECKBOX_CHECKED;
             }
             else
             {
-                lWinAuth = 2;
+                lWinAuth = RETURN_DATA_CHECKBOX_UNCHECKED;
             }
             strUser = dlg.m_strSQLLoginName;
             strPassword = dlg.m_strPassword;

@@ -393,13 +393,13 @@ namespace Priveren.InstallUtils
                 if (config.TryGetValue(INIT_OPTION_HEADING3, out strTemp)) dlg.m_strHeading2 = strTemp;
                 if (config.TryGetValue(INIT_OPTION_CHECKBOX1_CAPTION, out strTemp)) dlg.m_strCheckbox1Caption = strTemp;
                 // Only exactly 1 checks the box. 0, 2 or any other value leaves it unchecked.
-                if (lCheck1 == 1) dlg.m_bCheckbox1 = true;
+                if (lCheck1 == RETURN_DATA_CHECKBOX_CHECKED) dlg.m_bCheckbox1 = true;
                 else dlg.m_bCheckbox1 = false;
                 if (config.TryGetValue(INIT_OPTION_CHECKBOX2_CAPTION, out strTemp)) dlg.m_strCheckbox2Caption = strTemp;
-                if (lCheck2 == 1) dlg.m_bCheckbox2 = true;
+                if (lCheck2 == RETURN_DATA_CHECKBOX_CHECKED) dlg.m_bCheckbox2 = true;
                 else dlg.m_bCheckbox2 = false;
                 if (config.TryGetValue(INIT_OPTION_CHECKBOX3_CAPTION, out strTemp)) dlg.m_strCheckbox3Caption = strTemp;
-                if (lCheck3 == 1) dlg.m_bCheckbox3 = true;
+                if (lCheck3 == RETURN_DATA_CHECKBOX_CHECKED) dlg.m_bCheckbox3 = true;
                 else dlg.m_bCheckbox3 = false;
                 if (config.TryGetValue(INIT_OPTION_TEXTBOX1_CAPTION, out strTemp)) dlg.m_strTextbox1Caption = strTemp;
                 if (config.TryGetValue(INIT_OPTION_TEXTBOX2_CAPTION, out strTemp)) dlg.m_strTextbox2Caption = strTemp;
@@ -423,11 +423,11 @@ namespace Priveren.InstallUtils
                 dlg.m_strEdit4 = strEdit4Internal;
                 dlg.m_strEdit5 = strEdit5Internal;
                 dlg.m_strEdit6 = strEdit6Internal;
-                if (lCheck1 == 1) dlg.m_bCheckbox1 = true;
+                if (lCheck1 == RETURN_DATA_CHECKBOX_CHECKED) dlg.m_bCheckbox1 = true;
                 else dlg.m_bCheckbox1 = false;
-                if (lCheck2 == 1) dlg.m_bCheckbox2 = true;
+                if (lCheck2 == RETURN_DATA_CHECKBOX_CHECKED) dlg.m_bCheckbox2 = true;
                 else dlg.m_bCheckbox2 = false;
-                if (lCheck3 == 1) dlg.m_bCheckbox3 = true;
+                if (lCheck3 == RETURN_DATA_CHECKBOX_CHECKED) dlg.m_bCheckbox3 = true;
                 else dlg.m_bCheckbox3 = false;
 
                 result = dlg.InitDialogInstance();
@@ -472,12 +472,12 @@ namespace Priveren.InstallUtils
             strEdit6 = dlg.m_strEdit6;
             // On return 2 stands for unchecked, never 0. Because only 1 reads as checked on input,
             // a returned value can be passed straight back in.
-            if (dlg.m_bCheckbox1) lCheck1 = 1;
-            else lCheck1 = 2;
-            if (dlg.m_bCheckbox2) lCheck2 = 1;
-            else lCheck2 = 2;
-            if (dlg.m_bCheckbox3) lCheck3 = 1;
-            else lCheck3 = 2;
+            if (dlg.m_bCheckbox1) lCheck1 = RETURN_DATA_CHECKBOX_CHECKED;
+            else lCheck1 = RETURN_DATA_CHECKBOX_UNCHECKED;
+            if (dlg.m_bCheckbox2) lCheck2 = RETURN_DATA_CHECKBOX_CHECKED;
+            else lCheck2 = RETURN_DATA_CHECKBOX_UNCHECKED;
+            if (dlg.m_bCheckbox3) lCheck3 = RETURN_DATA_CHECKBOX_CHECKED;
+            else lCheck3 = RETURN_DATA_CHECKBOX_UNCHECKED;
 
             result = INSTALLSHIELD_NEXT;
             if (dr == System.Windows.Forms.DialogResult.OK) result = INSTALLSHIELD_NEXT;
@@ -534,7 +534,7 @@ namespace Priveren.InstallUtils
                 string strTemp;
                 if (config.TryGetValue(INIT_OPTION_EXPLANATION, out strTemp)) dlg.m_strExplanation = strTemp;
                 if (config.TryGetValue(INIT_OPTION_CHECKBOX1_CAPTION, out strTemp)) dlg.m_strCheckboxCaption = strTemp;
-                if (lWinAuth == 1) dlg.m_bUseWinAuth = true;
+                if (lWinAuth == RETURN_DATA_CHECKBOX_CHECKED) dlg.m_bUseWinAuth = true;
                 else dlg.m_bUseWinAuth = false;
                 if (config.TryGetValue(INIT_OPTION_TEXTBOX1_CAPTION, out strTemp)) dlg.m_strTextbox1Caption = strTemp;
                 if (config.TryGetValue(INIT_OPTION_TEXTBOX2_CAPTION, out strTemp)) dlg.m_strTextbox2Caption = strTemp;
@@ -585,8 +585,8 @@ namespace Priveren.InstallUtils
 
             // Returned whatever button closed the dialog, so after cancel these hold what the user
             // typed.
-            if (dlg.m_bUseWinAuth) lWinAuth = 1;
-            else lWinAuth = 2;
+            if (dlg.m_bUseWinAuth) lWinAuth = RETURN_DATA_CHECKBOX_CHECKED;
+            else lWinAuth = RETURN_DATA_CHECKBOX_UNCHECKED;
             strUser = dlg.m_strUser;
             strPassword = dlg.m_strPassword;
 

@@ -1126,7 +1126,7 @@ namespace Priveren.InstallUtils
                 }
                 // Only 1 means checked; 0, 2 or any other value starts unchecked.
                 dlg.m_bOption1 = false;
-                if (lOption1 == 1) dlg.m_bOption1 = true;
+                if (lOption1 == RETURN_DATA_CHECKBOX_CHECKED) dlg.m_bOption1 = true;
                 // The disable flag is cleared explicitly, so only a "True" value in the config
                 // turns it on. "True" is matched in any letter case; other spellings such as "1"
                 // leave the box enabled.
@@ -1145,7 +1145,7 @@ namespace Priveren.InstallUtils
                 }
                 // Same rules as the first box: only 1 checks it, and only "True" disables it.
                 dlg.m_bOption2 = false;
-                if (lOption2 == 1) dlg.m_bOption2 = true;
+                if (lOption2 == RETURN_DATA_CHECKBOX_CHECKED) dlg.m_bOption2 = true;
                 dlg.m_bDisableOption2 = false;
                 if (dictData.TryGetValue(INIT_OPTION_DISABLE_CHECKBOX2, out strValue) && string.Compare(strValue, "True", true) == 0)
                 {
@@ -1196,13 +1196,13 @@ namespace Priveren.InstallUtils
             // comes back as 2. Feeding 2 back in still means unchecked, so repeated calls keep the
             // state stable.
             if (dlg.m_bOption1)
-                lOption1 = 1;
+                lOption1 = RETURN_DATA_CHECKBOX_CHECKED;
             else
-                lOption1 = 2;
+                lOption1 = RETURN_DATA_CHECKBOX_UNCHECKED;
             if (dlg.m_bOption2)
-                lOption2 = 1;
+                lOption2 = RETURN_DATA_CHECKBOX_CHECKED;
             else
-                lOption2 = 2;
+                lOption2 = RETURN_DATA_CHECKBOX_UNCHECKED;
 
             // Unlike the button pages, Yes and No are not mapped here; they would fall through to
             // 1.

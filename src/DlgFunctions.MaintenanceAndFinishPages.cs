@@ -564,13 +564,13 @@ namespace Priveren.InstallUtils
                 { dialog.m_strOption1Caption = stringTemp; }
                 // A checkbox starts checked only for exactly 1. 0, 2 and any other value leave it
                 // unchecked.
-                if (1 == lOption1)
+                if (RETURN_DATA_CHECKBOX_CHECKED == lOption1)
                 { dialog.m_bOption1 = true; }
                 else
                 { dialog.m_bOption1 = false; }
                 if (rgDlgInitData.TryGetValue(INIT_OPTION_CHECKBOX2_CAPTION, out stringTemp))
                 { dialog.m_strOption2Caption = stringTemp; }
-                if (1 == lOption2)
+                if (RETURN_DATA_CHECKBOX_CHECKED == lOption2)
                 { dialog.m_bOption2 = true; }
                 else
                 { dialog.m_bOption2 = false; }
@@ -619,13 +619,13 @@ namespace Priveren.InstallUtils
 
             //Set the return variables to indicate which checkboxes were selected
             if (dialog.m_bOption1)
-            { lOption1 = 1; }
+            { lOption1 = RETURN_DATA_CHECKBOX_CHECKED; }
             else
-            { lOption1 = 2; }
+            { lOption1 = RETURN_DATA_CHECKBOX_UNCHECKED; }
             if (dialog.m_bOption2)
-            { lOption2 = 1; }
+            { lOption2 = RETURN_DATA_CHECKBOX_CHECKED; }
             else
-            { lOption2 = 2; }
+            { lOption2 = RETURN_DATA_CHECKBOX_UNCHECKED; }
 
             //format the return value to match the values returned by an installshield dialog
             iToReturn = INSTALLSHIELD_NEXT;
@@ -969,13 +969,13 @@ namespace Priveren.InstallUtils
                 { dialog.m_strCheckbox1Caption = stringTemp; }
                 // The initial checkbox state is set even when the checkbox has no caption. Only
                 // exactly 1 starts it checked.
-                if (1 == lOption1)
+                if (RETURN_DATA_CHECKBOX_CHECKED == lOption1)
                 { dialog.m_bCheckbox1Proxy = true; }
                 else
                 { dialog.m_bCheckbox1Proxy = false; }
                 if (rgDlgInitData.TryGetValue(INIT_OPTION_CHECKBOX2_CAPTION, out stringTemp))
                 { dialog.m_strCheckbox2Caption = stringTemp; }
-                if (1 == lOption2)
+                if (RETURN_DATA_CHECKBOX_CHECKED == lOption2)
                 { dialog.m_bCheckbox2Proxy = true; }
                 else
                 { dialog.m_bCheckbox2Proxy = false; }
@@ -1038,16 +1038,16 @@ namespace Priveren.InstallUtils
             {
                 // Checked maps to 1 and unchecked to 2, matching the other finish dialogs.
                 if (dialog.m_bCheckbox1Proxy)
-                { lOption1 = 1; }
+                { lOption1 = RETURN_DATA_CHECKBOX_CHECKED; }
                 else
-                { lOption1 = 2; }
+                { lOption1 = RETURN_DATA_CHECKBOX_UNCHECKED; }
             }
             if (false == String.IsNullOrEmpty(dialog.m_strCheckbox2Caption))
             {
                 if (dialog.m_bCheckbox2Proxy)
-                { lOption2 = 1; }
+                { lOption2 = RETURN_DATA_CHECKBOX_CHECKED; }
                 else
-                { lOption2 = 2; }
+                { lOption2 = RETURN_DATA_CHECKBOX_UNCHECKED; }
             }
             
             //format the return value to match the values returned by an installshield dialog
@@ -1282,7 +1282,7 @@ namespace Priveren.InstallUtils
                 if (rgDlgInitData.TryGetValue(INIT_OPTION_CHECKBOX1_CAPTION, out stringTemp))
                 { dialog.m_strOption1Caption = stringTemp; }
                 // Only exactly 1 starts the checkbox checked.
-                if (1 == lOption1)
+                if (RETURN_DATA_CHECKBOX_CHECKED == lOption1)
                 { dialog.m_bOption1 = true; }
                 else
                 { dialog.m_bOption1 = false; }
@@ -1292,7 +1292,7 @@ namespace Priveren.InstallUtils
                 { dialog.m_bRequireOption1ToContinue = true; }
                 if (rgDlgInitData.TryGetValue(INIT_OPTION_CHECKBOX2_CAPTION, out stringTemp))
                 { dialog.m_strOption2Caption = stringTemp; }
-                if (1 == lOption2)
+                if (RETURN_DATA_CHECKBOX_CHECKED == lOption2)
                 { dialog.m_bOption2 = true; }
                 else
                 { dialog.m_bOption2 = false; }
@@ -1345,13 +1345,13 @@ namespace Priveren.InstallUtils
 
             //Set the return variables to indicate which checkboxes were selected
             if (dialog.m_bOption1)
-            { lOption1 = 1; }
+            { lOption1 = RETURN_DATA_CHECKBOX_CHECKED; }
             else
-            { lOption1 = 2; }
+            { lOption1 = RETURN_DATA_CHECKBOX_UNCHECKED; }
             if (dialog.m_bOption2)
-            { lOption2 = 1; }
+            { lOption2 = RETURN_DATA_CHECKBOX_CHECKED; }
             else
-            { lOption2 = 2; }
+            { lOption2 = RETURN_DATA_CHECKBOX_UNCHECKED; }
 
             //format the return value to match the values returned by an installshield dialog
             iToReturn = INSTALLSHIELD_NEXT;

@@ -1014,7 +1014,7 @@ namespace Priveren.InstallUtils
                     dlg.m_strOption1Caption = strValue;
 
                 // option value 1 makes the checkbox checked.
-                if (lOption1 == 1)
+                if (lOption1 == RETURN_DATA_CHECKBOX_CHECKED)
                     dlg.m_bOption1 = true;
                 else
                     dlg.m_bOption1 = false;
@@ -1067,9 +1067,9 @@ namespace Priveren.InstallUtils
             // Output uses 1 and 2, never 0, so a value returned here can be passed back in
             // unchanged and keep its state.
             if (dlg.m_bOption1)
-                lOption1 = 1;
+                lOption1 = RETURN_DATA_CHECKBOX_CHECKED;
             else
-                lOption1 = 2;
+                lOption1 = RETURN_DATA_CHECKBOX_UNCHECKED;
 
 
             nResult = INSTALLSHIELD_NEXT;    // ok is pressed by default
@@ -1373,7 +1373,7 @@ namespace Priveren.InstallUtils
                     dlg.m_strOption3Caption = strValue;
 
                 // option value 1 makes the checkbox checked.
-                if (lOption3 == 1)
+                if (lOption3 == RETURN_DATA_CHECKBOX_CHECKED)
                     dlg.m_bOption3 = true;
                 else
                     dlg.m_bOption3 = false;
@@ -1431,9 +1431,9 @@ namespace Priveren.InstallUtils
             // Returned as 1 for checked and 2 for unchecked, the same encoding
             // IUCS_ShowDialogWelcome uses.
             if (dlg.m_bOption3)
-                lOption3 = 1;
+                lOption3 = RETURN_DATA_CHECKBOX_CHECKED;
             else
-                lOption3 = 2;
+                lOption3 = RETURN_DATA_CHECKBOX_UNCHECKED;
 
 
             nResult = INSTALLSHIELD_NEXT;    // ok is pressed by default

@@ -123,7 +123,7 @@ namespace Priveren.InstallUtils
 
                 // Only exactly 1 means checked. Every other value, including 0 and 2, starts the
                 // box unchecked.
-                if (lHaveSerial == 1)
+                if (lHaveSerial == RETURN_DATA_CHECKBOX_CHECKED)
                 {
                     myDialog.m_bHaveSerial = true;
                 }
@@ -260,11 +260,11 @@ namespace Priveren.InstallUtils
             {
                 // The output uses 1 for checked and 2 for unchecked, never 0. This differs from
                 // the input, where anything but 1 means unchecked.
-                lHaveSerial = 1;
+                lHaveSerial = RETURN_DATA_CHECKBOX_CHECKED;
             }
             else
             {
-                lHaveSerial = 2;
+                lHaveSerial = RETURN_DATA_CHECKBOX_UNCHECKED;
             }
             // The entries are written back whatever the dialog result, including Cancel and Back.
             // The caller keeps the values if the dialog is shown again.
@@ -410,7 +410,7 @@ namespace Priveren.InstallUtils
                     myDialog.m_strOption1Caption = pConfig;
                 }
                 // Option inputs follow the same rule: only exactly 1 means checked.
-                if (lOption1 == 1)
+                if (lOption1 == RETURN_DATA_CHECKBOX_CHECKED)
                 {
                     myDialog.m_bOption1 = true;
                 }
@@ -447,7 +447,7 @@ namespace Priveren.InstallUtils
                 {
                     myDialog.m_strOption2Caption = pConfig;
                 }
-                if (lOption2 == 1)
+                if (lOption2 == RETURN_DATA_CHECKBOX_CHECKED)
                 {
                     myDialog.m_bOption2 = true;
                 }
@@ -459,7 +459,7 @@ namespace Priveren.InstallUtils
                 {
                     myDialog.m_strOption3Caption = pConfig;
                 }
-                if (lOption3 == 1)
+                if (lOption3 == RETURN_DATA_CHECKBOX_CHECKED)
                 {
                     myDialog.m_bOption3 = true;
                 }
@@ -529,27 +529,27 @@ namespace Priveren.InstallUtils
             // Cancel.
             if (myDialog.m_bOption1 == true)
             {
-                lOption1 = 1;
+                lOption1 = RETURN_DATA_CHECKBOX_CHECKED;
             }
             else
             {
-                lOption1 = 2;
+                lOption1 = RETURN_DATA_CHECKBOX_UNCHECKED;
             }
             if (myDialog.m_bOption2 == true)
             {
-                lOption2 = 1;
+                lOption2 = RETURN_DATA_CHECKBOX_CHECKED;
             }
             else
             {
-                lOption2 = 2;
+                lOption2 = RETURN_DATA_CHECKBOX_UNCHECKED;
             }
             if (myDialog.m_bOption3 == true)
             {
-                lOption3 = 1;
+                lOption3 = RETURN_DATA_CHECKBOX_CHECKED;
             }
             else
             {
-                lOption3 = 2;
+                lOption3 = RETURN_DATA_CHECKBOX_UNCHECKED;
             }
 
             // ****************************************
@@ -686,7 +686,7 @@ namespace Priveren.InstallUtils
                 {
                     myDialog.m_strOption1Caption = pConfig;
                 }
-                if (lOption1 == 1)
+                if (lOption1 == RETURN_DATA_CHECKBOX_CHECKED)
                 {
                     myDialog.m_bOption1 = true;
                 }
@@ -757,7 +757,7 @@ namespace Priveren.InstallUtils
                     myDialog.m_strOption2Caption = pConfig;
                 }
 
-                if (lOption2 == 1)
+                if (lOption2 == RETURN_DATA_CHECKBOX_CHECKED)
                 {
                     myDialog.m_bOption2 = true;
                 }
@@ -769,7 +769,7 @@ namespace Priveren.InstallUtils
                 {
                     myDialog.m_strOption3Caption = pConfig;
                 }
-                if (lOption3 == 1)
+                if (lOption3 == RETURN_DATA_CHECKBOX_CHECKED)
                 {
                     myDialog.m_bOption3 = true;
                 }
@@ -837,28 +837,28 @@ namespace Priveren.InstallUtils
             strEdit1 = myDialog.m_strSerialNumber;
             if (myDialog.m_bOption1 == true)
             {
-                lOption1 = 1;
+                lOption1 = RETURN_DATA_CHECKBOX_CHECKED;
             }
             else
             {
-                lOption1 = 2;
+                lOption1 = RETURN_DATA_CHECKBOX_UNCHECKED;
             }
 
             if (myDialog.m_bOption2 == true)
             {
-                lOption2 = 1;
+                lOption2 = RETURN_DATA_CHECKBOX_CHECKED;
             }
             else
             {
-                lOption2 = 2;
+                lOption2 = RETURN_DATA_CHECKBOX_UNCHECKED;
             }
             if (myDialog.m_bOption3 == true)
             {
-                lOption3 = 1;
+                lOption3 = RETURN_DATA_CHECKBOX_CHECKED;
             }
             else
             {
-                lOption3 = 2;
+                lOption3 = RETURN_DATA_CHECKBOX_UNCHECKED;
             }
 
             // The combo box choice is returned regardless of which button closed the dialog.

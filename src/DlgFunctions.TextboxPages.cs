@@ -1009,7 +1009,7 @@ namespace Priveren.InstallUtils
                 }
 
                 // Resulting setting will be in lOption1
-                if (lOption1 == 1)
+                if (lOption1 == RETURN_DATA_CHECKBOX_CHECKED)
                 {
                     // 0, 2 or any value other than 1 leaves the box unchecked.
                     dlg.m_bOption1 = true;
@@ -1079,11 +1079,11 @@ namespace Priveren.InstallUtils
             // box, so feeding this value back in keeps the state.
             if (dlg.m_bOption1)
             {
-                lOption1 = 1;
+                lOption1 = RETURN_DATA_CHECKBOX_CHECKED;
             }
             else
             {
-                lOption1 = 2;
+                lOption1 = RETURN_DATA_CHECKBOX_UNCHECKED;
             }
 
             // The checkbox state is written before the exit code, so it is updated on Cancel and

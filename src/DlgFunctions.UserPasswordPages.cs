@@ -561,7 +561,7 @@ namespace Priveren.InstallUtils
                 }
                 // The incoming option only counts as selected for the exact value 1. Any other
                 // value, including 0 or 2, starts with the option cleared.
-                if (lOption1 == 1)
+                if (lOption1 == RETURN_DATA_CHECKBOX_CHECKED)
                 {
                     dlgPasswordConfirm.m_bOption1 = true;
                 }
@@ -632,11 +632,11 @@ namespace Priveren.InstallUtils
             // 0 in gets 2 back when the option is not chosen.
             if (dlgPasswordConfirm.m_bOption1)
             {
-                lOption1 = 1;
+                lOption1 = RETURN_DATA_CHECKBOX_CHECKED;
             }
             else
             {
-                lOption1 = 2;
+                lOption1 = RETURN_DATA_CHECKBOX_UNCHECKED;
             }
 
             // Determine return code
