@@ -111,8 +111,8 @@ namespace Priveren.InstallUtils
                 if (dictConfig.TryGetValue(INIT_OPTION_RADIO3_CAPTION, out strValue))               { dlgGatewayConfiguration.m_strNoChangesOptionCaption = strValue; }
                 // Only 1 and 2 are recognised. 0, 3 or any other value preselects NoChanges, which
                 // is reported back as 3.
-                if (lSelectedOption == 1)                                                           { dlgGatewayConfiguration.m_eSelectedOption = DlgGatewayConfiguration.SelectedOption.Existing; }
-                else if (lSelectedOption == 2)                                                      { dlgGatewayConfiguration.m_eSelectedOption = DlgGatewayConfiguration.SelectedOption.SelfSigned; }
+                if (lSelectedOption == RETURN_DATA_OPTION1)                                         { dlgGatewayConfiguration.m_eSelectedOption = DlgGatewayConfiguration.SelectedOption.Existing; }
+                else if (lSelectedOption == RETURN_DATA_OPTION2)                                    { dlgGatewayConfiguration.m_eSelectedOption = DlgGatewayConfiguration.SelectedOption.SelfSigned; }
                 else                                                                                { dlgGatewayConfiguration.m_eSelectedOption = DlgGatewayConfiguration.SelectedOption.NoChanges; }
                 // GROUPBOX2, COMBOBOX1 and TEXTBOX2 configure the interface and port part.
                 if (dictConfig.TryGetValue(INIT_OPTION_GROUPBOX2_CAPTION, out strValue))            { dlgGatewayConfiguration.m_strInterfaceOptionsCaption = strValue; }
@@ -178,9 +178,9 @@ namespace Priveren.InstallUtils
 
             // The result is always 1, 2 or 3 here. Any option other than Existing or SelfSigned is
             // reported as 3.
-            if (dlgGatewayConfiguration.m_eSelectedOption == DlgGatewayConfiguration.SelectedOption.Existing) { lSelectedOption = 1; }
-            else if (dlgGatewayConfiguration.m_eSelectedOption == DlgGatewayConfiguration.SelectedOption.SelfSigned) { lSelectedOption = 2; }
-            else { lSelectedOption = 3; }
+            if (dlgGatewayConfiguration.m_eSelectedOption == DlgGatewayConfiguration.SelectedOption.Existing) { lSelectedOption = RETURN_DATA_OPTION1; }
+            else if (dlgGatewayConfiguration.m_eSelectedOption == DlgGatewayConfiguration.SelectedOption.SelfSigned) { lSelectedOption = RETURN_DATA_OPTION2; }
+            else { lSelectedOption = RETURN_DATA_OPTION3; }
             // These four values are written back whatever option was chosen and whether the user
             // pressed next, cancel or back. The caller decides from the return code whether to use
             // them.
@@ -296,8 +296,8 @@ namespace Priveren.InstallUtils
                 dlgCertificate.m_strOption3Selection = strCertFileConverted;
                 // 1 and 2 select Option1 and Option2. Every other value, including 0, selects
                 // Option3.
-                if (lSelectedOption == 1)                                                           { dlgCertificate.m_eSelectedOption = DlgCertificate.SelectedOption.Option1; }
-                else if (lSelectedOption == 2)                                                      { dlgCertificate.m_eSelectedOption = DlgCertificate.SelectedOption.Option2; }
+                if (lSelectedOption == RETURN_DATA_OPTION1)                                         { dlgCertificate.m_eSelectedOption = DlgCertificate.SelectedOption.Option1; }
+                else if (lSelectedOption == RETURN_DATA_OPTION2)                                    { dlgCertificate.m_eSelectedOption = DlgCertificate.SelectedOption.Option2; }
                 else                                                                                { dlgCertificate.m_eSelectedOption = DlgCertificate.SelectedOption.Option3; }
 
                 // ---------------- end custom dialog config ---------------- 
@@ -337,9 +337,9 @@ namespace Priveren.InstallUtils
             strSelectedCertID = dlgCertificate.m_strOption2SelectedItem;
             strCertFile = dlgCertificate.m_strOption3Selection;
             // The result is always 1, 2 or 3.
-            if (dlgCertificate.m_eSelectedOption == DlgCertificate.SelectedOption.Option1) { lSelectedOption = 1; }
-            else if (dlgCertificate.m_eSelectedOption == DlgCertificate.SelectedOption.Option2) { lSelectedOption = 2; }
-            else { lSelectedOption = 3; }
+            if (dlgCertificate.m_eSelectedOption == DlgCertificate.SelectedOption.Option1) { lSelectedOption = RETURN_DATA_OPTION1; }
+            else if (dlgCertificate.m_eSelectedOption == DlgCertificate.SelectedOption.Option2) { lSelectedOption = RETURN_DATA_OPTION2; }
+            else { lSelectedOption = RETURN_DATA_OPTION3; }
 
             // this corresponds to the values in Items array of the "Feature_Function" list box found in setup.rul and used as return value of Cust_GetDlgStatus
             iRet = INSTALLSHIELD_NEXT;
@@ -428,7 +428,7 @@ namespace Priveren.InstallUtils
                 if (!String.IsNullOrEmpty(strItemDetailsSeparatorConverted))                        { dlgCertificate2.cComboBoxItemDetailsSeparator = strItemDetailsSeparatorConverted[0]; }
                 // Any value other than 1 selects Option2, including 0 or 3, so the caller always
                 // gets back 1 or 2.
-                if (lSelectedOption == 1)                                                           { dlgCertificate2.m_eSelectedOption = DlgCertificate2.SelectedOption.Option1; }
+                if (lSelectedOption == RETURN_DATA_OPTION1)                                         { dlgCertificate2.m_eSelectedOption = DlgCertificate2.SelectedOption.Option1; }
                 else                                                                                { dlgCertificate2.m_eSelectedOption = DlgCertificate2.SelectedOption.Option2; }
                 // The HYPERLINK1 caption key fills the dialog footer.
                 if (dictConfig.TryGetValue(INIT_OPTION_HYPERLINK1_CAPTION, out strValue))            { dlgCertificate2.m_strFooter = strValue; }
@@ -466,8 +466,8 @@ namespace Priveren.InstallUtils
 
             // The selected ID is written back even when Option1 is chosen or the user cancels.
             strSelectedCertID = dlgCertificate2.m_strOption2SelectedItem;
-            if (dlgCertificate2.m_eSelectedOption == DlgCertificate2.SelectedOption.Option1) { lSelectedOption = 1; }
-            else { lSelectedOption = 2; }
+            if (dlgCertificate2.m_eSelectedOption == DlgCertificate2.SelectedOption.Option1) { lSelectedOption = RETURN_DATA_OPTION1; }
+            else { lSelectedOption = RETURN_DATA_OPTION2; }
 
             // this corresponds to the values in Items array of the "Feature_Function" list box found in setup.rul and used as return value of Cust_GetDlgStatus
             iRet = INSTALLSHIELD_NEXT;
@@ -559,8 +559,8 @@ namespace Priveren.InstallUtils
                 dlgCertificate3.m_strOption2Selection2 = strCertPassConverted;
                 // Values other than 1 and 2 assign nothing, so the dialog keeps whatever option it
                 // already held.
-                if (lSelectedOption == 1)                                                           { dlgCertificate3.m_eSelectedOption = DlgCertificate3.SelectedOption.Option1; }
-                else if (lSelectedOption == 2)                                                      { dlgCertificate3.m_eSelectedOption = DlgCertificate3.SelectedOption.Option2; }
+                if (lSelectedOption == RETURN_DATA_OPTION1)                                         { dlgCertificate3.m_eSelectedOption = DlgCertificate3.SelectedOption.Option1; }
+                else if (lSelectedOption == RETURN_DATA_OPTION2)                                    { dlgCertificate3.m_eSelectedOption = DlgCertificate3.SelectedOption.Option2; }
  
                 // ---------------- end custom dialog config ---------------- 
 
@@ -598,8 +598,8 @@ namespace Priveren.InstallUtils
             strCertPass = dlgCertificate3.m_strOption2Selection2;
             // If the dialog ends on neither Option1 nor Option2, lSelectedOption is left as the
             // caller passed it.
-            if (dlgCertificate3.m_eSelectedOption == DlgCertificate3.SelectedOption.Option1) { lSelectedOption = 1; }
-            else if (dlgCertificate3.m_eSelectedOption == DlgCertificate3.SelectedOption.Option2) { lSelectedOption = 2; }
+            if (dlgCertificate3.m_eSelectedOption == DlgCertificate3.SelectedOption.Option1) { lSelectedOption = RETURN_DATA_OPTION1; }
+            else if (dlgCertificate3.m_eSelectedOption == DlgCertificate3.SelectedOption.Option2) { lSelectedOption = RETURN_DATA_OPTION2; }
 
             // this corresponds to the values in Items array of the "Feature_Function" list box found in setup.rul and used as return value of Cust_GetDlgStatus
             iRet = INSTALLSHIELD_NEXT;
@@ -679,8 +679,8 @@ namespace Priveren.InstallUtils
                 dlg2RadioButtons2Textboxes.m_strTextbox2 = strTextbox2Converted;
                 // Only 1 and 2 preselect an option. Any other value leaves the dialog's own
                 // selection, and the later write-back may then leave lOption unchanged.
-                if (lOption == 1)                                                                   { dlg2RadioButtons2Textboxes.m_eSelectedOption = Dlg2RadioButtons2Textboxes.SelectedOption.Option1; }
-                if (lOption == 2)                                                                   { dlg2RadioButtons2Textboxes.m_eSelectedOption = Dlg2RadioButtons2Textboxes.SelectedOption.Option2; }
+                if (lOption == RETURN_DATA_OPTION1)                                                 { dlg2RadioButtons2Textboxes.m_eSelectedOption = Dlg2RadioButtons2Textboxes.SelectedOption.Option1; }
+                if (lOption == RETURN_DATA_OPTION2)                                                 { dlg2RadioButtons2Textboxes.m_eSelectedOption = Dlg2RadioButtons2Textboxes.SelectedOption.Option2; }
                 if (dictConfig.TryGetValue(INIT_OPTION_RADIO1_CAPTION, out strValue))               { dlg2RadioButtons2Textboxes.m_strOption1Caption = strValue; }
                 if (dictConfig.TryGetValue(INIT_OPTION_RADIO1_DESCRIPTION, out strValue))           { dlg2RadioButtons2Textboxes.m_strOption1Description = strValue; }
                 if (dictConfig.TryGetValue(INIT_OPTION_RADIO2_CAPTION, out strValue))               { dlg2RadioButtons2Textboxes.m_strOption2Caption = strValue; }
@@ -716,11 +716,11 @@ namespace Priveren.InstallUtils
                     return -1;
                 }
 
-            if (dlg2RadioButtons2Textboxes.m_eSelectedOption == Dlg2RadioButtons2Textboxes.SelectedOption.Option1) { lOption = 1; }
+            if (dlg2RadioButtons2Textboxes.m_eSelectedOption == Dlg2RadioButtons2Textboxes.SelectedOption.Option1) { lOption = RETURN_DATA_OPTION1; }
             // The textboxes are written back only when Option2 ends up selected. With Option1,
             // strTextbox1 and strTextbox2 come back exactly as the caller passed them, in their
             // unconverted form.
-            if (dlg2RadioButtons2Textboxes.m_eSelectedOption == Dlg2RadioButtons2Textboxes.SelectedOption.Option2) { lOption = 2; strTextbox1 = dlg2RadioButtons2Textboxes.m_strTextbox1; strTextbox2 = dlg2RadioButtons2Textboxes.m_strTextbox2; }
+            if (dlg2RadioButtons2Textboxes.m_eSelectedOption == Dlg2RadioButtons2Textboxes.SelectedOption.Option2) { lOption = RETURN_DATA_OPTION2; strTextbox1 = dlg2RadioButtons2Textboxes.m_strTextbox1; strTextbox2 = dlg2RadioButtons2Textboxes.m_strTextbox2; }
 
             // this corresponds to the values in Items array of the "Feature_Function" list box found in setup.rul and used as return value of Cust_GetDlgStatus
             iRet = INSTALLSHIELD_NEXT;
@@ -800,9 +800,9 @@ namespace Priveren.InstallUtils
                 if (dictConfig.TryGetValue(INIT_OPTION_RADIO3_CAPTION, out strValue))               { dlg3RadioButtons2Textboxes.m_strOption3Caption = strValue; }
                 // These are separate tests, so values outside 1 to 3 preselect nothing and the
                 // dialog's own selection stays.
-                if (lOption == 1)                                                                   { dlg3RadioButtons2Textboxes.m_eSelectedOption = Dlg3RadioButtons2Textboxes.SelectedOption.Option1; }
-                if (lOption == 2)                                                                   { dlg3RadioButtons2Textboxes.m_eSelectedOption = Dlg3RadioButtons2Textboxes.SelectedOption.Option2; }
-                if (lOption == 3)                                                                   { dlg3RadioButtons2Textboxes.m_eSelectedOption = Dlg3RadioButtons2Textboxes.SelectedOption.Option3; }
+                if (lOption == RETURN_DATA_OPTION1)                                                 { dlg3RadioButtons2Textboxes.m_eSelectedOption = Dlg3RadioButtons2Textboxes.SelectedOption.Option1; }
+                if (lOption == RETURN_DATA_OPTION2)                                                 { dlg3RadioButtons2Textboxes.m_eSelectedOption = Dlg3RadioButtons2Textboxes.SelectedOption.Option2; }
+                if (lOption == RETURN_DATA_OPTION3)                                                 { dlg3RadioButtons2Textboxes.m_eSelectedOption = Dlg3RadioButtons2Textboxes.SelectedOption.Option3; }
                 // Each hide flag can only be switched on. Only "True", in any letter case, counts.
                 if (dictConfig.TryGetValue(INIT_OPTION_HIDE_RADIO1, out strValue))                  { if (String.Compare(strValue, "True", true) == 0) dlg3RadioButtons2Textboxes.m_bHideOption1 = true; }
                 if (dictConfig.TryGetValue(INIT_OPTION_HIDE_RADIO2, out strValue))                  { if (String.Compare(strValue, "True", true) == 0) dlg3RadioButtons2Textboxes.m_bHideOption2 = true; }
@@ -845,9 +845,9 @@ namespace Priveren.InstallUtils
                 }
 
             // If the dialog ends on none of the three options, lOption keeps the caller's value.
-            if (dlg3RadioButtons2Textboxes.m_eSelectedOption == Dlg3RadioButtons2Textboxes.SelectedOption.Option1) { lOption = 1; }
-            if (dlg3RadioButtons2Textboxes.m_eSelectedOption == Dlg3RadioButtons2Textboxes.SelectedOption.Option2) { lOption = 2; }
-            if (dlg3RadioButtons2Textboxes.m_eSelectedOption == Dlg3RadioButtons2Textboxes.SelectedOption.Option3) { lOption = 3; }
+            if (dlg3RadioButtons2Textboxes.m_eSelectedOption == Dlg3RadioButtons2Textboxes.SelectedOption.Option1) { lOption = RETURN_DATA_OPTION1; }
+            if (dlg3RadioButtons2Textboxes.m_eSelectedOption == Dlg3RadioButtons2Textboxes.SelectedOption.Option2) { lOption = RETURN_DATA_OPTION2; }
+            if (dlg3RadioButtons2Textboxes.m_eSelectedOption == Dlg3RadioButtons2Textboxes.SelectedOption.Option3) { lOption = RETURN_DATA_OPTION3; }
             // Unlike the two-option dialog, both textboxes are written back whatever option is
             // selected and whichever button closed the dialog.
             strTextbox1 = dlg3RadioButtons2Textboxes.m_strOption3Textbox1;

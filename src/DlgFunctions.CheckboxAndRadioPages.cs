@@ -571,7 +571,7 @@ namespace Priveren.InstallUtils
 			    }
 			    // Only exactly 1 selects option 1. Every other value, including 0, selects option
 			    // 2.
-			    if(lSelectedOption == 1)
+			    if(lSelectedOption == RETURN_DATA_OPTION1)
 			    {
 				    dlg.m_eSelectedOption = Dlg2Radio1Combo1Textbox.SelectedOption.Option1;
 			    }
@@ -633,11 +633,11 @@ namespace Priveren.InstallUtils
             // always 1 or 2.
             if(dlg.m_eSelectedOption == Dlg2Radio1Combo1Textbox.SelectedOption.Option1)
             {
-                lSelectedOption = 1;
+                lSelectedOption = RETURN_DATA_OPTION1;
             }
             else
             {
-                lSelectedOption = 2;
+                lSelectedOption = RETURN_DATA_OPTION2;
             }
             strSelectedItemID = dlg.m_strOption2SelectedItem;
             strEdit1 = dlg.m_strEdit1;
@@ -739,7 +739,7 @@ namespace Priveren.InstallUtils
 		        }
 				// Only exactly 1 selects option 1; anything else, including 0 and 3, selects
 				// option 2.
-				if(lSelectedOption == 1)
+				if(lSelectedOption == RETURN_DATA_OPTION1)
 				{
 					dlg.m_eSelectedOption = Dlg2RadioButtons.SelectedOption.Option1;
 				}
@@ -794,11 +794,11 @@ namespace Priveren.InstallUtils
 
 			if(dlg.m_eSelectedOption == Dlg2RadioButtons.SelectedOption.Option1)
 			{
-				lSelectedOption = 1;
+				lSelectedOption = RETURN_DATA_OPTION1;
 			}
 			else
 			{
-				lSelectedOption = 2;
+				lSelectedOption = RETURN_DATA_OPTION2;
 			}
 
             iRet = INSTALLSHIELD_NEXT; //OK
@@ -898,7 +898,7 @@ namespace Priveren.InstallUtils
                     dlg.m_strOption2Caption = strValue;
 		        }
 
-				if(lSelectedOption == 1)
+				if(lSelectedOption == RETURN_DATA_OPTION1)
 				{
 					dlg.m_eSelectedOption = Dlg2RadioButtons1Checkbox.SelectedOption.Option1;
 				}
@@ -968,11 +968,11 @@ namespace Priveren.InstallUtils
 			// Both outputs are written even on Cancel or Back.
 			if(dlg.m_eSelectedOption == Dlg2RadioButtons1Checkbox.SelectedOption.Option1)
 			{
-				lSelectedOption = 1;
+				lSelectedOption = RETURN_DATA_OPTION1;
 			}
 			else
 			{
-				lSelectedOption = 2;
+				lSelectedOption = RETURN_DATA_OPTION2;
 			}
 			if(dlg.m_bOption3)
             {
@@ -1101,7 +1101,7 @@ namespace Priveren.InstallUtils
 					dlg.m_strOption2Description = strValue;
 				}
 
-				if(lSelectedOption == 1)
+				if(lSelectedOption == RETURN_DATA_OPTION1)
 				{
 					dlg.m_eSelectedOption = Dlg2RadioButtons1Checkbox2.SelectedOption.Option1;
 				}
@@ -1171,11 +1171,11 @@ namespace Priveren.InstallUtils
 			// checkbox is 1 or 2.
 			if(dlg.m_eSelectedOption == Dlg2RadioButtons1Checkbox2.SelectedOption.Option1)
 			{
-				lSelectedOption = 1;
+				lSelectedOption = RETURN_DATA_OPTION1;
 			}
 			else
 			{
-				lSelectedOption = 2;
+				lSelectedOption = RETURN_DATA_OPTION2;
 			}
 			if(dlg.m_bOption3)
 			{
@@ -1313,11 +1313,11 @@ namespace Priveren.InstallUtils
 
 				// 1 and 2 pick those options. Every other value, including 0, 3 and negatives,
 				// selects option 3.
-				if(lSelectedOption == 1)
+				if(lSelectedOption == RETURN_DATA_OPTION1)
 				{
 					dlg.m_eSelectedOption = Dlg3RadioButtons.SelectedOption.Option1;
 				}
-				else if (lSelectedOption == 2)
+				else if (lSelectedOption == RETURN_DATA_OPTION2)
 				{
 					dlg.m_eSelectedOption = Dlg3RadioButtons.SelectedOption.Option2;
 				}
@@ -1374,15 +1374,15 @@ namespace Priveren.InstallUtils
 			// 3, even after Cancel or Back.
 			if(dlg.m_eSelectedOption == Dlg3RadioButtons.SelectedOption.Option1)
 			{
-				lSelectedOption = 1;
+				lSelectedOption = RETURN_DATA_OPTION1;
 			}
 			else if (dlg.m_eSelectedOption == Dlg3RadioButtons.SelectedOption.Option2)
 			{
-				lSelectedOption = 2;
+				lSelectedOption = RETURN_DATA_OPTION2;
 			}
 			else
 			{
-				lSelectedOption = 3;
+				lSelectedOption = RETURN_DATA_OPTION3;
 			}
 
 			iRet = INSTALLSHIELD_NEXT; //OK

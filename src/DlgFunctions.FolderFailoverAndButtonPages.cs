@@ -481,7 +481,7 @@ namespace Priveren.InstallUtils
 
                 // Only 1 selects the first option. Any other value, including 0 or a negative
                 // number, preselects the second.
-                if (lSelectedOption == 1)
+                if (lSelectedOption == RETURN_DATA_OPTION1)
                 {
                     dlg.m_eSelectedOption = DlgFailoverScenario.SelectedOption.Option1;
                 }
@@ -529,9 +529,9 @@ namespace Priveren.InstallUtils
             // The result is always 1 or 2, so an input of 0 comes back as 2 even if the user
             // changes nothing. It is written for Cancel and Back too.
             if (dlg.m_eSelectedOption == DlgFailoverScenario.SelectedOption.Option1)
-                lSelectedOption = 1;
+                lSelectedOption = RETURN_DATA_OPTION1;
             else
-                lSelectedOption = 2;
+                lSelectedOption = RETURN_DATA_OPTION2;
 
             iResult = INSTALLSHIELD_NEXT;
             if (dlgResult == DialogResult.OK) iResult = INSTALLSHIELD_NEXT;
@@ -615,7 +615,7 @@ namespace Priveren.InstallUtils
                 }
 
                 // Only 1 picks the first option; any other value preselects the second.
-                if (lSelectedOption == 1)
+                if (lSelectedOption == RETURN_DATA_OPTION1)
                 {
                     dlg.m_eSelectedOption = DlgFailoverS1Role.SelectedOption.Option1;
                 }
@@ -661,9 +661,9 @@ namespace Priveren.InstallUtils
 
             // The output is always 1 or 2, whatever value came in.
             if (dlg.m_eSelectedOption == DlgFailoverS1Role.SelectedOption.Option1)
-                lSelectedOption = 1;
+                lSelectedOption = RETURN_DATA_OPTION1;
             else
-                lSelectedOption = 2;
+                lSelectedOption = RETURN_DATA_OPTION2;
 
             iResult = INSTALLSHIELD_NEXT;
             if (dlgResult == DialogResult.OK) iResult = INSTALLSHIELD_NEXT;
@@ -776,11 +776,11 @@ namespace Priveren.InstallUtils
 
                 // 1 and 2 pick those options; any other value, such as 0 or 7, preselects the
                 // third.
-                if (lSelectedOption == 1)
+                if (lSelectedOption == RETURN_DATA_OPTION1)
                 {
                     dlg.m_eSelectedOption = DlgFailoverS2Role.SelectedOption.Option1;
                 }
-                else if (lSelectedOption == 2)
+                else if (lSelectedOption == RETURN_DATA_OPTION2)
                 {
                     dlg.m_eSelectedOption = DlgFailoverS2Role.SelectedOption.Option2;
                 }
@@ -826,11 +826,11 @@ namespace Priveren.InstallUtils
 
             // The output is always 1, 2 or 3. Any state other than the first two is reported as 3.
             if (dlg.m_eSelectedOption == DlgFailoverS2Role.SelectedOption.Option1)
-                lSelectedOption = 1;
+                lSelectedOption = RETURN_DATA_OPTION1;
             else if (dlg.m_eSelectedOption == DlgFailoverS2Role.SelectedOption.Option2)
-                lSelectedOption = 2;
+                lSelectedOption = RETURN_DATA_OPTION2;
             else
-                lSelectedOption = 3;
+                lSelectedOption = RETURN_DATA_OPTION3;
 
             iResult = INSTALLSHIELD_NEXT;
             if (dlgResult == DialogResult.OK) iResult = INSTALLSHIELD_NEXT;

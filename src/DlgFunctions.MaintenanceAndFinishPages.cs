@@ -108,7 +108,7 @@ namespace Priveren.InstallUtils
                 { dialogMaint.m_strOption2Description = stringTemp; }
 
                 //if initialized with lSelectedOption of 1, make sure that option 1 is selected
-                if (1 == lSelectedOption)
+                if (RETURN_DATA_OPTION1 == lSelectedOption)
                 { dialogMaint.m_eSelectedOption = DlgWelcome4.SelectedOption.Option1; }
                 else
                 { dialogMaint.m_eSelectedOption = DlgWelcome4.SelectedOption.Option2; }
@@ -166,9 +166,9 @@ namespace Priveren.InstallUtils
 
             //Set the return variable to indicate which radio button was selected
             if (DlgWelcome4.SelectedOption.Option1 == dialogMaint.m_eSelectedOption)
-            { lSelectedOption = 1; }
+            { lSelectedOption = RETURN_DATA_OPTION1; }
             else
-            { lSelectedOption = 2; }
+            { lSelectedOption = RETURN_DATA_OPTION2; }
 
             //format the return value to match the values returned by an installshield dialog
             iToReturn = INSTALLSHIELD_NEXT;
@@ -272,7 +272,7 @@ namespace Priveren.InstallUtils
                 { dialogMaint.m_strOption2Description = stringTemp; }
 
                 //if initialized with lSelectedOption of 1, make sure that option 1 is selected
-                if (1 == lSelectedOption)
+                if (RETURN_DATA_OPTION1 == lSelectedOption)
                 { dialogMaint.m_eSelectedOption = DlgMaintenanceOptions.SelectedOption.Option1; }
                 else
                 { dialogMaint.m_eSelectedOption = DlgMaintenanceOptions.SelectedOption.Option2; }
@@ -322,9 +322,9 @@ namespace Priveren.InstallUtils
 
             //Set the return variable to indicate which radio button was selected
             if ( DlgMaintenanceOptions.SelectedOption.Option1 == dialogMaint.m_eSelectedOption )
-            { lSelectedOption = 1; }
+            { lSelectedOption = RETURN_DATA_OPTION1; }
             else
-            { lSelectedOption = 2; }
+            { lSelectedOption = RETURN_DATA_OPTION2; }
             
             //format the return value to match the values returned by an installshield dialog
             iToReturn = INSTALLSHIELD_NEXT;
@@ -421,9 +421,9 @@ namespace Priveren.InstallUtils
                 { dialogMaint.m_strOption3Description = stringTemp; }
 
                 //select the option that matches the lSelectedOption passed in
-                if (1 == lSelectedOption)
+                if (RETURN_DATA_OPTION1 == lSelectedOption)
                 { dialogMaint.m_eSelectedOption = DlgMaintenanceOptions2.SelectedOption.Option1; }
-                else if (2 == lSelectedOption)
+                else if (RETURN_DATA_OPTION2 == lSelectedOption)
                 { dialogMaint.m_eSelectedOption = DlgMaintenanceOptions2.SelectedOption.Option2; }
                 else
                 { dialogMaint.m_eSelectedOption = DlgMaintenanceOptions2.SelectedOption.Option3; }
@@ -472,11 +472,11 @@ namespace Priveren.InstallUtils
 
             //Set the return variable to indicate which radio button was selected
             if (DlgMaintenanceOptions2.SelectedOption.Option1 == dialogMaint.m_eSelectedOption)
-            { lSelectedOption = 1; }
+            { lSelectedOption = RETURN_DATA_OPTION1; }
             else if (DlgMaintenanceOptions2.SelectedOption.Option2 == dialogMaint.m_eSelectedOption)
-            { lSelectedOption = 2; }
+            { lSelectedOption = RETURN_DATA_OPTION2; }
             else
-            { lSelectedOption = 3; }
+            { lSelectedOption = RETURN_DATA_OPTION3; }
 
             //format the return value to match the values returned by an installshield dialog
             iToReturn = INSTALLSHIELD_NEXT;
@@ -1139,7 +1139,7 @@ namespace Priveren.InstallUtils
                 { dialog.m_strOption2Caption = stringTemp; }
 
                 //if initialized with lSelectedOption of 1, make sure that option 1 is selected
-                if (1 == lSelectedOption)
+                if (RETURN_DATA_OPTION1 == lSelectedOption)
                 { dialog.m_eSelectedOption = DlgFinishReboot.SelectedOption.Option1; }
                 else
                 { dialog.m_eSelectedOption = DlgFinishReboot.SelectedOption.Option2; }
@@ -1190,9 +1190,9 @@ namespace Priveren.InstallUtils
 
             //Set the return variable to indicate which radio button was selected
             if (DlgFinishReboot.SelectedOption.Option1 == dialog.m_eSelectedOption)
-            { lSelectedOption = 1; }
+            { lSelectedOption = RETURN_DATA_OPTION1; }
             else
-            { lSelectedOption = 2; }
+            { lSelectedOption = RETURN_DATA_OPTION2; }
 
             //format the return value to match the values returned by an installshield dialog
             iToReturn = INSTALLSHIELD_NEXT;

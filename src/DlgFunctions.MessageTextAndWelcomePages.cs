@@ -1183,7 +1183,7 @@ namespace Priveren.InstallUtils
 
                 
                 // Any value other than 1, including 0, selects the second option.
-                if (lSelectedOption == 1)
+                if (lSelectedOption == RETURN_DATA_OPTION1)
                     dlg.m_eSelectedOption = DlgWelcome2.SelectedOption.Option1;
                 else
                     dlg.m_eSelectedOption = DlgWelcome2.SelectedOption.Option2;
@@ -1233,9 +1233,9 @@ namespace Priveren.InstallUtils
             // The selection is read back even after Cancel or Back, so the caller always gets 1 or
             // 2.
             if (dlg.m_eSelectedOption == DlgWelcome2.SelectedOption.Option1)
-                lSelectedOption = 1;
+                lSelectedOption = RETURN_DATA_OPTION1;
             else
-                lSelectedOption = 2;
+                lSelectedOption = RETURN_DATA_OPTION2;
 
 
 
@@ -1357,7 +1357,7 @@ namespace Priveren.InstallUtils
 
                 // Only exactly 1 selects the first radio button; any other value selects the
                 // second.
-                if (lSelectedOption == 1)
+                if (lSelectedOption == RETURN_DATA_OPTION1)
                     dlg.m_eSelectedOption = DlgWelcome3.SelectedOption.Option1;
                 else
                     dlg.m_eSelectedOption = DlgWelcome3.SelectedOption.Option2;
@@ -1424,9 +1424,9 @@ namespace Priveren.InstallUtils
             }
 
             if (dlg.m_eSelectedOption == DlgWelcome3.SelectedOption.Option1)
-                lSelectedOption = 1;
+                lSelectedOption = RETURN_DATA_OPTION1;
             else
-                lSelectedOption = 2;
+                lSelectedOption = RETURN_DATA_OPTION2;
 
             // Returned as 1 for checked and 2 for unchecked, the same encoding
             // IUCS_ShowDialogWelcome uses.
