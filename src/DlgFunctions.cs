@@ -345,7 +345,7 @@ namespace Priveren.InstallUtils
                 // The +1 absorbs the pixel lost to truncation. Example: three lines of 15 px
                 // measured as 44.9 give 44, and (44+1)/15 = 3 instead of 2. With a 47 px total,
                 // (47+1)/15 = 3.
-                iNumLines = (int)(iTotalHeight + 1) / iOneLineHeight;  // add one to avoid truncation result and make it a bit higher
+                iNumLines = (iTotalHeight + 1) / iOneLineHeight;  // add one to avoid truncation result and make it a bit higher
             }
             catch
             {
