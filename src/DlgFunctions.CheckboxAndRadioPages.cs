@@ -25,7 +25,7 @@ namespace Priveren.InstallUtils
             ref String strErrorMsg)
         {
             Int32 iRet                  = 0;
-            Int32 iUnknownKeys          = 0;
+            Int32 iDuplicateKeys        = 0;
             DialogResult result;
             
             String strFixedConfig       = Helper_FixInstallShieldString(strConfig);
@@ -63,13 +63,13 @@ namespace Priveren.InstallUtils
 
             try
             {
-                Dictionary<string, string> kvInitData = Helper_ProcessDlgInitData(strFixedConfig, ref iUnknownKeys);
+                Dictionary<string, string> kvInitData = Helper_ProcessDlgInitData(strFixedConfig, ref iDuplicateKeys);
                 // The count is only reported. The dialog still runs and the method can still
                 // return 1, so strErrorMsg can be non-empty on success. Callers must judge success
                 // by the return code. A later failure overwrites this text.
-                if (iUnknownKeys > 0)
+                if (iDuplicateKeys > 0)
                 {
-                    strErrorMsg = iUnknownKeys + " duplicate config value(s).";
+                    strErrorMsg = iDuplicateKeys + " duplicate config value(s).";
                 }
 
                 // Runs before the per-dialog keys below. Where the template and a key below set
@@ -330,7 +330,7 @@ namespace Priveren.InstallUtils
                 ref String strErrorMsg)
         {
             Int32 iRet                          = 0;
-            Int32 iUnknownKeys                  = 0;
+            Int32 iDuplicateKeys                = 0;
             DialogResult result;
             
             String strFixedConfig               = Helper_FixInstallShieldString(strConfig);
@@ -383,10 +383,10 @@ namespace Priveren.InstallUtils
             
             try
             {
-                Dictionary<string, string> kvInitData = Helper_ProcessDlgInitData(strFixedConfig, ref iUnknownKeys);
-                if (iUnknownKeys > 0)
+                Dictionary<string, string> kvInitData = Helper_ProcessDlgInitData(strFixedConfig, ref iDuplicateKeys);
+                if (iDuplicateKeys > 0)
                 {
-                    strErrorMsg = iUnknownKeys + " duplicate config value(s).";
+                    strErrorMsg = iDuplicateKeys + " duplicate config value(s).";
                 }
 
                 Helper_InitTemplateDlgVars(dlg, kvInitData);
@@ -492,7 +492,7 @@ namespace Priveren.InstallUtils
             ref String strErrorMsg)
         {
             Int32 iRet                          = 0;
-            Int32 iUnknownKeys                  = 0;
+            Int32 iDuplicateKeys                = 0;
             DialogResult result                 = DialogResult.Ignore;
             
             String strFixedConfig               = Helper_FixInstallShieldString(strConfig);
@@ -532,10 +532,10 @@ namespace Priveren.InstallUtils
 
             try
             {
-                Dictionary<string, string> kvInitData = Helper_ProcessDlgInitData(strFixedConfig, ref iUnknownKeys);
-                if (iUnknownKeys > 0)
+                Dictionary<string, string> kvInitData = Helper_ProcessDlgInitData(strFixedConfig, ref iDuplicateKeys);
+                if (iDuplicateKeys > 0)
                 {
-                    strErrorMsg = iUnknownKeys + " duplicate config value(s).";
+                    strErrorMsg = iDuplicateKeys + " duplicate config value(s).";
                 }
 
                 Helper_InitTemplateDlgVars(dlg, kvInitData);
@@ -670,7 +670,7 @@ namespace Priveren.InstallUtils
             ref String strErrorMsg)
         {
             Int32 iRet                  = 0;
-            Int32 iUnknownKeys          = 0;
+            Int32 iDuplicateKeys        = 0;
             DialogResult result;
             
             String strFixedConfig       = Helper_FixInstallShieldString(strConfig);
@@ -706,10 +706,10 @@ namespace Priveren.InstallUtils
 
             try
             {
-                Dictionary<string, string> kvInitData = Helper_ProcessDlgInitData(strFixedConfig, ref iUnknownKeys);
-                if (iUnknownKeys > 0)
+                Dictionary<string, string> kvInitData = Helper_ProcessDlgInitData(strFixedConfig, ref iDuplicateKeys);
+                if (iDuplicateKeys > 0)
                 {
-                    strErrorMsg = iUnknownKeys + " duplicate config value(s).";
+                    strErrorMsg = iDuplicateKeys + " duplicate config value(s).";
                 }
 
                 Helper_InitTemplateDlgVars(dlg, kvInitData);
@@ -830,7 +830,7 @@ namespace Priveren.InstallUtils
             ref String strErrorMsg)
         {
             Int32 iRet                  = 0;
-            Int32 iUnknownKeys          = 0;
+            Int32 iDuplicateKeys        = 0;
             DialogResult result;
             
             String strFixedConfig       = Helper_FixInstallShieldString(strConfig);
@@ -866,10 +866,10 @@ namespace Priveren.InstallUtils
 
             try
             {
-                Dictionary<string, string> kvInitData = Helper_ProcessDlgInitData(strFixedConfig, ref iUnknownKeys);
-                if (iUnknownKeys > 0)
+                Dictionary<string, string> kvInitData = Helper_ProcessDlgInitData(strFixedConfig, ref iDuplicateKeys);
+                if (iDuplicateKeys > 0)
                 {
-                    strErrorMsg = iUnknownKeys + " duplicate config value(s).";
+                    strErrorMsg = iDuplicateKeys + " duplicate config value(s).";
                 }
 
                 Helper_InitTemplateDlgVars(dlg, kvInitData);
@@ -1014,7 +1014,7 @@ namespace Priveren.InstallUtils
 			ref String strErrorMsg)
 		{
 			Int32 iRet                  = 0;
-			Int32 iUnknownKeys          = 0;
+			Int32 iDuplicateKeys        = 0;
 			DialogResult result;
             
 			String strFixedConfig       = Helper_FixInstallShieldString(strConfig);
@@ -1050,10 +1050,10 @@ namespace Priveren.InstallUtils
 
 			try
 			{
-				Dictionary<string, string> kvInitData = Helper_ProcessDlgInitData(strFixedConfig, ref iUnknownKeys);
-				if (iUnknownKeys > 0)
+				Dictionary<string, string> kvInitData = Helper_ProcessDlgInitData(strFixedConfig, ref iDuplicateKeys);
+				if (iDuplicateKeys > 0)
 				{
-					strErrorMsg = iUnknownKeys + " duplicate config value(s).";
+					strErrorMsg = iDuplicateKeys + " duplicate config value(s).";
 				}
 
 				Helper_InitTemplateDlgVars(dlg, kvInitData);
@@ -1218,7 +1218,7 @@ namespace Priveren.InstallUtils
 			ref String strErrorMsg)
 		{
 			Int32 iRet                  = 0;
-			Int32 iUnknownKeys          = 0;
+			Int32 iDuplicateKeys        = 0;
 			DialogResult result;
             
 			String strFixedConfig       = Helper_FixInstallShieldString(strConfig);
@@ -1254,10 +1254,10 @@ namespace Priveren.InstallUtils
 
 			try
 			{
-				Dictionary<string, string> kvInitData = Helper_ProcessDlgInitData(strFixedConfig, ref iUnknownKeys);
-				if (iUnknownKeys > 0)
+				Dictionary<string, string> kvInitData = Helper_ProcessDlgInitData(strFixedConfig, ref iDuplicateKeys);
+				if (iDuplicateKeys > 0)
 				{
-					strErrorMsg = iUnknownKeys + " duplicate config value(s).";
+					strErrorMsg = iDuplicateKeys + " duplicate config value(s).";
 				}
 
 				Helper_InitTemplateDlgVars(dlg, kvInitData);

@@ -35,7 +35,7 @@ namespace Priveren.InstallUtils
 		{
 			int iRet;
 
-			int iInitDataError = 0;
+			int iDuplicates = 0;
 			DialogResult dlgRes;
 
 			// Config and all three edit strings go through Helper_FixInstallShieldString before
@@ -82,12 +82,12 @@ namespace Priveren.InstallUtils
 			// Parse init data
 			try
 			{
-				Dictionary<string, string> dicOptions = Helper_ProcessDlgInitData(strConfig1, ref iInitDataError);
+				Dictionary<string, string> dicOptions = Helper_ProcessDlgInitData(strConfig1, ref iDuplicates);
 
 				// A nonzero duplicate count only sets strErrorMsg. The call carries on and can
 				// still return 1 with this message left set.
-				if (iInitDataError > 0) {
-					strErrorMsg = iInitDataError + " duplicate config value(s).";
+				if (iDuplicates > 0) {
+					strErrorMsg = iDuplicates + " duplicate config value(s).";
 					// Continue anyway.
 				}
 

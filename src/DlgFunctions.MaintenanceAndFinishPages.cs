@@ -24,7 +24,7 @@ namespace Priveren.InstallUtils
         public int IUCS_ShowDialogWelcome4(long iParentWnd, string strConfig, ref long lSelectedOption, ref string strErrorMsg)
         {
             int                     iToReturn   = 0;
-            int                     iErrorCode  = 0;
+            int                     iDuplicates = 0;
             DialogResult            dlgResult   = DialogResult.Ignore;
             string                  strTemp     = Helper_FixInstallShieldString(strConfig);
             DlgWelcome4              dialogMaint = null;
@@ -72,12 +72,12 @@ namespace Priveren.InstallUtils
                 // dialog is still shown. On a normal return the caller can get a success code
                 // together with a non-empty error message. Callers must therefore judge success by
                 // the return value, not by the message.
-                Dictionary<string, string> rgDlgInitData = Helper_ProcessDlgInitData(strTemp, ref iErrorCode);
-                if (iErrorCode > 0)
+                Dictionary<string, string> rgDlgInitData = Helper_ProcessDlgInitData(strTemp, ref iDuplicates);
+                if (iDuplicates > 0)
                 { // Assuming we'd want to continue even if there was an error.
                     // This message can be replaced by a later failure message before returning -1.
                     // The caller sees only the last one.
-                    strErrorMsg = iErrorCode + " duplicate config value(s).";
+                    strErrorMsg = iDuplicates + " duplicate config value(s).";
                 }
                 // The shared template fields are applied first and the Welcome4-specific keys
                 // after, so these assignments see a dialog that already holds the common values.
@@ -203,7 +203,7 @@ namespace Priveren.InstallUtils
         public int IUCS_ShowDialogMaintOptions(long iParentWnd, string strConfig, ref long lSelectedOption, ref string strErrorMsg)
         {
             int                     iToReturn   = 0;
-            int                     iErrorCode  = 0;
+            int                     iDuplicates = 0;
             DialogResult            dlgResult;
             string                  strTemp     = Helper_FixInstallShieldString(strConfig);
             DlgMaintenanceOptions   dialogMaint = null;
@@ -248,10 +248,10 @@ namespace Priveren.InstallUtils
             {
                 // Duplicate config keys only set strErrorMsg. Processing continues, so a normal
                 // return can carry both a success code and this message.
-                Dictionary<string, string> rgDlgInitData = Helper_ProcessDlgInitData(strTemp, ref iErrorCode);
-                if ( iErrorCode > 0 )
+                Dictionary<string, string> rgDlgInitData = Helper_ProcessDlgInitData(strTemp, ref iDuplicates);
+                if ( iDuplicates > 0 )
                 { // Assuming that we'll want to continue even if there's an error.
-                    strErrorMsg = iErrorCode + " duplicate config value(s).";
+                    strErrorMsg = iDuplicates + " duplicate config value(s).";
                 }
                 // Common template values go in before the Maintenance Options keys.
                 Helper_InitTemplateDlgVars(dialogMaint, rgDlgInitData);
@@ -354,7 +354,7 @@ namespace Priveren.InstallUtils
         public int IUCS_ShowDialogMaintOptions2(long iParentWnd, string strConfig, ref long lSelectedOption, ref string strErrorMsg)
         {
             int                     iToReturn   = 0;
-            int                     iErrorCode  = 0;
+            int                     iDuplicates = 0;
             DialogResult            dlgResult;
             string                  strTemp     = Helper_FixInstallShieldString(strConfig);
             DlgMaintenanceOptions2   dialogMaint = null;
@@ -396,10 +396,10 @@ namespace Priveren.InstallUtils
             try
             {
                 // Duplicate keys are reported in strErrorMsg but do not stop the dialog.
-                Dictionary<string, string> rgDlgInitData = Helper_ProcessDlgInitData(strTemp, ref iErrorCode);
-                if ( iErrorCode > 0 )
+                Dictionary<string, string> rgDlgInitData = Helper_ProcessDlgInitData(strTemp, ref iDuplicates);
+                if ( iDuplicates > 0 )
                 { // Assuming that we'll want to continue even if there's an error.
-                    strErrorMsg = iErrorCode + " duplicate config value(s).";
+                    strErrorMsg = iDuplicates + " duplicate config value(s).";
                 }
                 // Common template values are applied before the three-option keys.
                 Helper_InitTemplateDlgVars(dialogMaint, rgDlgInitData);
@@ -507,7 +507,7 @@ namespace Priveren.InstallUtils
         public int IUCS_ShowDialogFinish(long iParentWnd, string strConfig, ref long lOption1, ref long lOption2, ref string strErrorMsg)
         {
             int                     iToReturn   = 0;
-            int                     iErrorCode  = 0;
+            int                     iDuplicates = 0;
             DialogResult            dlgResult;
             string                  strTemp     = Helper_FixInstallShieldString(strConfig);
             DlgFinish               dialog      = null;
@@ -549,10 +549,10 @@ namespace Priveren.InstallUtils
             try
             {
                 // Duplicate keys set strErrorMsg but the dialog is still shown.
-                Dictionary<string, string> rgDlgInitData = Helper_ProcessDlgInitData(strTemp, ref iErrorCode);
-                if ( iErrorCode > 0 )
+                Dictionary<string, string> rgDlgInitData = Helper_ProcessDlgInitData(strTemp, ref iDuplicates);
+                if ( iDuplicates > 0 )
                 { // Assuming that we'd want to continue even if there was an error.
-                    strErrorMsg = iErrorCode + " duplicate config value(s).";
+                    strErrorMsg = iDuplicates + " duplicate config value(s).";
                 }
                 // Common template values are applied before the finish-specific keys.
                 Helper_InitTemplateDlgVars(dialog, rgDlgInitData);
@@ -655,7 +655,7 @@ namespace Priveren.InstallUtils
         public int IUCS_ShowDialogFinish2(long iParentWnd, string strConfig, string strSummaryInfo, ref string strErrorMsg)
         {
             int                     iToReturn   = 0;
-            int                     iErrorCode  = 0;
+            int                     iDuplicates = 0;
             DialogResult            dlgResult;
             string                  strTemp     = Helper_FixInstallShieldString(strConfig);
             // The summary text passes through the same string fix-up as the config string before
@@ -700,10 +700,10 @@ namespace Priveren.InstallUtils
             try
             {
                 // Duplicate keys only set strErrorMsg. The dialog is still shown.
-                Dictionary<string, string> rgDlgInitData = Helper_ProcessDlgInitData(strTemp, ref iErrorCode);
-                if ( iErrorCode > 0 )
+                Dictionary<string, string> rgDlgInitData = Helper_ProcessDlgInitData(strTemp, ref iDuplicates);
+                if ( iDuplicates > 0 )
                 { // Assuming that we'd want to continue even if there was an error.
-                    strErrorMsg = iErrorCode + " duplicate config value(s).";
+                    strErrorMsg = iDuplicates + " duplicate config value(s).";
                 }
                 Helper_InitTemplateDlgVars(dialog, rgDlgInitData);
 
@@ -783,7 +783,7 @@ namespace Priveren.InstallUtils
         public int IUCS_ShowDialogFinish3(long iParentWnd, string strConfig, ref string strErrorMsg)
         {
             int                     iToReturn   = 0;
-            int                     iErrorCode  = 0;
+            int                     iDuplicates = 0;
             DialogResult            dlgResult;
             string                  strTemp     = Helper_FixInstallShieldString(strConfig);
             DlgFinish3              dialog      = null;
@@ -825,10 +825,10 @@ namespace Priveren.InstallUtils
             try
             {
                 // Duplicate keys only set strErrorMsg. The dialog is still shown.
-                Dictionary<string, string> rgDlgInitData = Helper_ProcessDlgInitData(strTemp, ref iErrorCode);
-                if ( iErrorCode > 0 )
+                Dictionary<string, string> rgDlgInitData = Helper_ProcessDlgInitData(strTemp, ref iDuplicates);
+                if ( iDuplicates > 0 )
                 { // Assuming that we'd want to continue even if there was an error.
-                    strErrorMsg = iErrorCode + " duplicate config value(s).";
+                    strErrorMsg = iDuplicates + " duplicate config value(s).";
                 }
                 Helper_InitTemplateDlgVars(dialog, rgDlgInitData);
 
@@ -909,7 +909,7 @@ namespace Priveren.InstallUtils
         public int IUCS_ShowDialogFinish4(long iParentWnd, string strConfig, string strSummaryInfo, ref long lOption1,ref long lOption2, ref string strErrorMsg)
         {
             int                     iToReturn   = 0;
-            int                     iErrorCode  = 0;
+            int                     iDuplicates = 0;
             DialogResult            dlgResult;
             string                  strTemp     = Helper_FixInstallShieldString(strConfig);
             string                  strSummary  = Helper_FixInstallShieldString(strSummaryInfo); 
@@ -952,10 +952,10 @@ namespace Priveren.InstallUtils
             try
             {
                 // Duplicate keys only set strErrorMsg. The dialog is still shown.
-                Dictionary<string, string> rgDlgInitData = Helper_ProcessDlgInitData(strTemp, ref iErrorCode);
-                if ( iErrorCode > 0 )
+                Dictionary<string, string> rgDlgInitData = Helper_ProcessDlgInitData(strTemp, ref iDuplicates);
+                if ( iDuplicates > 0 )
                 { // Assuming that we'd want to continue even if there was an error.
-                    strErrorMsg = iErrorCode + " duplicate config value(s).";
+                    strErrorMsg = iDuplicates + " duplicate config value(s).";
                 }
                 Helper_InitTemplateDlgVars(dialog, rgDlgInitData);
 
@@ -1077,7 +1077,7 @@ namespace Priveren.InstallUtils
         public int IUCS_ShowDialogFinishReboot(long iParentWnd, string strConfig, ref long lSelectedOption, ref string strErrorMsg)
         {
             int                     iToReturn   = 0;
-            int                     iErrorCode  = 0;
+            int                     iDuplicates = 0;
             DialogResult            dlgResult;
             string                  strTemp     = Helper_FixInstallShieldString(strConfig);
             DlgFinishReboot         dialog      = null;
@@ -1119,10 +1119,10 @@ namespace Priveren.InstallUtils
             try
             {
                 // Duplicate keys only set strErrorMsg. The dialog is still shown.
-                Dictionary<string, string> rgDlgInitData = Helper_ProcessDlgInitData(strTemp, ref iErrorCode);
-                if ( iErrorCode > 0 )
+                Dictionary<string, string> rgDlgInitData = Helper_ProcessDlgInitData(strTemp, ref iDuplicates);
+                if ( iDuplicates > 0 )
                 { // Assuming that we'd want to continue even if there was an error.
-                    strErrorMsg = iErrorCode + " duplicate config value(s).";
+                    strErrorMsg = iDuplicates + " duplicate config value(s).";
                 }
                 // Common template values are applied before the reboot-specific keys.
                 Helper_InitTemplateDlgVars(dialog, rgDlgInitData);
@@ -1222,7 +1222,7 @@ namespace Priveren.InstallUtils
         public int IUCS_ShowDialogLicenseAgreement(long iParentWnd, string strConfig, ref long lOption1, ref long lOption2, ref string strErrorMsg)
         {
             int                     iToReturn   = 0;
-            int                     iErrorCode  = 0;
+            int                     iDuplicates = 0;
             DialogResult            dlgResult;
             string                  strTemp     = Helper_FixInstallShieldString(strConfig);
             DlgLicenseAgreement     dialog      = null;
@@ -1264,10 +1264,10 @@ namespace Priveren.InstallUtils
             try
             {
                 // Duplicate keys only set strErrorMsg. The dialog is still shown.
-                Dictionary<string, string> rgDlgInitData = Helper_ProcessDlgInitData(strTemp, ref iErrorCode);
-                if ( iErrorCode > 0 )
+                Dictionary<string, string> rgDlgInitData = Helper_ProcessDlgInitData(strTemp, ref iDuplicates);
+                if ( iDuplicates > 0 )
                 { // Assuming we'd want to continue even if there was an error.
-                    strErrorMsg = iErrorCode + " duplicate config value(s).";
+                    strErrorMsg = iDuplicates + " duplicate config value(s).";
                 }
                 // Common template values are applied before the licence-specific keys.
                 Helper_InitTemplateDlgVars(dialog, rgDlgInitData);
