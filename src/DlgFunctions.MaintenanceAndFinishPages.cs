@@ -27,15 +27,15 @@ namespace Priveren.InstallUtils
             int                     iDuplicates = 0;
             DialogResult            dlgResult   = DialogResult.Ignore;
             string                  strTemp     = Helper_FixInstallShieldString(strConfig);
-            DlgWelcome4              dialogMaint = null;
+            DlgWelcome4             dialog      = null;
             Priveren.InstallUtils.Win32Window    wintemp     = null;
             string                  stringTemp;
 
             //Create the dialog instance
             try
             {
-                dialogMaint = new DlgWelcome4();
-                if (dialogMaint == null)
+                dialog = new DlgWelcome4();
+                if (dialog == null)
                 {
                     strErrorMsg = "Failed to create dialog object. Unknown error.";
                     return -1;
@@ -81,46 +81,46 @@ namespace Priveren.InstallUtils
                 }
                 // The shared template fields are applied first and the Welcome4-specific keys
                 // after, so these assignments see a dialog that already holds the common values.
-                Helper_InitTemplateDlgVars(dialogMaint, rgDlgInitData);
+                Helper_InitTemplateDlgVars(dialog, rgDlgInitData);
 
                 //this data is unique to Welcome4
                 if (rgDlgInitData.TryGetValue(INIT_OPTION_EXPLANATION, out stringTemp))
-                { dialogMaint.m_strExplanation = stringTemp; }
+                { dialog.m_strExplanation = stringTemp; }
                 if (rgDlgInitData.TryGetValue(INIT_OPTION_EXPLANATION2, out stringTemp))
-                { dialogMaint.m_strExplanation2 = stringTemp; }
+                { dialog.m_strExplanation2 = stringTemp; }
                 if (rgDlgInitData.TryGetValue(INIT_OPTION_GRAPHIC1, out stringTemp))
-                { dialogMaint.m_strGraphic1File = stringTemp; }
+                { dialog.m_strGraphic1File = stringTemp; }
                 if (rgDlgInitData.TryGetValue(INIT_OPTION_GRAPHIC1_CAPTION, out stringTemp))
-                { dialogMaint.m_strGraphic1Caption = stringTemp; }
+                { dialog.m_strGraphic1Caption = stringTemp; }
                 // Only a case-insensitive "True" disables the options. Any other value, or a
                 // missing key, leaves m_bOptionsEnabled as the dialog class set it.
                 if (rgDlgInitData.TryGetValue(INIT_OPTION_DISABLE_ALL_OPTIONS, out stringTemp) && String.Compare(stringTemp, "True", true) == 0)
-                { dialogMaint.m_bOptionsEnabled = false; }
+                { dialog.m_bOptionsEnabled = false; }
                 if (rgDlgInitData.TryGetValue(INIT_OPTION_GROUPBOX1_CAPTION, out stringTemp))
-                { dialogMaint.m_strOptionsHeading = stringTemp; }
+                { dialog.m_strOptionsHeading = stringTemp; }
                 if (rgDlgInitData.TryGetValue(INIT_OPTION_RADIO1_CAPTION, out stringTemp))
-                { dialogMaint.m_strOption1Caption = stringTemp; }
+                { dialog.m_strOption1Caption = stringTemp; }
                 if (rgDlgInitData.TryGetValue(INIT_OPTION_RADIO1_DESCRIPTION, out stringTemp))
-                { dialogMaint.m_strOption1Description = stringTemp; }
+                { dialog.m_strOption1Description = stringTemp; }
                 if (rgDlgInitData.TryGetValue(INIT_OPTION_RADIO2_CAPTION, out stringTemp))
-                { dialogMaint.m_strOption2Caption = stringTemp; }
+                { dialog.m_strOption2Caption = stringTemp; }
                 if (rgDlgInitData.TryGetValue(INIT_OPTION_RADIO2_DESCRIPTION, out stringTemp))
-                { dialogMaint.m_strOption2Description = stringTemp; }
+                { dialog.m_strOption2Description = stringTemp; }
 
                 //if initialized with lSelectedOption of 1, make sure that option 1 is selected
                 if (RETURN_DATA_OPTION1 == lSelectedOption)
-                { dialogMaint.m_eSelectedOption = DlgWelcome4.SelectedOption.Option1; }
+                { dialog.m_eSelectedOption = DlgWelcome4.SelectedOption.Option1; }
                 else
-                { dialogMaint.m_eSelectedOption = DlgWelcome4.SelectedOption.Option2; }
+                { dialog.m_eSelectedOption = DlgWelcome4.SelectedOption.Option2; }
                      
                 if (rgDlgInitData.TryGetValue(INIT_OPTION_HYPERLINK1_CAPTION, out stringTemp))
-                { dialogMaint.m_strHyperlink1Caption = stringTemp; }
+                { dialog.m_strHyperlink1Caption = stringTemp; }
 
                 //This function initializes the instance of the dialog class and must ALWAYS be called after the dlgvariables are set
-                iToReturn = dialogMaint.InitDialogInstance();
+                iToReturn = dialog.InitDialogInstance();
                 if (0 != iToReturn)
                 {
-                    strErrorMsg = "Dialog initialization failed: " + dialogMaint.m_strErrorMsg;
+                    strErrorMsg = "Dialog initialization failed: " + dialog.m_strErrorMsg;
                     return -1;
                 }
             }
@@ -140,9 +140,9 @@ namespace Priveren.InstallUtils
                     // Consoles have null handles, so when the handle is closed we need to
                     // clear it.
                     if (wintemp == null)
-                        dlgResult = dialogMaint.ShowDialog();
+                        dlgResult = dialog.ShowDialog();
                     else
-                        dlgResult = dialogMaint.ShowDialog(wintemp);
+                        dlgResult = dialog.ShowDialog(wintemp);
                 }
                 catch (Exception ex)
                 {
@@ -165,7 +165,7 @@ namespace Priveren.InstallUtils
             }
 
             //Set the return variable to indicate which radio button was selected
-            if (DlgWelcome4.SelectedOption.Option1 == dialogMaint.m_eSelectedOption)
+            if (DlgWelcome4.SelectedOption.Option1 == dialog.m_eSelectedOption)
             { lSelectedOption = RETURN_DATA_OPTION1; }
             else
             { lSelectedOption = RETURN_DATA_OPTION2; }

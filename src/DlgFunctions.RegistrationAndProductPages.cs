@@ -175,30 +175,30 @@ namespace Priveren.InstallUtils
                         // Line breaks separate the lists, and empty lines are dropped. A blank
                         // line therefore shifts every later list up one slot. Example:
                         // "A\r\n\r\nB" puts B into States.
-                        string[] Countries = strDropDownBoxesItems.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+                        string[] DropDownLists = strDropDownBoxesItems.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
 
                         // The lists are positional: countries, states, provinces, reseller types,
                         // then device counts. Any list that is missing leaves that dialog field
                         // unchanged.
-                        if (Countries.Length > 0)
+                        if (DropDownLists.Length > 0)
                         {
-                            myDialog.m_strItemsInfo_Countries = Countries[0];
+                            myDialog.m_strItemsInfo_Countries = DropDownLists[0];
                         }
-                        if (Countries.Length > 1)
+                        if (DropDownLists.Length > 1)
                         {
-                            myDialog.m_strItemsInfo_States = Countries[1];
+                            myDialog.m_strItemsInfo_States = DropDownLists[1];
                         }
-                        if (Countries.Length > 2)
+                        if (DropDownLists.Length > 2)
                         {
-                            myDialog.m_strItemsInfo_Provinces = Countries[2];
+                            myDialog.m_strItemsInfo_Provinces = DropDownLists[2];
                         }
-                        if (Countries.Length > 3)
+                        if (DropDownLists.Length > 3)
                         {
-                            myDialog.m_strItemsInfo_ResellerTypes = Countries[3];
+                            myDialog.m_strItemsInfo_ResellerTypes = DropDownLists[3];
                         }
-                        if (Countries.Length > 4)
+                        if (DropDownLists.Length > 4)
                         {
-                            myDialog.m_strItemsInfo_NumberOfDevices = Countries[4];
+                            myDialog.m_strItemsInfo_NumberOfDevices = DropDownLists[4];
                         }
                     }
                     catch
