@@ -41,7 +41,7 @@ namespace Priveren.InstallUtils
 			// Config and all three edit strings go through Helper_FixInstallShieldString before
 			// use. The values later written back to the ref parameters come from the dialog's
 			// fields, not from these copies.
-			string strConfig1 = Helper_FixInstallShieldString(strConfig);
+			string strConfigNew = Helper_FixInstallShieldString(strConfig);
 			string strEdit1New = Helper_FixInstallShieldString(strEdit1);
 			string strEdit2New = Helper_FixInstallShieldString(strEdit2);
 			string strEdit3New = Helper_FixInstallShieldString(strEdit3);
@@ -82,7 +82,7 @@ namespace Priveren.InstallUtils
 			// Parse init data
 			try
 			{
-				Dictionary<string, string> dicOptions = Helper_ProcessDlgInitData(strConfig1, ref iDuplicates);
+				Dictionary<string, string> dicOptions = Helper_ProcessDlgInitData(strConfigNew, ref iDuplicates);
 
 				// A nonzero duplicate count only sets strErrorMsg. The call carries on and can
 				// still return 1 with this message left set.
@@ -198,13 +198,13 @@ namespace Priveren.InstallUtils
 				{
 					char[] delimiters = { '#' };
 					string[] entries = strComboVals.Split(delimiters);
-					foreach (string s in entries)
+					foreach (string strOption in entries)
 					{
 						// Split keeps empty pieces, so "a##b#" gives "a", "", "b", "". This check
 						// drops the empties, leaving "a" and "b".
-						if (s.Length > 0)
+						if (strOption.Length > 0)
 						{
-							dlg.m_listOptions.Add(s);
+							dlg.m_listOptions.Add(strOption);
 						}
 					}
 				}

@@ -208,7 +208,7 @@ namespace Priveren.InstallUtils
             int highestbutton = 1;
             // Captions are split on '|' with empty entries kept, so "Yes||No" makes three buttons,
             // the middle one blank. Button names and tab order start at 1.
-            foreach (string t in str_buttons)
+            foreach (string caption in str_buttons)
             {
                 Size buttonsize;
                 int padpixels = 3;
@@ -221,7 +221,7 @@ namespace Priveren.InstallUtils
 
                 // If measuring fails, the button starts at zero size. AutoSize with GrowAndShrink
                 // then sizes it from its text, no larger than 700 X 25.
-                if (MeasureText(t, buttonfont, 680, out measured_button_width, out measured_button_maxwidth, out measured_button_height, out measured_button_maxheight))
+                if (MeasureText(caption, buttonfont, 680, out measured_button_width, out measured_button_maxwidth, out measured_button_height, out measured_button_maxheight))
                     buttonsize = new Size(measured_button_width + (padpixels * 2), measured_button_height + (padpixels * 2));
                 else
                     buttonsize = new Size();
@@ -243,9 +243,9 @@ namespace Priveren.InstallUtils
                 button.FlatStyle = System.Windows.Forms.FlatStyle.System;
                 button.Font = buttonfont;
                 button.TextAlign = ContentAlignment.MiddleCenter;
-                button.Text = t;
+                button.Text = caption;
                 // A click records the caption, handed back once the window has closed, and closes it.
-                button.Click += delegate { clickedcaption = t; m_dlg.Close(); };
+                button.Click += delegate { clickedcaption = caption; m_dlg.Close(); };
                 button.PerformLayout();
                 // What AutoSize gives the button, set here as Mono does not size a button without a
                 // parent; the columns below are sized from it.

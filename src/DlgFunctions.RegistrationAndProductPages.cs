@@ -35,14 +35,14 @@ namespace Priveren.InstallUtils
             // through strErrorMsg. The dialog is still shown.
             int dupconfig = 0;
             DialogResult result;
-            string strIunConfig;
+            string strFixedConfig;
             string pstrFirstName;
             string pstrLastName, pstrEmail, pstrPhone, pstrCompany;
             string pstrSelectedCountryID;
             string pstrSelectedStateID, pstrSelectedProvinceID;
             string pstrSelectedResellerTypeID, pstrSelectedNumberOfDevicesID;
 
-            strIunConfig = Helper_FixInstallShieldString(strConfig);
+            strFixedConfig = Helper_FixInstallShieldString(strConfig);
 
             // The dropdown items are cleaned of the installer's padding before they are split
             // below.
@@ -97,7 +97,7 @@ namespace Priveren.InstallUtils
             Dictionary<String, String> Configs;
             try
             {
-                Configs = Helper_ProcessDlgInitData(strIunConfig, ref dupconfig);
+                Configs = Helper_ProcessDlgInitData(strFixedConfig, ref dupconfig);
                 if (dupconfig > 0)
                 {
                     // This message can be overwritten by a later failure. On success it is left in
@@ -318,7 +318,7 @@ namespace Priveren.InstallUtils
             DialogResult result;
 
             // Convert the InstallShield codes to standard C#
-            string strIunConfig = Helper_FixInstallShieldString(strConfig);
+            string strFixedConfig = Helper_FixInstallShieldString(strConfig);
             string pstrEdit1 = Helper_FixInstallShieldString(strEdit1);
 
             // Create the dialog
@@ -358,7 +358,7 @@ namespace Priveren.InstallUtils
             Dictionary<String, String> Configs;
             try
             {
-                Configs = Helper_ProcessDlgInitData(strIunConfig, ref dupconfig);
+                Configs = Helper_ProcessDlgInitData(strFixedConfig, ref dupconfig);
                 if (dupconfig > 0)
                 {
                     strErrorMsg = dupconfig + " duplicate config value(s).";
@@ -602,7 +602,7 @@ namespace Priveren.InstallUtils
             DialogResult result;
 
             // Convert the InstallShield codes to standard C#
-            string strIunConfig = Helper_FixInstallShieldString(strConfig);
+            string strFixedConfig = Helper_FixInstallShieldString(strConfig);
             string pstrEdit1 = Helper_FixInstallShieldString(strEdit1);
             string pstrSelections = Helper_FixInstallShieldString(strSelections);
             string pstrSelection = Helper_FixInstallShieldString(strSelection);
@@ -644,7 +644,7 @@ namespace Priveren.InstallUtils
             Dictionary<String, String> Configs;
             try
             {
-                Configs = Helper_ProcessDlgInitData(strIunConfig, ref dupconfig);
+                Configs = Helper_ProcessDlgInitData(strFixedConfig, ref dupconfig);
                 if (dupconfig > 0)
                 {
                     strErrorMsg = dupconfig + " duplicate config value(s).";
@@ -734,11 +734,11 @@ namespace Priveren.InstallUtils
                 if (pstrSelections.Length > 0)
                 {
                     InputSelections = pstrSelections.Split(new[] { '|' });
-                    foreach (string strS in InputSelections)
+                    foreach (string strItem in InputSelections)
                     {
-                        if (strS.Length > 0)
+                        if (strItem.Length > 0)
                         {
-                            myDialog.m_listCombobox.Add(strS);
+                            myDialog.m_listCombobox.Add(strItem);
                         }
                     }
                 }
@@ -908,7 +908,7 @@ namespace Priveren.InstallUtils
             DialogResult result;
 
             // Convert the InstallShield codes to standard C#
-            string strIunConfig = Helper_FixInstallShieldString(strConfig);
+            string strFixedConfig = Helper_FixInstallShieldString(strConfig);
             string pstrProductsInfo = Helper_FixInstallShieldString(strProductsInfo);
             string pstrSelectedProducts = Helper_FixInstallShieldString(strSelectedProducts);
 
@@ -964,7 +964,7 @@ namespace Priveren.InstallUtils
             Dictionary<String, String> Configs;
             try
             {
-                Configs = Helper_ProcessDlgInitData(strIunConfig, ref dupconfig);
+                Configs = Helper_ProcessDlgInitData(strFixedConfig, ref dupconfig);
                 if (dupconfig > 0)
                 {
                     strErrorMsg = dupconfig + " duplicate config value(s).";
@@ -1097,7 +1097,7 @@ namespace Priveren.InstallUtils
             DialogResult result;
 
             // Convert the InstallShield codes to standard C#
-            string strIunConfig = Helper_FixInstallShieldString(strConfig);
+            string strFixedConfig = Helper_FixInstallShieldString(strConfig);
             string pstrProductsInfo = Helper_FixInstallShieldString(strProductsInfo);
             string pstrSelectedProducts = Helper_FixInstallShieldString(strSelectedProducts);
 
@@ -1151,7 +1151,7 @@ namespace Priveren.InstallUtils
             Dictionary<String, String> Configs;
             try
             {
-                Configs = Helper_ProcessDlgInitData(strIunConfig, ref dupconfig);
+                Configs = Helper_ProcessDlgInitData(strFixedConfig, ref dupconfig);
                 if (dupconfig > 0)
                 {
                     strErrorMsg = dupconfig + " duplicate config value(s).";
@@ -1273,7 +1273,7 @@ namespace Priveren.InstallUtils
         public int IUCS_ShowDialogDownloadAndInstallProgress(long iParentWnd, string strConfig, string strProductsInfo, 
             ref string strErrorMsg)
         {
-            string strIunConfig = Helper_FixInstallShieldString(strConfig);
+            string strFixedConfig = Helper_FixInstallShieldString(strConfig);
             string pstrProductsInfo = Helper_FixInstallShieldString(strProductsInfo);
 
             Thread thread = new Thread(Helper_ShowDlgThread);
@@ -1283,12 +1283,12 @@ namespace Priveren.InstallUtils
             string strParam = System.Convert.ToString(iParentWnd);
             // The dialog type and parent handle are placed ahead of the caller's config. The
             // thread can then parse all of them as one '|'-separated option string.
-            strIunConfig = "DialogToShow=DownloadAndInstallProgress|ParentWindowHandle=" + strParam + "|" + strIunConfig;
+            strFixedConfig = "DialogToShow=DownloadAndInstallProgress|ParentWindowHandle=" + strParam + "|" + strFixedConfig;
 
             // Store products info text in data buffer
             strDataBuffer1 = pstrProductsInfo;
 
-            thread.Start(strIunConfig);
+            thread.Start(strFixedConfig);
 
             return 1;
         }
@@ -1300,18 +1300,18 @@ namespace Priveren.InstallUtils
         public int IUCS_ShowDialogDownloadAndInstallProgress2(long iParentWnd, string strConfig, string strProductsInfo, 
             ref string strErrorMsg)
         {
-            string strIunConfig = Helper_FixInstallShieldString(strConfig);
+            string strFixedConfig = Helper_FixInstallShieldString(strConfig);
             string pstrProductsInfo = Helper_FixInstallShieldString(strProductsInfo);
 
             Thread thread = new Thread(Helper_ShowDlgThread);
             thread.SetApartmentState(ApartmentState.STA);
             string strParam = System.Convert.ToString(iParentWnd);
-            strIunConfig = "DialogToShow=DownloadAndInstallProgress2|ParentWindowHandle=" + strParam + "|" + strIunConfig;
+            strFixedConfig = "DialogToShow=DownloadAndInstallProgress2|ParentWindowHandle=" + strParam + "|" + strFixedConfig;
 
             // Store products info text in data buffer
             strDataBuffer1 = pstrProductsInfo;
 
-            thread.Start(strIunConfig);
+            thread.Start(strFixedConfig);
 
             return 1;
         }
@@ -1328,7 +1328,7 @@ namespace Priveren.InstallUtils
             int dupconfig = 0;
 
             // Convert the InstallShield codes to standard C#
-            string strIunConfig = Helper_FixInstallShieldString(strConfig);
+            string strFixedConfig = Helper_FixInstallShieldString(strConfig);
 
             DlgErrorDetails_NoTemplate myDialog = null;
             try
@@ -1366,7 +1366,7 @@ namespace Priveren.InstallUtils
             Dictionary<String, String> Configs;
             try
             {
-                Configs = Helper_ProcessDlgInitData(strIunConfig, ref dupconfig);
+                Configs = Helper_ProcessDlgInitData(strFixedConfig, ref dupconfig);
                 if (dupconfig > 0)
                 {
                     strErrorMsg = dupconfig + " duplicate config value(s).";
@@ -1459,7 +1459,7 @@ namespace Priveren.InstallUtils
             DialogResult result;
 
             // Convert the InstallShield codes to standard C#
-            string strIunConfig = Helper_FixInstallShieldString(strConfig);
+            string strFixedConfig = Helper_FixInstallShieldString(strConfig);
 
             DlgMsgBox1 myDialog = null;
             try
@@ -1497,7 +1497,7 @@ namespace Priveren.InstallUtils
             Dictionary<String, String> Configs;
             try
             {
-                Configs = Helper_ProcessDlgInitData(strIunConfig, ref dupconfig);
+                Configs = Helper_ProcessDlgInitData(strFixedConfig, ref dupconfig);
                 if (dupconfig > 0)
                 {
                     strErrorMsg = dupconfig + " duplicate config value(s).";

@@ -302,7 +302,7 @@ namespace Priveren.InstallUtils
                     (String.Compare(entry.Key.ToString(), "ErrorNumber", true) == 0) ||
                     (String.Compare(entry.Key.ToString(), "Error Number", true) == 0))
                 {
-                    String strTest = entry.Value.ToString();
+                    String strErrorNumber = entry.Value.ToString();
                 }
             }
 
@@ -815,7 +815,7 @@ namespace Priveren.InstallUtils
             {
                 // The exception is swallowed and execution falls through to the write, so the
                 // caller gets whatever DlgResult held when the throw happened.
-                String strTest1 = excMain.ToString();
+                String strMainError = excMain.ToString();
             }
 
             // write completion code to the return data file
@@ -850,7 +850,7 @@ namespace Priveren.InstallUtils
             {
                 // A failed write is swallowed. The caller must treat a missing file, or a missing
                 // DialogThreadResult line, as no result.
-                String strTest5 = excWriteFile.ToString();
+                String strWriteError = excWriteFile.ToString();
             }
 
             return;
