@@ -78,7 +78,6 @@ namespace Priveren.InstallUtils
             {
                 Dictionary<string, string>      dictConfig = Helper_ProcessDlgInitData(strConfigConverted, ref iNumDuplicates);
                 string                          strValue;
-                string[]                        arrInterfaces;
 
                 // Duplicate keys are reported but do not stop the call. The message stays in
                 // strErrorMsg even when the call later succeeds, and a later failure overwrites
@@ -122,8 +121,7 @@ namespace Priveren.InstallUtils
                 // m_listInterfaces, not swapped in for its contents.
                 if (strInterfacesConverted.Length > 0) 
                 { 
-                    arrInterfaces = strInterfacesConverted.Split('|');
-                    foreach (string currItem in arrInterfaces)
+                    foreach (string currItem in strInterfacesConverted.Split('|'))
                     {
                         if (currItem.Length > 0) { dlgGatewayConfiguration.m_listInterfaces.Add(currItem); }
                     }

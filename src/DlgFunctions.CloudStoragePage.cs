@@ -196,9 +196,7 @@ namespace Priveren.InstallUtils
 
 				if (strComboVals.Length > 0)
 				{
-					char[] delimiters = { '#' };
-					string[] entries = strComboVals.Split(delimiters);
-					foreach (string strOption in entries)
+					foreach (string strOption in strComboVals.Split('#'))
 					{
 						// Split keeps empty pieces, so "a##b#" gives "a", "", "b", "". This check
 						// drops the empties, leaving "a" and "b".

@@ -729,12 +729,10 @@ namespace Priveren.InstallUtils
                     myDialog.m_strComboBox_DropdownCaption = pConfig;
                 }
 
-                string[] InputSelections = null;
                 // Empty segments are skipped. Example: "A||B|" adds only A and B to the combo box.
                 if (pstrSelections.Length > 0)
                 {
-                    InputSelections = pstrSelections.Split(new[] { '|' });
-                    foreach (string strItem in InputSelections)
+                    foreach (string strItem in pstrSelections.Split(new[] { '|' }))
                     {
                         if (strItem.Length > 0)
                         {
